@@ -12,7 +12,7 @@ public class ArrowCountManager : MonoBehaviour {
 	void Start () {
         // Challenge mode overrides the level's arrow count: the first stage uses the configured
         // count, and later stages carry over the arrows left.
-        LevelData levData = GameDataManager.GetGameLevData();
+        GameLevData levData = GameDataManager.GetGameLevData();
         arrowCount = levData.arrowCount;
         curRoundArrowCount = 1;
         if (GameDataManager.gameMode == GameMode.challenge)

@@ -682,7 +682,7 @@ public class CameraManager : MonoBehaviour {
             GameDataManager.gameMode == GameMode.mission ||
             GameDataManager.gameMode == GameMode.drawPrize)
         {
-            if (gameControl.IsLastArrowHitTarget() || gameControl.shootResult == ShootResult.perf)
+            if (gameControl.IsLastArrowHitTarget() || gameControl.shootResult == ShootResult.perfect)
             {
                 CameraFollowPerfectArrow();//精确瞄准
             }
@@ -693,7 +693,7 @@ public class CameraManager : MonoBehaviour {
         }
         else if(GameDataManager.gameMode == GameMode.course)
         {
-            if (gameControl.shootResult == ShootResult.perf)
+            if (gameControl.shootResult == ShootResult.perfect)
             {
                 CameraFollowPerfectArrow();//精确瞄准
             }
@@ -722,7 +722,7 @@ public class CameraManager : MonoBehaviour {
             shootCamera.transform.localRotation = Quaternion.Euler(0, 0, 0);
         }
         gameControl.ChangeShootStatutsDelay();
-        gameControl.gotoNextRound();
+        gameControl.GotoNextRound();
     }
 
     //摄像机瞄准箭的动画播放完毕
@@ -998,7 +998,7 @@ public class CameraManager : MonoBehaviour {
 
     void CameraFollowArrowClassicProc()
     {
-        if (gameControl.shootResult == ShootResult.perf)
+        if (gameControl.shootResult == ShootResult.perfect)
         {
             CameraPerfectFollowArrowClassicProc();
         }

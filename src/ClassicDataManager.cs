@@ -1,0 +1,132 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// Classic solo levels and the state of the match being played: three regular rounds and the
+/// tie-break round 4. Per-round arrays are indexed by gameRound - 1.
+/// </summary>
+public class ClassicDataManager
+{
+    const int roundCount = 4;
+    // Extra distance of a player who has not hit the target in the round, so a miss loses the tie-break.
+    const float missDist = 1000f;
+
+    static List<ClassicSoloData> classicDatas;
+
+    public static int curLevel = 1;
+    public static int gameRound = 1;
+    public static int curPlayerIndex = 0;
+    public static int arrowCount;           // arrow pairs left in the round
+    public static GameResult gameResult = GameResult.draw;
+    public static int[] selfScore = new int[roundCount];
+    public static int[] otherScore = new int[roundCount];
+    public static GameResult[] isWin = new GameResult[roundCount];
+    static float[] selfExtalDist = new float[roundCount];
+    static float[] otherExtalDist = new float[roundCount];
+
+    public static void Init()
+    {
+        classicDatas = JsonUtil.ParseClassicDatas();
+    }
+
+    public static int GetClassicSoloCount()
+    {
+        return classicDatas.Count;
+    }
+
+    public static ClassicSoloData GetClassicData(int index)
+    {
+        return classicDatas[index - 1];
+    }
+
+    public static ClassicSoloData GetCurClassicData()
+    {
+        return GetClassicData(curLevel);
+    }
+
+    public static ClassicRoundData GetCurRoundClassicData()
+    {
+        return GetCurClassicData().roundDatas[gameRound - 1];
+    }
+
+    public static void InitRoundData()
+    {
+        gameRound = 1;
+        curPlayerIndex = 0;
+        gameResult = GameResult.draw;
+        for (int i = 0; i < roundCount; i++)
+        {
+            isWin[i] = GameResult.draw;
+            ClearRound(i);
+        }
+        arrowCount = GetCurRoundClassicData().arrowCount;
+    }
+
+    static void ClearRound(int index)
+    {
+        selfScore[index] = 0;
+        otherScore[index] = 0;
+        selfExtalDist[index] = missDist;
+        otherExtalDist[index] = missDist;
+    }
+
+    /// <summary>
+    /// Moves to the next round; a drawn tie-break is replayed as round 4 again.
+    /// </summary>
+    public static void ResetRoundData()
+    {
+        if (gameRound < roundCount)
+        {
+            gameRound++;
+        }
+        ClearRound(gameRound - 1);
+        arrowCount = GetCurRoundClassicData().arrowCount;
+    }
+
+    public static void RecordScore(bool isSelf, int score)
+    {
+        if (isSelf)
+        {
+            selfScore[gameRound - 1] += score;
+        }
+        else
+        {
+            otherScore[gameRound - 1] += score;
+        }
+    }
+
+    public static void SetExtalDist(bool isSelf, float dist)
+    {
+        if (isSelf)
+        {
+            selfExtalDist[gameRound - 1] = dist;
+        }
+        else
+        {
+            otherExtalDist[gameRound - 1] = dist;
+        }
+    }
+
+    public static int GetScore(bool isSelf)
+    {
+        return isSelf ? selfScore[gameRound - 1] : otherScore[gameRound - 1];
+    }
+
+    public static float GetExtalDist(bool isSelf)
+    {
+        return isSelf ? selfExtalDist[gameRound - 1] : otherExtalDist[gameRound - 1];
+    }
+
+    /// <summary>
+    /// Rounds 1-3 go to the higher score, the tie-break to the arrow nearer the centre. The result
+    /// is kept in isWin for the round.
+    /// </summary>
+    public static GameResult CalRoundResult()
+    {
+        int i = gameRound - 1;
+        float self = gameRound < roundCount ? -selfScore[i] : selfExtalDist[i];
+        float other = gameRound < roundCount ? -otherScore[i] : otherExtalDist[i];
+        GameResult result = self < other ? GameResult.win : self > other ? GameResult.fail : GameResult.draw;
+        isWin[i] = result;
+        return result;
+    }
+}

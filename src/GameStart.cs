@@ -9,8 +9,9 @@ public class GameStart : MonoBehaviour
     void Awake()
     {
         GameDataManager.Init();
-        EquipDataManager.LoadEquipConf();
+        // Cool-downs first: loading the equipment checks the bow trial's time.
         CDManager.InitCD();
+        EquipDataManager.LoadEquipConf();
         ChestDataManager.init();
         DescManager.Init();
         SignInDataManager.LoadSignData();

@@ -33,14 +33,15 @@ public class TopUiManager : MonoBehaviour
         ReflushGold();
     }
 
+    // The shops open over the current screen, which keeps running (e.g. the offer's buy lock).
     public void ClickCoinShop()
     {
-        UIBaseManager.PushAndGotoCvs("cvsCoinShop", true, false);
+        UIBaseManager.PushAndGotoCvs("cvsCoinShop", false, false);
     }
 
     public void ClickDiamondShop()
     {
-        UIBaseManager.PushAndGotoCvs("cvsDiamondShop", true, false);
+        UIBaseManager.PushAndGotoCvs("cvsDiamondShop", false, false);
     }
 
     /// <summary>

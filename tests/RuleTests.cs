@@ -1,0 +1,464 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using UnityHost;
+using Xunit;
+
+// The rules the jobs rest on: scoring, rounds, the AI, saved bits, dates and cool-downs, equipment,
+// descriptions, the rush countdown and the gift targets.
+public class RuleTests : GameTest
+{
+    static T Load<T>(string scene, GameMode mode) where T : GameControl
+    {
+        GameDataManager.gameMode = mode;
+        SceneOperator.GotoScene(scene);
+        Host.Step();
+        return Comp<T>("GameController");
+    }
+
+    static string Ago(double seconds)
+    {
+        return DateTime.Now.AddSeconds(-seconds).ToString();
+    }
+
+    static void Ints(string key, params int[] values)
+    {
+        PlayerPrefsX.SetIntArray(key, values);
+    }
+
+    // Flies an arrow of the shooter into the target's face; the player's own arrow lands where the
+    // control aimed it (arrowHitTargetPositon). Returns what the player's round score gained.
+    static int Shoot(ClassicControl c, GameObject target, int shooterIdx, float offsetX)
+    {
+        int before = ClassicDataManager.GetScore(true);
+        Vector3 centre = target.transform.position;
+        c.arrowHitTargetPositon = centre + new Vector3(offsetX, 0, 0);
+        GameObject arrow = ResourceManager.CreateGameObj("equip/arrow1");
+        arrow.GetComponent<ArrowObj>().shooterIdx = shooterIdx;
+        arrow.transform.position = centre - new Vector3(0, 0, 0.5f);
+        arrow.GetComponent<Rigidbody>().velocity = new Vector3(0, 0, 20);
+        Host.Step(3);
+        return ClassicDataManager.GetScore(true) - before;
+    }
+
+    // The ring the target flashed after a hit (its highlight child).
+    static bool Lit(GameObject target, int ring)
+    {
+        return target.transform.Cast<Transform>().Any(t => t.name == "highlight" + ring);
+    }
+
+    [Fact]
+    public void HitsScoreByRingsWithBullsEyeCountedAsTen()
+    {
+        StartGame();
+        ClassicDataManager.curLevel = 1;
+        ClassicControl c = Load<ClassicControl>("Classic", GameMode.classicsolo);
+        GameObject own = c.senceInitor.GetCurBridle(), other = c.senceInitor.GetOtherBridle();
+        float r = GameConfig.radiusPerRing;
+
+        Assert.Equal(10, Shoot(c, own, 0, 0.4f * r));       // 10.6 >= 10.5: the bull's-eye, counted 10
+        Assert.True(Lit(own, 11));
+        Assert.False(Lit(own, 10));
+        Assert.Equal(10, Shoot(c, own, 0, 0.6f * r));       // 10.4: ring 10
+        Assert.True(Lit(own, 10));
+        Assert.Equal(7, Shoot(c, own, 0, 3.5f * r));        // 7.5: ring 7
+        Assert.Equal(0, Shoot(c, own, 0, 0.46f));           // past ring 1
+        Assert.Equal(0, Shoot(c, other, 0, 0));             // dead centre of the partner's target
+        Assert.DoesNotContain(other.transform.Cast<Transform>(), t => t.name.StartsWith("highlight"));
+        Assert.Equal("27", c.classicUiManager.transform.Find("txtSelfScore").GetComponent<UnityEngine.UI.Text>().text);
+
+        // The plain ring count: 9.5 and above is the bull's-eye (11), below it the floor plus one.
+        BridleManager b = own.GetComponent<BridleManager>();
+        Assert.Equal(11, b.CalScore(0));
+        Assert.Equal(11, b.CalScore(0.49f * r));
+        Assert.Equal(10, b.CalScore(0.51f * r));
+        Assert.Equal(8, b.CalScore(2.45f * r));
+        Assert.Equal(1, b.CalScore(9.9f * r));
+        Assert.Equal(0, b.CalScore(10.2f * r));
+    }
+
+    // Each round: W/L/D by score in rounds 1-3; in the tie-break W = only the player hit (the AI
+    // missed), L = the AI's arrow nearer the centre, D = equal distances (the tie-break is replayed).
+    [Theory]
+    [InlineData("WW", GameResult.win)]
+    [InlineData("LL", GameResult.fail)]
+    [InlineData("DWD", GameResult.win)]
+    [InlineData("WLL", GameResult.fail)]
+    [InlineData("WLDW", GameResult.win)]
+    [InlineData("DDDDL", GameResult.fail)]
+    public void MatchResultAfterTwoOrThreeRoundsOrTieBreak(string rounds, GameResult result)
+    {
+        StartGame();
+        ClassicDataManager.curLevel = 1;
+        ClassicControl c = Load<ClassicControl>("Classic", GameMode.classicsolo);
+        foreach (char r in rounds)
+        {
+            Assert.NotEqual(ShootStatus.finish, c.getShootStatus());
+            if (ClassicDataManager.gameRound < 4)
+            {
+                ClassicDataManager.RecordScore(true, r == 'W' ? 25 : 20);
+                ClassicDataManager.RecordScore(false, r == 'L' ? 25 : 20);
+                GameResult expect = r == 'W' ? GameResult.win : r == 'L' ? GameResult.fail : GameResult.draw;
+                Assert.Equal(expect, ClassicDataManager.CalRoundResult());
+            }
+            else
+            {
+                ClassicDataManager.SetExtalDist(true, r == 'W' ? 40 : 25);
+                if (r != 'W')
+                {
+                    ClassicDataManager.SetExtalDist(false, r == 'L' ? 20 : 25);
+                }
+            }
+            ClassicDataManager.arrowCount = 1;
+            c.NextArrowPrapre();
+            c.NextRoundPrapre();
+        }
+        Assert.Equal(ShootStatus.finish, c.getShootStatus());
+        Assert.Equal(result, ClassicDataManager.gameResult);
+        Assert.Equal(Math.Min(rounds.Length, 4), ClassicDataManager.gameRound);
+    }
+
+    static float Mean(Func<float> shot)
+    {
+        return Enumerable.Range(0, 300).Select(i => shot()).Average();
+    }
+
+    [Fact]
+    public void AiRingsRiseWithItsLevelAndFollowThePlayersForm()
+    {
+        StartGame();
+        ClassicDentargMatch ai = ClassicDentargMatch.GetInstance();
+        for (int i = 0; i < 7; i++)
+        {
+            ai.BalanceEvaluate(true);                       // won matches: the next AI is stronger (capped)
+        }
+        Assert.False(ai.isSameOppent);
+        ClassicDataManager.curLevel = 0;
+        Assert.Equal(3, ai.GetAiLev());
+        float weak = Mean(ai.CalAiOneShootResult);
+        ClassicDataManager.curLevel = 5;
+        Assert.Equal(10, ai.GetAiLev());
+        float strong = Mean(ai.CalAiOneShootResult);
+        Assert.InRange(weak, 7.1f, 7.6f);
+        Assert.InRange(strong, 10f, 10.6f);
+
+        // The tie-break arrow scatters half as much.
+        ClassicDataManager.curLevel = 1;
+        float[] one = Enumerable.Range(0, 300).Select(i => ai.CalAiOneShootResult()).ToArray();
+        float[] decisive = Enumerable.Range(0, 300).Select(i => ai.CalAiDecvShootResult()).ToArray();
+        Assert.True(decisive.Max() - decisive.Min() <= 1.5f);
+        Assert.True(one.Max() - one.Min() > 2.5f);
+        Assert.InRange(decisive.Average(), one.Average() - 0.3f, one.Average() + 0.3f);
+
+        // A missed pair of arrows (form 0) pulls the AI halfway down.
+        float before = Mean(ai.CalAiOneShootResult);
+        ai.AddArrowCount();
+        ai.AddArrowCount();
+        Assert.InRange(Mean(ai.CalAiOneShootResult), before / 2 - 0.3f, before / 2 + 0.3f);
+
+        // Behaviour after the match: by level, or provoking ahead when the player shot well.
+        ClassicDataManager.curLevel = 0;
+        ai.BalanceEvaluate(true);
+        Assert.Equal(AiBehavior.loseGiveUp, ai.GetAiBehavior());
+        ClassicDataManager.curLevel = 5;
+        ai.BalanceEvaluate(true);
+        Assert.Equal(AiBehavior.winWithProvocation, ai.GetAiBehavior());
+        ClassicDataManager.curLevel = 2;
+        ai.BalanceEvaluate(true);
+        Assert.Equal(AiBehavior.normal, ai.GetAiBehavior());
+        ai.AddArrowCount();
+        ai.AddArrowCount();
+        ai.RecordEvaluate(9.5f, 0, 0, 0);
+        ai.BalanceEvaluate(false);
+        Assert.Equal(AiBehavior.winWithProvocationAhead, ai.GetAiBehavior());
+        Assert.True(ai.isSameOppent);
+    }
+
+    [Fact]
+    public void BitmapBitsCrossWordsAndMergeWhenLoaded()
+    {
+        BitMapManager.LoadLoacalBitmap(40, out int[] bits, "testBits");
+        Assert.Equal(2, bits.Length);
+        BitMapManager.SetBitmap(bits, 31, true, "testBits");
+        BitMapManager.SetBitmap(bits, 32, true, "testBits");
+        BitMapManager.SetBitmap(bits, 37, true, "testBits");
+        Assert.Equal(new[] { int.MinValue, 0b100001 }, bits);
+        Assert.True(BitMapManager.GetBitmap(bits, 31));
+        Assert.False(BitMapManager.GetBitmap(bits, 30));
+        Assert.False(BitMapManager.GetBitmap(bits, 36));
+        BitMapManager.SetBitmap(bits, 32, false, "testBits");
+        Assert.Equal(2, BitMapManager.GetCompleteCount(bits));
+
+        Host.Reset();
+        BitMapManager.LoadLoacalBitmap(40, out int[] loaded, "testBits");
+        Assert.Equal(new[] { int.MinValue, 32 }, loaded);
+
+        // A shorter saved map (fewer ids before) is merged into the longer one and saved so.
+        Ints("testBits", 5);
+        BitMapManager.LoadLoacalBitmap(64, out loaded, "testBits");
+        Assert.Equal(new[] { 5, 0, 0 }, loaded);
+        Assert.Equal(new[] { 5, 0, 0 }, PlayerPrefsX.GetIntArray("testBits"));
+    }
+
+    [Fact]
+    public void AdGoldCoolDownSurvivesARestartAndExpires()
+    {
+        StartGame();
+        CDManager.SetAdvGoldCD();
+        Restart();
+        Assert.True(CDManager.IsAdvGoldInCD());
+        Assert.InRange(CDManager.CalSurplusTimeForAdvTime(), 590f, 600f);
+
+        PlayerPrefs.SetString("AdvGoldCD", Ago(595));
+        Restart();
+        Assert.True(CDManager.CheckCDForAdvGold());
+        Host.Run(6);
+        Assert.False(CDManager.CheckCDForAdvGold());
+
+        PlayerPrefs.SetString("AdvGoldCD", Ago(700));
+        Restart();
+        Assert.False(CDManager.IsAdvGoldInCD());
+    }
+
+    [Fact]
+    public void StaminaRestoresForTheTimeAwayUpToTheCap()
+    {
+        StartGame();
+        for (int i = 0; i < 3; i++)
+        {
+            Assert.True(CDManager.CastOneStrenth());
+        }
+        Assert.Equal(2, GameDataManager.strenth);
+
+        // 100 s were saved before; 1300 s away: 500 s finish one point, 600 more a second, 200 left.
+        PlayerPrefs.SetString("StrenthRstStrtTm", Ago(1300));
+        PlayerPrefs.SetFloat("StrenthRstLastTm", 100);
+        Restart();
+        Assert.Equal(4, GameDataManager.strenth);
+        Assert.InRange(PlayerPrefs.GetFloat("StrenthRstLastTm", -1), 199f, 202f);
+
+        // Too short for a point: the time away is kept.
+        PlayerPrefs.SetString("StrenthRstStrtTm", Ago(300));
+        PlayerPrefs.SetFloat("StrenthRstLastTm", 100);
+        Restart();
+        Assert.Equal(4, GameDataManager.strenth);
+        Assert.InRange(PlayerPrefs.GetFloat("StrenthRstLastTm", -1), 299f, 302f);
+
+        PlayerPrefs.SetString("StrenthRstStrtTm", Ago(86400));
+        Restart();
+        Assert.Equal(GameConfig.maxStrenthRestroeThreshold, GameDataManager.strenth);
+        Assert.Equal(0f, PlayerPrefs.GetFloat("StrenthRstLastTm", -1));
+        Assert.False(CDManager.CheckRestoreStrength());
+    }
+
+    [Fact]
+    public void FreePrizeDrawsHaveACoolDownAndADailyCount()
+    {
+        PlayerPrefs.SetString("lastPrizeRefreshDay", Ago(0));
+        PlayerPrefs.SetString("lastPrizeFreeTime", Ago(1000));
+        PlayerPrefs.SetInt("playPrizeCount", 1);
+        StartGame();
+        Assert.False(CDManager.CanPrizeFree());
+        Assert.Equal(2, CDManager.GetFreeCount());
+
+        PlayerPrefs.SetString("lastPrizeFreeTime", Ago(2000));
+        Restart();
+        Assert.True(CDManager.CanPrizeFree());
+        CDManager.SetPrizeCD();
+        CDManager.SetPrizeCD();
+        Assert.Equal(0, CDManager.GetFreeCount());
+        PlayerPrefs.SetString("lastPrizeFreeTime", Ago(2000));
+        Restart();
+        Assert.False(CDManager.CanPrizeFree());                     // all three used today
+
+        PlayerPrefs.SetString("lastPrizeRefreshDay", Ago(86400));
+        Restart();
+        Assert.Equal(3, CDManager.GetFreeCount());
+        Assert.True(CDManager.CanPrizeFree());
+    }
+
+    [Fact]
+    public void ShopListsTheRecommendationFirstAndANewDayRefreshesIt()
+    {
+        Ints("OwnedEquipIds", 1, 6, 11, 14, 2);
+        Ints("recommendedEquips", 4, -1, -1, -1);
+        Ints("recommendedStatus", 1, 1, 1, 1);
+        PlayerPrefs.SetString("recommendedDate", Ago(0));
+        StartGame();
+        Assert.Equal(4, EquipDataManager.GetRecommendEquip(EquipType.bow).id);
+        Assert.Equal(new[] { 4, 1, 2, 3, 5 }, EquipDataManager.GetEquipGrpShow(EquipType.bow));
+        Assert.Null(EquipDataManager.GetRecommendEquip(EquipType.arrow));
+
+        PlayerPrefs.SetString("recommendedDate", Ago(86400));
+        Ints("recommendedStatus", 3, 3, 3, 3);
+        Restart();
+        int bow = EquipDataManager.GetRecommendEquip(EquipType.bow).id;
+        Assert.Contains(bow, new[] { 3, 4 });                        // diamond price over 200, above the best owned
+        Assert.Contains(EquipDataManager.GetRecommendEquip(EquipType.arrow).id, new[] { 8, 9, 10 });
+        Assert.Null(EquipDataManager.GetRecommendEquip(EquipType.sight));
+        Assert.Equal(EquipRecomStatus.noUse, EquipDataManager.GetRecommandStatus(EquipType.bow));
+        Assert.Equal(bow, EquipDataManager.GetEquipGrpShow(EquipType.bow)[0]);
+        Assert.False(CDManager.IsDayRefresh(PlayerPrefs.GetString("recommendedDate", "")));
+    }
+
+    [Fact]
+    public void SpecialUpgradeStopsAtTheTableSizeAndIsSaved()
+    {
+        StartGame();
+        EquipData bow5 = EquipDataManager.GetEquipData(5);
+        Assert.Equal(1, bow5.isSpec);
+        EquipDataManager.AddSpecEquipProp(5, 0, 3);
+        Assert.Equal(4, bow5.levelDataList[0].level);
+        Assert.False(EquipDataManager.IsSpecLevupMax(5, 0, 1));
+        EquipDataManager.AddSpecEquipProp(5, 0, 5);
+        Assert.Equal(6, bow5.levelDataList[0].level);             // strength has 6 levels
+        Assert.True(EquipDataManager.IsSpecLevupMax(5, 0, 1));
+        Assert.Equal(1, bow5.levelDataList[1].level);
+
+        Restart();
+        bow5 = EquipDataManager.GetEquipData(5);
+        Assert.Equal(6, bow5.levelDataList[0].level);
+        Assert.Equal(3f, EquipDataManager.GetEquipPropData(bow5, PropType.strength));
+        Assert.Equal(1, bow5.levelDataList[1].level);
+    }
+
+    [Fact]
+    public void UnlocksByProgressGrantOrListTheEquipment()
+    {
+        StartGame();
+        GameDataManager.SetStaticData(GameStasticsType.classicWin, 9);
+        EquipDataManager.CheckHasUnlockedEquip(EquipUnlockCond.winClassic);
+        Assert.False(EquipDataManager.IsOwnedEquip(9));
+        Assert.Equal(0, EquipDataManager.GetNewUnlockEquipsCount());
+        GameDataManager.SetStaticData(GameStasticsType.classicWin, 10);
+        EquipDataManager.CheckHasUnlockedEquip(EquipUnlockCond.winClassic);
+        Assert.True(EquipDataManager.IsOwnedEquip(9));               // arrow 9: 10 classic wins, granted and worn
+        Assert.Equal(9, EquipDataManager.GetCurEquipId(EquipType.arrow));
+        Assert.True(EquipDataManager.IsInNewUnlockEquips(9));
+
+        GameDataManager.ChangeExp(2000);                             // level 5 unlocks bow 3: listed only
+        Assert.Equal(5, GameDataManager.lev);
+        Assert.True(EquipDataManager.IsInNewUnlockEquips(3));
+        Assert.False(EquipDataManager.IsOwnedEquip(3));
+        Assert.Equal(3, EquipDataManager.GetLevUnlockEquipId());
+
+        GameDataManager.PassLevel();
+        GameDataManager.PassLevel();
+        Assert.False(EquipDataManager.IsOwnedEquip(13));
+        GameDataManager.PassLevel();                                 // sight 13: 3 missions passed
+        Assert.True(EquipDataManager.IsOwnedEquip(13));
+
+        Restart();
+        Assert.Equal(3, EquipDataManager.GetNewUnlockEquipsCount());
+        Assert.True(EquipDataManager.IsOwnedEquip(9));
+    }
+
+    [Fact]
+    public void BowOfferShowsAndChargesSixtyPercentInDiamonds()
+    {
+        Ints("recommendedEquips", 3, -1, -1, -1);
+        Ints("recommendedStatus", (int)EquipRecomStatus.expired, 1, 1, 1);
+        PlayerPrefs.SetString("recommendedDate", Ago(0));
+        UIBaseManager.returnCvsName = string.Empty;
+        StartGame();
+        Comp<BottomManager>("UIRoot/cvsMain/bottom").ClickBtnEquipShop();
+        BuyEquipPush push = Comp<BuyEquipPush>("UIRoot/cvsEquipShop/palPushBuyEquip");
+        Assert.True(push.CheckPush());
+        Assert.Equal("180", TextOf("UIRoot/cvsEquipShop/palPushBuyEquip/btnBuy/txtPrice"));
+        Assert.Equal("300", TextOf("UIRoot/cvsEquipShop/palPushBuyEquip/btnBuy/txOritPrice"));
+        Assert.Equal(EquipRecomStatus.invalid, EquipDataManager.GetRecommandStatus(EquipType.bow));
+
+        push.ClickBtnBuy();                                          // 20 diamonds: the diamond shop opens
+        Assert.Equal(20, GameDataManager.diamond);
+        Assert.False(EquipDataManager.IsOwnedEquip(3));
+        Assert.True(Host.Find("UIRoot/cvsDiamondShop").activeSelf);
+
+        GameDataManager.ChangeDiamond(180);
+        UIBaseManager.BackAndHideCvs(false);                         // back from the diamond shop
+        Host.Run(2.1f);
+        push.ClickBtnBuy();
+        Assert.Equal(20, GameDataManager.diamond);
+        Assert.True(EquipDataManager.IsOwnedEquip(3));
+        Assert.Equal(3, EquipDataManager.GetCurEquipId(EquipType.bow));
+        Assert.Equal(1000, GameDataManager.gold);
+    }
+
+    [Fact]
+    public void DescriptionFormatErrorsGiveEmptyAndLog()
+    {
+        StartGame();
+        Assert.Equal("Play 3Win  challenges5", DescManager.ParseDescString("1+pd+2+20+cd", 3, 5));
+        Assert.NotEqual("", DescManager.ParseDescString("44"));
+        foreach (string bad in new[] { "0", "45", "1+x", "1++2" })
+        {
+            Assert.Equal("", DescManager.ParseDescString(bad));
+            Assert.Contains(log, l => l.Contains("failed, format:" + bad));
+        }
+    }
+
+    static int Rgb(Color c)
+    {
+        return (int)Math.Round(c.r * 255) << 16 | (int)Math.Round(c.g * 255) << 8 | (int)Math.Round(c.b * 255);
+    }
+
+    // Sets the elapsed rush time and lets the 0.2 s refresh run: the seconds shown and their colour.
+    static string Countdown(float elapsed)
+    {
+        RushDataManager.rushLastTime = elapsed;
+        Host.Step(7);
+        UnityEngine.UI.Text t = Comp<UnityEngine.UI.Text>("cvsGame/imgTime/txtCutdown");
+        return t.text + " " + Rgb(t.color).ToString("X6");
+    }
+
+    [Fact]
+    public void RushCountdownColourBandsFlashAndSoundOnce()
+    {
+        StartGame();
+        RushDataManager.curLevel = 1;
+        Load<RushControl>("Rush", GameMode.rush);
+        RushUiManager ui = Comp<RushUiManager>("cvsGame");
+        Host.Run(1.1f);
+        Assert.Equal("23 25E0ED", Countdown(21.05f));               // cyan from half of 45 s
+        Assert.Equal("22 E9CC00", Countdown(22.05f));               // amber
+        Assert.Equal("8 E9CC00", Countdown(36.05f));
+        Assert.False(ui.imgTimeOutFade.gameObject.activeSelf);
+        Assert.Equal("7 EB2F0A", Countdown(37.05f));                // red, the flash starts
+        Assert.True(ui.imgTimeOutFade.gameObject.activeSelf);
+        ui.imgTimeOutFade.gameObject.SetActive(false);
+        Assert.DoesNotContain("[audio] cutdown", log);
+        Assert.Equal("1 EB2F0A", Countdown(43.05f));
+        Host.Step(20);
+        Assert.False(ui.imgTimeOutFade.gameObject.activeSelf);      // flashed once only
+        Assert.Single(log, "[audio] cutdown");
+    }
+
+    [Fact]
+    public void GiftIndicationWalksColoursHitsFreeSlotsAndResupplyRefills()
+    {
+        StartGame();
+        GameDataManager.curLevel = 1;
+        SpecicalTargetsData.GetSpecialData(TargetType.gift, 1).indicate = IndicateType.regular;
+        MissionController c = Load<MissionController>("Mission", GameMode.mission);
+        Host.Step();
+        GiftTargetGroup group = (GiftTargetGroup)c.bridleManager;
+        GiftTargets[] gifts = group.GetComponentsInChildren<GiftTargets>();
+        Assert.Equal(12, gifts.Length);                              // 2 rows of colours 1,2,3,1,2,3
+        Assert.Equal(6, group.GetGiftCountOnTheTable());
+
+        group.curIndicateType = 1;
+        Assert.Equal(GiftTargetType.green, group.ChangeGift());
+        Collider arrow = ResourceManager.CreateGameObj("equip/arrow1").GetComponent<Collider>();
+        foreach (GiftTargets g in gifts.Where(g => g.transform.parent.parent.name == "giftOffset2" || g.transform.parent.parent.name == "giftOffset5"))
+        {
+            g.OnTriggerEnter(arrow);                                 // every green gift hit
+        }
+        Assert.Equal(4, group.GetGiftCountOnTheTable());             // slots 2 and 5 freed
+        group.curIndicateType = 1;
+        Assert.Equal(GiftTargetType.blue, group.ChangeGift());       // green skipped: none left
+        Assert.Equal(GiftTargetType.red, group.ChangeGift());        // wraps to red
+
+        Host.Run(6);                                                 // resupply after 5 s
+        Assert.Equal(5, group.GetGiftCountOnTheTable());
+        Assert.Equal(9, group.GetComponentsInChildren<GiftTargets>().Length);
+    }
+}

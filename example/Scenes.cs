@@ -22,7 +22,10 @@ public static class Scenes
             ui.excetingUi = Add<ExcetingUi>("excetingUi", ui.transform);
             Hide(ui.imgReady, ui.imgTimeOutFade, ui.palFinishProm, ui.palGameResult);
         });
-        Host.RegisterScene("Mission", () => Game<MissionController>(typeof(GameUiBaseManager)));
+        Host.RegisterScene("Mission", () => {
+            Game<MissionController>(typeof(GameUiBaseManager));
+            Movers();
+        });
     }
 
     static T Add<T>(string name, Transform parent = null) where T : Component
@@ -100,6 +103,7 @@ public static class Scenes
         select.gameMode = mode;
         select.sliderControl = select.imgContent.AddComponent<SliderControl>();
         select.topUiManager = Add<TopUiManager>("top", cvs);
+        Add<CircularRolling>("rolling", cvs).classicSleceUI = select;
     }
 
     // Game scenes: "SenceInit", "GameController" (the mode's control), "CameraController", "cvsGame".
@@ -119,5 +123,21 @@ public static class Scenes
             ((GameUiBaseManager)cvsGame.gameObject.AddComponent(ui)).virualJoy = Add<VirtualJoystick>("virualJoy", cvsGame);
         }
         return control;
+    }
+
+    // Scenery that moves on its own: a circling object and one that follows a three-point spline.
+    static void Movers()
+    {
+        CircleMovement circle = Add<CircleMovement>("circleMover");
+        circle.r = 2;
+        circle.dotCircle = new Vector3(0, 3, 30);
+        Spline spline = Add<Spline>("spline");
+        for (int i = 0; i < 3; i++)
+        {
+            Host.CreatePlaceholder("point" + i, spline.transform).transform.position = new Vector3(4 * i - 4, 2 + i % 2, 30);
+        }
+        AcherySpineAnimator spineMover = Add<AcherySpineAnimator>("spineMover");
+        spineMover.spline = spline;
+        spineMover.speed = 0.2f;
     }
 }

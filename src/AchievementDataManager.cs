@@ -74,11 +74,8 @@ public class AchievementDataManager
     /// <summary>The awards are added by the caller; this only moves the type on a level.</summary>
     public static void ReceiveProc(AchievementType type)
     {
-        if (GetAchieveStatus(type) == AchieveStatus.completed)
-        {
-            PlayerPrefs.SetInt("achieveLev_" + type, GetLevIndex(type) + 1);
-            PlayerPrefs.Save();
-        }
+        PlayerPrefs.SetInt("achieveLev_" + type, GetLevIndex(type) + 1);
+        PlayerPrefs.Save();
     }
 
     public static int GetCanReceiveCount()

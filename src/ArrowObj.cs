@@ -1,7 +1,7 @@
 using System.Collections;
 using UnityEngine;
 
-// 箭: whose arrow it is; points along its flight, may spin (perfect shot), shakes when it sticks.
+// Whose arrow it is; points along its flight, may spin (perfect shot), shakes when it sticks.
 public class ArrowObj : MonoBehaviour
 {
     public int shooterIdx = 0;

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-// 瓶子: an arrow through it scores and frees its slot in the group.
+// An arrow through it scores and frees its slot in the group.
 public class BottleTarget : MonoBehaviour
 {
     private GameControl gameControl;
@@ -19,14 +19,6 @@ public class BottleTarget : MonoBehaviour
     void OnTriggerEnter(Collider collider)
     {
         if (collider.gameObject.tag == "Arrow")
-        {
-            HitProc();
-        }
-    }
-
-    void OnCollisionEnter(Collision collision)
-    {
-        if (collision.gameObject.tag == "Arrow")
         {
             HitProc();
         }

@@ -92,34 +92,9 @@ public class ClassicSleceUI : MonoBehaviour
         }
     }
 
-    public void ClickRuleBtn()
-    {
-        SetRuleShow(true);
-    }
-
     protected void ClickBackBtn()
     {
-        if (isRulling)
-        {
-            SetRuleShow(false);
-        }
-        else
-        {
-            UIBaseManager.BackAndHideCvs(true);
-        }
-    }
-
-    /// <summary>
-    /// The current card's rule panel; particles draw over panels, so they hide while it shows.
-    /// </summary>
-    void SetRuleShow(bool isShow)
-    {
-        isRulling = isShow;
-        imgContent.transform.GetChild(sliderControl.index - 1).Find("palRule").gameObject.SetActive(isShow);
-        foreach (GameObject particle in particleList)
-        {
-            particle.SetActive(!isShow);
-        }
+        UIBaseManager.BackAndHideCvs(true);
     }
 
     protected virtual void LoadItems()
@@ -128,7 +103,6 @@ public class ClassicSleceUI : MonoBehaviour
         {
             Destroy(imgContent.transform.GetChild(i).gameObject);
         }
-        particleList.Clear();
         for (int i = 1; i <= ClassicDataManager.GetClassicSoloCount(); i++)
         {
             LoadItem(i);
@@ -155,18 +129,12 @@ public class ClassicSleceUI : MonoBehaviour
         GameObject particle = ResourceManager.CreateGameObjFullPath(ResourceManager.pathParticlePref + "classic/tx_dzcj_guangxiao" + index);
         particle.transform.SetParent(palMap, false);
         particle.transform.localPosition = data.partiOffset;
-        particleList.Add(particle);
     }
 
     public virtual void ClickItemBtn()
     {
         if (isClickingShow)
         {
-            return;
-        }
-        if (isRulling)
-        {
-            ClickBackBtn();
             return;
         }
         int curIndex = sliderControl.index;
@@ -200,7 +168,7 @@ public class ClassicSleceUI : MonoBehaviour
     protected virtual IEnumerator ScroolToItemDelay(float delay)
     {
         yield return new WaitForSeconds(delay);
-        sliderControl.ScrollToItem(Mathf.Max(ClassicDataManager.curLevel, 1), true);
+        sliderControl.ScrollToItem(ClassicDataManager.curLevel, true);
     }
 
     /// <summary>

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-// 经典模式状态机: runs ClassicControl's per-status step; the opening turn shows the player.
+// Runs ClassicControl's per-status step; the opening turn shows the player.
 public class ClassicStateMachine : MonoBehaviour
 {
     private ClassicControl classicControl;
@@ -8,7 +8,6 @@ public class ClassicStateMachine : MonoBehaviour
     void Awake()
     {
         classicControl = GetComponent<ClassicControl>();
-        classicControl.classicStateMachine = this;
     }
 
     public void StateUpdate()

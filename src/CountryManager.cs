@@ -1,13 +1,6 @@
-using UnityEngine;
-
-// The player's country (flag index), saved.
+// The player's country (flag index).
 public class CountryManager
 {
     public const int countryCount = 10;
-
-    public static int selectIndex
-    {
-        get { return PlayerPrefs.GetInt("countryIndex", 0); }
-        set { PlayerPrefs.SetInt("countryIndex", value); PlayerPrefs.Save(); }
-    }
+    public static int selectIndex;
 }

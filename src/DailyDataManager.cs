@@ -52,7 +52,7 @@ public class DailyDataManager
         {
             candidates.Add(i);
         }
-        while (todayTasks.Count < dailyCount && candidates.Count > 0)
+        while (todayTasks.Count < dailyCount)
         {
             int pick = candidates[Random.Range(0, candidates.Count)];
             candidates.RemoveAll(i => taskList[i].taskType == taskList[pick].taskType);
@@ -95,8 +95,7 @@ public class DailyDataManager
 
     public static int GetCompPercetCount(TaskType type)
     {
-        int index = IndexOf(type);
-        return index < 0 ? 0 : progress[index];
+        return progress[IndexOf(type)];
     }
 
     /// <summary>Counts toward today's task of this type, up to its goal.</summary>
@@ -113,11 +112,11 @@ public class DailyDataManager
     public static AchieveStatus GetDailyStatus(TaskType type)
     {
         int index = IndexOf(type);
-        if (index >= 0 && received[index] == 1)
+        if (received[index] == 1)
         {
             return AchieveStatus.received;
         }
-        return index >= 0 && progress[index] >= GetDailyData(index).passdata ? AchieveStatus.completed : AchieveStatus.notComplete;
+        return progress[index] >= GetDailyData(index).passdata ? AchieveStatus.completed : AchieveStatus.notComplete;
     }
 
     public static int GetCanReceiveCount()

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-// 环境管理: the wind, drawn for each turn between the current round's (or level's) limits.
+// The wind, drawn for each turn between the current round's (or level's) limits.
 public class EnvironmentManager : MonoBehaviour
 {
     public float windForce = 0;

@@ -39,7 +39,6 @@ public class EquipPropLevel
 
 public class PropTypeData
 {
-    public int id;
     public string name;
     public List<PropLevelData> levelDataList;
 }

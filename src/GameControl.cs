@@ -1,7 +1,7 @@
 using System.Collections;
 using UnityEngine;
 
-// 游戏控制基类: shared shot state and helpers, and the single-shooter flow (mission, rush)
+// Shared shot state and helpers, and the single-shooter flow (mission, rush)
 // that ClassicControl replaces with its two-player flow.
 public class GameControl : MonoBehaviour
 {
@@ -41,7 +41,7 @@ public class GameControl : MonoBehaviour
     protected float outBridleZ;
     protected ShootStatus status;
 
-    protected float arrowImplus = 10;       // 箭的初速度
+    protected float arrowImplus = 10;
     protected int arrowCount = -1;          // arrows left; -1 = unlimited
     protected int totalScore = 0;
     private float timeToMenu;
@@ -84,7 +84,6 @@ public class GameControl : MonoBehaviour
         status = shootStatus;
     }
 
-    #region 初始化
     protected virtual void init()
     {
         ReadConfData();
@@ -142,12 +141,12 @@ public class GameControl : MonoBehaviour
         return bridleManager.distBridle;
     }
 
-    // 根据弓的力量计算箭的初速度: 10 m takes arrowFlyTime, longer distances take proportionally
+    // Arrow speed from the bow's strength: 10 m takes arrowFlyTime, longer distances take proportionally
     // longer, strength shortens it, never under 0.2 s.
     protected void CalArrowImplus(float distBridle)
     {
         EquipData bowData = EquipDataManager.GetCurEquipData(EquipType.bow);
-        float strengthAddBuf = Mathf.Max(0, EquipDataManager.GetEquipPropData(bowData, PropType.strength, 0));
+        float strengthAddBuf = EquipDataManager.GetEquipPropData(bowData, PropType.strength);
         float toTargetTime = GameConfig.arrowFlyTime * (1 + (distBridle - 10f) / 10f) / (1 + strengthAddBuf);
         arrowImplus = distBridle / Mathf.Max(toTargetTime, 0.2f);
     }
@@ -157,9 +156,7 @@ public class GameControl : MonoBehaviour
         ResetCurBridle();
         status = ShootStatus.nextDrawPrepare;
     }
-    #endregion
 
-    #region 单人射箭流程
     protected virtual void UpdateProc()
     {
         switch (status)
@@ -482,9 +479,8 @@ public class GameControl : MonoBehaviour
             SceneOperator.GotoScene("Menu");
         }
     }
-    #endregion
 
-    #region 两人模式 (ClassicControl): the single-shooter flow never reaches these
+    // Two-player steps (ClassicControl): the single-shooter flow never reaches these.
     public virtual void GotoPlayerTurn()
     {
     }
@@ -504,9 +500,7 @@ public class GameControl : MonoBehaviour
     public virtual void SetPlayerHitWrongTarget()
     {
     }
-    #endregion
 
-    #region 辅助
     public virtual GameUiBaseManager GetGameUi()
     {
         return gameUi;
@@ -640,5 +634,4 @@ public class GameControl : MonoBehaviour
         effect.SetActive(true);
         Destroy(effect, 1.5f);
     }
-    #endregion
 }

@@ -130,10 +130,6 @@ public class GameDataManager
         EquipDataManager.CheckHasUnlockedEquip(EquipUnlockCond.passChallenge);
     }
 
-    /// <summary>
-    /// awtype and award are parallel lists. Props other than the currencies are counted under
-    /// "prop_" + type.
-    /// </summary>
     public static void ReceiveAwards(List<AwardType> awtype, List<int> award)
     {
         for (int i = 0; i < awtype.Count; i++)
@@ -144,7 +140,6 @@ public class GameDataManager
                 case AwardType.diamond: ChangeDiamond(award[i]); break;
                 case AwardType.strength: ChangeStrenth(award[i]); break;
                 case AwardType.ticket: ChangeTicket(award[i]); break;
-                default: Change("prop_" + awtype[i], award[i]); break;
             }
         }
     }

@@ -1,4 +1,4 @@
-// 抽奖关: counts the prizes hit out of those on the table.
+// Draw-prize level: counts the prizes hit out of those on the table.
 public class GameDrawPrize
 {
     public int prizeCount = 0;

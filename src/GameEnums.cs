@@ -1,5 +1,3 @@
-// Enums shared by the game's scripts.
-
 public enum GameMode { mission, classicsolo, rush, challenge, drawPrize, course, recruit, score, singlesolo }
 
 public enum ShootStatus
@@ -24,8 +22,7 @@ public enum EquipCharacteristic { none, addArrow, addPoint, addTime, removePower
 
 public enum EquipRecomStatus { invalid = 0, noUse = 1, inUse = 2, expired = 3 }
 
-// gold..ticket are currencies; the rest are consumable props.
-public enum AwardType { gold = 1, diamond = 2, strength = 3, ticket = 4, bullseye = 5, nowind = 6, zoomin = 7 }
+public enum AwardType { gold = 1, diamond = 2, strength = 3, ticket = 4 }
 
 public enum AchievementType { playClassic, winClassic, winTotalGold, hitEye, winSteak, winRush }
 

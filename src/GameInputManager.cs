@@ -11,7 +11,7 @@ namespace GameInput
         public static float GetAxis(string name)
         {
             VirtualJoystick joystick = VirtualJoystick.current;
-            float axis = joystick != null && joystick.isHeld ? joystick.GetAxis(name) : 0f;
+            float axis = joystick.isHeld ? joystick.GetAxis(name) : 0f;
             return axis != 0f ? axis : Input.GetAxis(name);
         }
     }

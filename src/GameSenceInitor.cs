@@ -1,6 +1,6 @@
 using UnityEngine;
 
-// 场景初始化: creates the shooters under the game controller and the targets in front of them.
+// Creates the shooters under the game controller and the targets in front of them.
 public class GameSenceInitor : MonoBehaviour
 {
     public GameObject gameController;

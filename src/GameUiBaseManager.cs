@@ -181,9 +181,6 @@ public class GameUiBaseManager : MonoBehaviour
         return transform.Find(path).GetComponent<Text>();
     }
 
-    /// <summary>
-    /// Shows the named text with msg for the given seconds.
-    /// </summary>
     protected Text ShowPrompt(string path, string msg, float time)
     {
         Text txt = GetText(path);

@@ -7,7 +7,7 @@ using UnityEngine;
 
 /// <summary>
 /// Reads the config files under Resources/config. Objects map onto the public fields of the
-/// target class by name; enums may be given as ints or names, vectors as [x,y,z].
+/// target class by name; enums are given by name, vectors as [x,y,z].
 /// </summary>
 public class JsonUtil
 {
@@ -36,7 +36,6 @@ public class JsonUtil
     static float ToFloat(JsonData d)
     {
         if (d.IsInt) return (int)d;
-        if (d.IsLong) return (long)d;
         return (float)(double)d;
     }
 
@@ -44,9 +43,9 @@ public class JsonUtil
     {
         if (t == typeof(int)) return (int)ToFloat(d);
         if (t == typeof(float)) return ToFloat(d);
-        if (t == typeof(bool)) return d.IsBoolean ? (bool)d : ToFloat(d) != 0;
+        if (t == typeof(bool)) return (bool)d;
         if (t == typeof(string)) return (string)d;
-        if (t.IsEnum) return d.IsString ? Enum.Parse(t, (string)d) : Enum.ToObject(t, (int)ToFloat(d));
+        if (t.IsEnum) return Enum.Parse(t, (string)d);
         if (t == typeof(Vector3)) return new Vector3(ToFloat(d[0]), ToFloat(d[1]), ToFloat(d[2]));
         if (typeof(IList).IsAssignableFrom(t))
         {

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-// 关卡模式: one shooter, the level's arrows; gift and bottle levels change their targets each arrow.
+// Mission levels: one shooter, the level's arrows; gift and bottle levels change their targets each arrow.
 public class MissionController : GameControl
 {
     public bool isCutDown = false;              // set by the camera once the level's time runs

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-// 极速模式: a 45 s match against a rival whose score grows from the rush AI.
+// Rush: a 45 s match against a rival whose score grows from the rush AI.
 public class RushControl : GameControl
 {
     public bool isCutDown = false;              // the countdown runs

@@ -4,7 +4,6 @@ using UnityEngine;
 // A rush (timed) level.
 public class RushData
 {
-    public int id;
     public int fee;
     public int reward;
     public string mapPath;

@@ -22,7 +22,7 @@ public class RushDentargMatch
 
     public int GetAiLev()
     {
-        return Mathf.Clamp(RushDataManager.curLevel * 2, 1, 10);
+        return RushDataManager.curLevel * 2;
     }
 
     /// <summary>A new opponent unless the last match was lost.</summary>
@@ -40,6 +40,6 @@ public class RushDentargMatch
     public int CalAiOneShootResult()
     {
         float rings = 6f + GetAiLev() * 0.35f + Random.Range(-2f, 2f);
-        return Mathf.Clamp(Mathf.FloorToInt(rings), 0, 10);
+        return Mathf.FloorToInt(rings);
     }
 }

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-// 靶子运动: moves its parent (the target) around where it started: side to side, up and down, or
+// Moves its parent (the target) around where it started: side to side, up and down, or
 // on a circle, one cycle per moveCycle seconds.
 public class TargetMovement : MonoBehaviour
 {

@@ -73,7 +73,7 @@ public class UIBaseManager
     }
 
     /// <summary>
-    /// Escape: closes the top border if one is up, otherwise goes back a canvas (none on the main menu).
+    /// Escape: closes the top border if one is up, otherwise goes back a canvas.
     /// </summary>
     public static void EspaseProc()
     {
@@ -81,7 +81,7 @@ public class UIBaseManager
         {
             PopBorder();
         }
-        else if (cvsStack.Count > 0)
+        else
         {
             BackAndHideCvs(false);
         }

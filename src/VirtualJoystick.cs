@@ -20,10 +20,7 @@ public class VirtualJoystick : MonoBehaviour
     void OnDisable()
     {
         isHeld = false;
-        if (current == this)
-        {
-            current = null;
-        }
+        current = null;
     }
 
     void Update()

@@ -10,40 +10,30 @@ namespace DG.Tweening
 {
     public enum Ease { Linear, InQuad, OutQuad, InOutQuad, OutBack, InExpo }
 
-    public delegate void TweenCallback();
-
     public abstract class Tween
     {
-        internal float duration, delay, elapsed;
+        internal float duration, elapsed;
         internal int loops = 1;
         internal Ease ease = Ease.OutQuad;
-        internal bool autoKill = true, active = true, complete;
-        internal TweenCallback onComplete;
+        internal bool autoKill = true, complete;
         int doneLoops;
 
-        public void Kill()
-        {
-            active = false;
-        }
-
-        internal float FullDuration { get { return delay + duration * Mathf.Max(loops, 1); } }
+        internal float FullDuration { get { return duration * Mathf.Max(loops, 1); } }
         internal virtual bool TargetGone { get { return false; } }
 
         // Shows the state at `time` seconds into the current loop.
         internal abstract void Apply(float time);
 
-        // Moves to `p` seconds after creation (delay and all loops included); -1 loops never end.
-        internal void Goto(float p)
+        // Moves to `t` seconds after creation (all loops included); -1 loops never end.
+        internal void Goto(float t)
         {
-            if (!active || complete) return;
-            elapsed = p;
-            if (p < delay) return;
-            float t = p - delay;
+            if (complete) return;
+            elapsed = t;
+            if (t < 0) return;
             if (loops >= 0 && t >= duration * loops)
             {
                 Apply(duration);
                 complete = true;
-                if (onComplete != null) onComplete();
                 return;
             }
             int loop = duration > 0 ? (int)(t / duration) : 0;
@@ -112,14 +102,12 @@ namespace DG.Tweening
         }
     }
 
-    // Children run on one timeline: Append puts one after the end, Join alongside the previous one.
+    // Children run on one timeline: Append puts one after the end.
     public class Sequence : Tween
     {
         readonly List<Tween> children = new List<Tween>();
         readonly List<float> starts = new List<float>();
         float last;
-
-        internal float LastStart { get { return starts.Count > 0 ? starts[starts.Count - 1] : 0; } }
 
         internal override bool TargetGone { get { return children.Exists(c => c.TargetGone); } }
 
@@ -179,8 +167,8 @@ namespace DG.Tweening
         {
             foreach (Tween t in tweens.ToArray())
             {
-                if (t.active && !t.TargetGone) t.Goto(t.elapsed + Time.deltaTime);
-                if (!t.active || t.TargetGone || t.complete && t.autoKill) tweens.Remove(t);
+                if (!t.TargetGone) t.Goto(t.elapsed + Time.deltaTime);
+                if (t.TargetGone || t.complete && t.autoKill) tweens.Remove(t);
             }
         }
     }
@@ -190,21 +178,6 @@ namespace DG.Tweening
         public static Tweener DOLocalMove(this Transform t, Vector3 end, float d, bool snapping = false)
         {
             return Tweener.To(t, d, () => t.localPosition, v => t.localPosition = Snap(v, snapping), end);
-        }
-
-        public static Tweener DOMove(this Transform t, Vector3 end, float d, bool snapping = false)
-        {
-            return Tweener.To(t, d, () => t.position, v => t.position = Snap(v, snapping), end);
-        }
-
-        public static Tweener DOLocalMoveX(this Transform t, float end, float d, bool snapping = false)
-        {
-            return Tweener.To(t, d, () => t.localPosition.x, x => t.localPosition = new Vector3(Snap(x, snapping), t.localPosition.y, t.localPosition.z), end);
-        }
-
-        public static Tweener DOLocalMoveY(this Transform t, float end, float d, bool snapping = false)
-        {
-            return Tweener.To(t, d, () => t.localPosition.y, y => t.localPosition = new Vector3(t.localPosition.x, Snap(y, snapping), t.localPosition.z), end);
         }
 
         public static Tweener DOScale(this Transform t, float end, float d)
@@ -240,11 +213,6 @@ namespace DG.Tweening
             return Fade(g, end, d);
         }
 
-        public static Tweener DOFade(this CanvasGroup g, float end, float d)
-        {
-            return Tweener.To(g, d, () => g.alpha, a => g.alpha = a, end);
-        }
-
         static Tweener Fade(Graphic g, float end, float d)
         {
             return Tweener.To(g, d, () => g.color.a, a => g.color = new Color(g.color.r, g.color.g, g.color.b, a), end);
@@ -276,38 +244,9 @@ namespace DG.Tweening
             return t;
         }
 
-        public static T SetDelay<T>(this T t, float delay) where T : Tween
-        {
-            t.delay = delay;
-            return t;
-        }
-
-        public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween
-        {
-            t.onComplete = action;
-            return t;
-        }
-
         public static Sequence Append(this Sequence s, Tween t)
         {
             return s.Insert(s.duration, t);
-        }
-
-        public static Sequence Join(this Sequence s, Tween t)
-        {
-            return s.Insert(s.LastStart, t);
-        }
-
-        public static Sequence AppendInterval(this Sequence s, float interval)
-        {
-            s.duration += interval;
-            return s;
-        }
-
-        // A callback is an empty child sequence that completes, and so calls back, when reached.
-        public static Sequence AppendCallback(this Sequence s, TweenCallback callback)
-        {
-            return s.Insert(s.duration, new Sequence().OnComplete(callback));
         }
     }
 }

@@ -51,8 +51,6 @@ namespace SimpleJSON
     {
         readonly List<JSONNode> list = new List<JSONNode>();
 
-        public int Count { get { return list.Count; } }
-
         // Setting an index at or past the end appends.
         public virtual JSONNode this[int index]
         {

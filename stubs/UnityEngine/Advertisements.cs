@@ -4,7 +4,7 @@ using System;
 
 namespace UnityEngine.Advertisements
 {
-    public enum ShowResult { Failed, Skipped, Finished }
+    public enum ShowResult { Finished = 2 }
 
     public class ShowOptions
     {
@@ -13,15 +13,10 @@ namespace UnityEngine.Advertisements
 
     public static class Advertisement
     {
-        public static bool isInitialized { get; private set; }
-
-        public static void Initialize(string gameId, bool testMode = false) { isInitialized = true; }
-        internal static void Reset() { isInitialized = false; Banner.isShowing = false; }
+        internal static void Reset() { Banner.isShowing = false; }
 
         public static bool IsReady(string placementId = null) => true;
 
-        public static void Show() => Show("video");
-        public static void Show(string placementId) => Show(placementId, null);
         public static void Show(string placementId, ShowOptions options)
         {
             Debug.Log("[ads] rewarded video " + placementId + " played");
@@ -32,7 +27,6 @@ namespace UnityEngine.Advertisements
         {
             public static bool isShowing { get; internal set; }
 
-            public static void Show(string placementId) { isShowing = true; }
             public static void Hide() { isShowing = false; }
         }
     }

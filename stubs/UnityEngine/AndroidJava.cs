@@ -1,5 +1,5 @@
 // Part of the Unity engine stand-in: UnityEngine.AndroidJavaObject / AndroidJavaClass. There is no Java
-// here: calls print "[android] <class>.<method>(<args>)" and return default values.
+// here: calls print "[android] <class>.<method>(<args>)".
 using System;
 
 namespace UnityEngine
@@ -12,11 +12,7 @@ namespace UnityEngine
 
         void Print(string method, object[] args) { Debug.Log("[android] " + className + "." + method + "(" + string.Join(", ", args) + ")"); }
 
-        public void Call(string methodName, params object[] args) => Print(methodName, args);
-        public T Call<T>(string methodName, params object[] args) { Print(methodName, args); return default; }
         public void CallStatic(string methodName, params object[] args) => Print(methodName, args);
-        public T CallStatic<T>(string methodName, params object[] args) { Print(methodName, args); return default; }
-        public T GetStatic<T>(string fieldName) => default;
 
         public void Dispose() { GC.SuppressFinalize(this); }
     }

@@ -81,7 +81,7 @@ namespace UnityEngine
 
         static GameObject CopyTree(GameObject src, Transform parent, Dictionary<Object, Object> map)
         {
-            var g = new GameObject(src.name, parent, src.placeholder) { self = src.self, tag = src.tag, layer = src.layer };
+            var g = new GameObject(src.name, parent, src.placeholder) { self = src.self, tag = src.tag };
             map[src] = g;
             map[src.tr] = g.tr;
             g.tr.localPosition = src.tr.localPosition;

@@ -11,12 +11,7 @@ namespace UnityEngine
         internal readonly RectTransform tr;
         internal bool self = true, placeholder, asset, keep;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, null, false) { }
-        public GameObject(string name, params Type[] components) : this(name)
-        {
-            foreach (var t in components) AddComponent(t);
-        }
         internal GameObject(string name, Transform parent, bool placeholder)
         {
             this.name = name;
@@ -32,10 +27,8 @@ namespace UnityEngine
         public GameObject gameObject => this;
         public Transform transform => tr;
         public string tag { get; set; } = "Untagged";
-        public int layer { get; set; }
         public bool activeSelf => self;
         public bool activeInHierarchy => self && (tr.parentT == null || tr.parentT.gameObject.activeInHierarchy);
-        public bool CompareTag(string tag) => this.tag == tag;
 
         public void SetActive(bool value)
         {
@@ -65,8 +58,6 @@ namespace UnityEngine
         public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
         public Component GetComponent(Type type) =>
             comps.FirstOrDefault(type.IsInstanceOfType) ?? (placeholder ? Placeholders.Grow(this, type) : null);
-        public T[] GetComponents<T>() => comps.OfType<T>().ToArray();
-        public T GetComponentInChildren<T>(bool includeInactive = false) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {
             var list = new List<T>();
@@ -77,17 +68,7 @@ namespace UnityEngine
             }
             return list.ToArray();
         }
-        public T GetComponentInParent<T>()
-        {
-            for (Transform t = tr; t != null; t = t.parentT)
-            {
-                var c = t.gameObject.comps.OfType<T>().FirstOrDefault();
-                if (c != null && t.gameObject.activeInHierarchy) return c;
-            }
-            return default;
-        }
 
-        public void SendMessage(string methodName) => SendMessage(methodName, null);
         public void SendMessage(string methodName, object value)
         {
             foreach (var c in comps.OfType<MonoBehaviour>().ToArray()) Runtime.Send(c, methodName, value);
@@ -104,8 +85,5 @@ namespace UnityEngine
             }
             return Runtime.SceneObjects().FirstOrDefault(g => g.name == name);
         }
-        public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
-        public static GameObject FindGameObjectWithTag(string tag) => FindGameObjectsWithTag(tag).FirstOrDefault();
-        public static GameObject[] FindGameObjectsWithTag(string tag) => Runtime.SceneObjects().Where(g => g.tag == tag).ToArray();
     }
 }

@@ -1,5 +1,5 @@
 // Part of the engine stand-in: the host API (namespace UnityHost). A program or test drives the engine
-// stand-in through it: register scene builders, load scenes, step frames, feed input, set the platform,
+// stand-in through it: register scene builders, step frames, feed input, set the platform,
 // the folders and the user, make placeholders and read the log.
 // A frame (Step) runs: pending Start -> fixed steps (FixedUpdate, physics) -> Update -> coroutines and
 // due Invokes -> LateUpdate -> WaitForEndOfFrame -> deferred Destroy -> requested scene loads -> input
@@ -24,7 +24,6 @@ namespace UnityHost
 
         // build creates the scene's roots; Awake/OnEnable of everything it adds run when it returns.
         public static void RegisterScene(string name, Action build) => Runtime.scenes[name] = build;
-        public static void LoadScene(string name) => Runtime.LoadScene(name);
 
         public static void Step(int frames = 1)
         {
@@ -41,9 +40,7 @@ namespace UnityHost
         }
 
         public static void SetMouseButton(int button, bool down) => Input.SetMouseButton(button, down);
-        public static void SetMousePosition(Vector3 p) => Input.mousePosition = p;
         public static void SetTouch(TouchPhase phase, Vector2 position = default) => Input.SetTouch(phase, position);
-        public static void ClearTouches() => Input.ClearTouches();
         public static void PressKey(KeyCode key) => Input.PressKey(key);
         public static void SetAxis(string name, float value) => Input.SetAxis(name, value);
         public static void Seed(int seed) => UnityEngine.Random.InitState(seed);

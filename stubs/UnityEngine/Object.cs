@@ -1,9 +1,5 @@
 // Part of the engine stand-in: UnityEngine.Object, the base of every engine object
-// (identity, destroyed-is-null, Destroy, Instantiate, DontDestroyOnLoad, FindObjectOfType).
-using System;
-using System.Collections.Generic;
-using System.Linq;
-
+// (identity, destroyed-is-null, Destroy, Instantiate, DontDestroyOnLoad).
 namespace UnityEngine
 {
     public class Object
@@ -17,7 +13,6 @@ namespace UnityEngine
         internal virtual string GetName() => objName;
         internal virtual void SetName(string value) => objName = value;
 
-        public int GetInstanceID() => id;
         internal Object Copy()
         {
             var o = (Object)MemberwiseClone();
@@ -36,38 +31,9 @@ namespace UnityEngine
 
         public static void Destroy(Object obj) => Destroy(obj, 0f);
         public static void Destroy(Object obj, float t) => Runtime.Destroy(obj, t);
-        public static void DestroyImmediate(Object obj) => Runtime.DestroyNow(obj);
         public static void DontDestroyOnLoad(Object target) =>
             ((target as Component)?.gameObject ?? (GameObject)target).transform.root.gameObject.keep = true;
 
         public static T Instantiate<T>(T original) where T : Object => (T)Cloner.Clone(original, null, false);
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => Instantiate(original, parent, false);
-        public static T Instantiate<T>(T original, Transform parent, bool instantiateInWorldSpace) where T : Object =>
-            (T)Cloner.Clone(original, parent, instantiateInWorldSpace);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object =>
-            Instantiate(original, position, rotation, null);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-        {
-            var copy = (T)Cloner.Clone(original, parent, false);
-            var t = ((copy as Component)?.gameObject ?? (GameObject)(Object)copy).transform;
-            t.position = position;
-            t.rotation = rotation;
-            return copy;
-        }
-        public static Object Instantiate(Object original) => Cloner.Clone(original, null, false);
-
-        public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>().FirstOrDefault();
-        public static T[] FindObjectsOfType<T>() where T : Object => FindObjectsOfType(typeof(T)).Cast<T>().ToArray();
-        public static Object FindObjectOfType(Type type) => FindObjectsOfType(type).FirstOrDefault();
-        public static Object[] FindObjectsOfType(Type type)
-        {
-            var found = new List<Object>();
-            foreach (var go in Runtime.SceneObjects())
-            {
-                if (type.IsInstanceOfType(go)) found.Add(go);
-                found.AddRange(go.comps.Where(type.IsInstanceOfType));
-            }
-            return found.ToArray();
-        }
     }
 }

@@ -1,5 +1,5 @@
 // Part of the engine stand-in: plain physics (Rigidbody as a moving point, Box/Sphere/Capsule colliders,
-// collision and trigger messages, Physics.Raycast, Ray, RaycastHit).
+// collision and trigger messages).
 using System.Collections.Generic;
 using System.Linq;
 
@@ -18,8 +18,6 @@ namespace UnityEngine
         public bool isKinematic { get; set; }
         public bool detectCollisions { get; set; } = true;
         public void Sleep() { asleep = true; v = Vector3.zero; }
-        public void WakeUp() => asleep = false;
-        public bool IsSleeping() => asleep;
         public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
         {
             float dt = Time.fixedDeltaTime;
@@ -51,7 +49,6 @@ namespace UnityEngine
             var entered = now.Where(c => !touching.Contains(c)).ToList();
             touching.Clear();
             touching.UnionWith(now);
-            var hitVelocity = velocity;
             if (now.Any(c => !c.isTrigger)) velocity = Vector3.zero;
             var own = GetComponent<Collider>();
             foreach (var c in entered)
@@ -62,8 +59,8 @@ namespace UnityEngine
                     if (own) c.gameObject.SendMessage("OnTriggerEnter", own);
                     continue;
                 }
-                gameObject.SendMessage("OnCollisionEnter", new Collision { gameObject = c.gameObject, collider = c, relativeVelocity = hitVelocity });
-                c.gameObject.SendMessage("OnCollisionEnter", new Collision { gameObject = gameObject, collider = own, rigidbody = this, relativeVelocity = hitVelocity });
+                gameObject.SendMessage("OnCollisionEnter", new Collision { gameObject = c.gameObject });
+                c.gameObject.SendMessage("OnCollisionEnter", new Collision { gameObject = gameObject });
             }
         }
     }
@@ -71,17 +68,12 @@ namespace UnityEngine
     public class Collision
     {
         public GameObject gameObject { get; internal set; }
-        public Collider collider { get; internal set; }
-        public Rigidbody rigidbody { get; internal set; }
-        public Transform transform => gameObject.transform;
-        public Vector3 relativeVelocity { get; internal set; }
     }
 
     public class Collider : Component
     {
         public bool enabled { get; set; } = true;
         public bool isTrigger { get; set; }
-        public Rigidbody attachedRigidbody => GetComponentInParent<Rigidbody>();
 
         // Signed distance from a point in the collider's local space (negative inside).
         internal virtual float Sdf(Vector3 p) => float.MaxValue;
@@ -135,25 +127,6 @@ namespace UnityEngine
         }
     }
 
-    public class MeshCollider : Collider { }
-
-    public struct Ray
-    {
-        public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
-        public Vector3 origin { get; set; }
-        public Vector3 direction { get; set; }
-        public Vector3 GetPoint(float distance) => origin + direction * distance;
-    }
-
-    public struct RaycastHit
-    {
-        public Vector3 point { get; set; }
-        public float distance { get; set; }
-        public Collider collider { get; set; }
-        public Transform transform => collider.transform;
-        public Rigidbody rigidbody => collider.attachedRigidbody;
-    }
-
     public static class Physics
     {
         public static Vector3 gravity { get; set; } = new Vector3(0f, -9.81f, 0f);
@@ -169,18 +142,5 @@ namespace UnityEngine
         // Colliders the world segment from->to enters, nearest first, with the entry fraction.
         internal static List<(Collider c, float t)> Hits(Vector3 from, Vector3 to) =>
             Live.Select(c => (c, t: c.Enter(from, to))).Where(h => h.t >= 0f).OrderBy(h => h.t).ToList();
-
-        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance = Mathf.Infinity) =>
-            Raycast(origin, direction, out _, maxDistance);
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity) =>
-            Raycast(ray.origin, ray.direction, out hitInfo, maxDistance);
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity)
-        {
-            float length = Mathf.Min(maxDistance, 100000f);
-            var to = origin + direction.normalized * length;
-            var (c, t) = Hits(origin, to).FirstOrDefault();
-            hitInfo = c == null ? default : new RaycastHit { collider = c, point = Vector3.Lerp(origin, to, t), distance = t * length };
-            return c != null;
-        }
     }
 }

@@ -4,10 +4,8 @@ namespace UnityEngine
     public static class Random
     {
         static System.Random rng = new System.Random(0);
-        static int currentSeed;
 
-        public static void InitState(int seed) { currentSeed = seed; rng = new System.Random(seed); }
-        public static int seed { get => currentSeed; set => InitState(value); }
+        public static void InitState(int seed) { rng = new System.Random(seed); }
 
         // 0..1, both ends included.
         public static float value => rng.Next(0, (1 << 24) + 1) / (float)(1 << 24);
@@ -19,24 +17,6 @@ namespace UnityEngine
         public static Vector2 insideUnitCircle
         {
             get { float a = value * 2f * Mathf.PI, r = Mathf.Sqrt(value); return new Vector2(Mathf.Cos(a) * r, Mathf.Sin(a) * r); }
-        }
-        public static Vector3 onUnitSphere
-        {
-            get
-            {
-                float z = Range(-1f, 1f), a = value * 2f * Mathf.PI, r = Mathf.Sqrt(1f - z * z);
-                return new Vector3(Mathf.Cos(a) * r, Mathf.Sin(a) * r, z);
-            }
-        }
-        public static Vector3 insideUnitSphere => onUnitSphere * Mathf.Pow(value, 1f / 3f);
-        public static Quaternion rotation
-        {
-            get
-            {
-                float u1 = value, u2 = value * 2f * Mathf.PI, u3 = value * 2f * Mathf.PI;
-                float s1 = Mathf.Sqrt(1f - u1), s2 = Mathf.Sqrt(u1);
-                return new Quaternion(s1 * Mathf.Sin(u2), s1 * Mathf.Cos(u2), s2 * Mathf.Sin(u3), s2 * Mathf.Cos(u3));
-            }
         }
     }
 }

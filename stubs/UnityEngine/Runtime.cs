@@ -18,7 +18,6 @@ namespace UnityEngine
         internal static readonly List<Collider> colliders = new List<Collider>();
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
         internal static readonly List<Invocation> invokes = new List<Invocation>();
-        internal static readonly List<AsyncOperation> loads = new List<AsyncOperation>();
         internal static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
         static readonly List<Behaviour> pendingStart = new List<Behaviour>();
         static readonly List<(Object obj, float due)> pendingDestroy = new List<(Object, float)>();
@@ -185,7 +184,6 @@ namespace UnityEngine
             WaitForEndOfFrame _ => false,
             WaitForFixedUpdate _ => false,
             Coroutine other => other.done,
-            AsyncOperation op => op.isDone,
             CustomYieldInstruction y => Time.frameCount > c.frame && !y.keepWaiting,
             _ => Time.frameCount > c.frame,
         };
@@ -275,15 +273,6 @@ namespace UnityEngine
             foreach (var d in pendingDestroy.ToArray())
                 if (d.due <= Time.time) { pendingDestroy.Remove(d); DestroyNow(d.obj); }
             inFrame = false;
-            foreach (var op in loads.ToArray())
-            {
-                op.progress = 0.9f;
-                if (!op.allowSceneActivation) continue;
-                loads.Remove(op);
-                LoadScene(op.scene);
-                op.progress = 1f;
-                op.isDone = true;
-            }
             if (requestedScene != null)
             {
                 var name = requestedScene;
@@ -304,7 +293,7 @@ namespace UnityEngine
             foreach (var r in roots.ToArray()) DestroyNow(r.go);
             foreach (var r in assetRoots.ToArray()) DestroyNow(r.go);
             pendingStart.Clear(); pendingDestroy.Clear(); deferred.Clear();
-            coroutines.Clear(); invokes.Clear(); loads.Clear();
+            coroutines.Clear(); invokes.Clear();
             requestedScene = null;
             activeScene = "";
             Resources.cache.Clear();

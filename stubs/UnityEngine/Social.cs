@@ -14,20 +14,16 @@ namespace UnityEngine.SocialPlatforms
     public interface IUserProfile
     {
         string userName { get; }
-        string id { get; }
     }
 
     public interface ILocalUser : IUserProfile
     {
         void Authenticate(Action<bool> callback);
-        bool authenticated { get; }
     }
 
     public interface IScore
     {
-        string leaderboardID { get; set; }
         long value { get; set; }
-        string formattedValue { get; }
         string userID { get; }
         int rank { get; }
     }
@@ -37,14 +33,9 @@ namespace UnityEngine
 {
     public static class Social
     {
-        class UserProfile : IUserProfile
+        class LocalUser : ILocalUser
         {
             public string userName { get; set; }
-            public string id => userName;
-        }
-
-        class LocalUser : UserProfile, ILocalUser
-        {
             public bool authenticated { get; set; }
 
             public void Authenticate(Action<bool> callback)
@@ -58,9 +49,7 @@ namespace UnityEngine
 
         class Score : IScore
         {
-            public string leaderboardID { get; set; }
             public long value { get; set; }
-            public string formattedValue => value.ToString();
             public string userID { get; set; }
             public int rank { get; set; }
         }
@@ -97,12 +86,7 @@ namespace UnityEngine
         {
             LoadBoards().TryGetValue(leaderboardID, out var scores);
             var sorted = (scores ?? new Dictionary<string, long>()).OrderByDescending(e => e.Value).ThenBy(e => e.Key, StringComparer.Ordinal);
-            callback(sorted.Select((e, i) => (IScore)new Score { leaderboardID = leaderboardID, userID = e.Key, value = e.Value, rank = i + 1 }).ToArray());
-        }
-
-        public static void LoadUsers(string[] userIDs, Action<IUserProfile[]> callback)
-        {
-            callback(userIDs.Select(id => (IUserProfile)new UserProfile { userName = id }).ToArray());
+            callback(sorted.Select((e, i) => (IScore)new Score { userID = e.Key, value = e.Value, rank = i + 1 }).ToArray());
         }
 
         public static void ShowLeaderboardUI() { Debug.Log("[social] leaderboard"); }

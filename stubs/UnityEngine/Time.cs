@@ -10,16 +10,12 @@ namespace UnityEngine
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float deltaTime => inFixed ? fixedDeltaTime : frameDelta;
         public static float time { get; private set; }
-        public static float fixedTime { get; private set; }
-        public static float unscaledDeltaTime { get; private set; }
         public static float unscaledTime { get; private set; }
-        public static float realtimeSinceStartup => unscaledTime;
         public static int frameCount { get; private set; }
 
         internal static void BeginFrame(float frameTime)
         {
             frameCount++;
-            unscaledDeltaTime = frameTime;
             unscaledTime += frameTime;
             frameDelta = frameTime * timeScale;
             time += frameDelta;
@@ -31,14 +27,13 @@ namespace UnityEngine
         {
             if (accumulated < fixedDeltaTime - 1e-5f) return false;
             accumulated -= fixedDeltaTime;
-            fixedTime += fixedDeltaTime;
             inFixed = true;
             return true;
         }
 
         internal static void Reset()
         {
-            frameDelta = accumulated = time = fixedTime = unscaledDeltaTime = unscaledTime = 0f;
+            frameDelta = accumulated = time = unscaledTime = 0f;
             frameCount = 0;
             timeScale = 1f;
             fixedDeltaTime = 0.02f;

@@ -16,21 +16,13 @@ namespace UnityEngine.UI
     public class Image : MaskableGraphic
     {
         Sprite overrideS;
-        float fill = 1f;
         public Sprite sprite { get; set; }
         public Sprite overrideSprite { get => overrideS ? overrideS : sprite; set => overrideS = value; }
-        public float fillAmount { get => fill; set => fill = Mathf.Clamp01(value); }
-    }
-
-    public class RawImage : MaskableGraphic
-    {
-        public Texture texture { get; set; }
     }
 
     public class Text : MaskableGraphic
     {
         public string text { get; set; } = "";
-        public int fontSize { get; set; } = 14;
     }
 
     public class Selectable : UIBehaviour
@@ -46,38 +38,14 @@ namespace UnityEngine.UI
 
     public class Slider : Selectable
     {
-        float val, min, max = 1f;
-        public float minValue { get => min; set { min = value; this.value = val; } }
+        float val, max = 1f;
         public float maxValue { get => max; set { max = value; this.value = val; } }
-        public float value { get => val; set => val = Mathf.Clamp(value, min, max); }
+        public float value { get => val; set => val = Mathf.Clamp(value, 0f, max); }
     }
 
     public class Scrollbar : Selectable
     {
-        float val, sz = 0.2f;
+        float val;
         public float value { get => val; set => val = Mathf.Clamp01(value); }
-        public float size { get => sz; set => sz = Mathf.Clamp01(value); }
-    }
-
-    public class Toggle : Selectable
-    {
-        public bool isOn { get; set; }
-    }
-
-    public class ScrollRect : UIBehaviour
-    {
-        public RectTransform content;
-        public bool horizontal = true, vertical = true;
-        public Vector2 normalizedPosition { get; set; }
-        public float horizontalNormalizedPosition
-        {
-            get => normalizedPosition.x;
-            set => normalizedPosition = new Vector2(value, normalizedPosition.y);
-        }
-        public float verticalNormalizedPosition
-        {
-            get => normalizedPosition.y;
-            set => normalizedPosition = new Vector2(normalizedPosition.x, value);
-        }
     }
 }

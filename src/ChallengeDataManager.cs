@@ -15,10 +15,9 @@ public class ChallengeDataManager
         surplusArrowCount = GameConfig.challengeArrowCount;
     }
 
-    /// <summary>Gold for a leaderboard rank: the better the rank, the more; unranked gets none.</summary>
+    /// <summary>Gold for a leaderboard rank: the better the rank, the more.</summary>
     public static int CheckRewardGold(int rank)
     {
-        if (rank <= 0) return 0;
         if (rank == 1) return 5000;
         if (rank <= 3) return 3000;
         if (rank <= 10) return 1000;

@@ -50,7 +50,6 @@ public class ClassicSleceUI : MonoBehaviour
     {
         UIBaseManager.UiInit(null);
         GameDataManager.gameMode = gameMode;
-        sliderControl = imgContent.GetComponent<SliderControl>();
         LoadItems();
         StartCoroutine(ScroolToItemDelay(0.1f));
     }

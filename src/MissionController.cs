@@ -11,6 +11,7 @@ public class MissionController : GameControl
         base.InitGameObjAndParam();
         levData = GameDataManager.GetGameLevData();
         arrowCount = levData.arrowCount;
+        GameLevTargetManager.ResetTargetCounts();
         arrowCountManager = senceInitor.gameInfo.transform.Find("GameUiShow").GetComponent<ArrowCountManager>();
     }
 
@@ -78,7 +79,7 @@ public class MissionController : GameControl
             int reached = totalScore;
             if (target.type == GameTargetType.hitGift)
             {
-                reached = i < GameLevTargetManager.targetCounts.Count ? GameLevTargetManager.targetCounts[i] : 0;
+                reached = GameLevTargetManager.targetCounts[i];
             }
             if (target.isNecessary && reached < target.passData)
             {

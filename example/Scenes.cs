@@ -24,6 +24,7 @@ public static class Scenes
         });
         Host.RegisterScene("Mission", () => {
             Game<MissionController>(typeof(GameUiBaseManager));
+            Host.CreatePlaceholder("palGameResult", Host.Find("cvsGame").transform).SetActive(false);
             Movers();
         });
     }
@@ -67,8 +68,8 @@ public static class Scenes
         Hidden<GoogleDialog>("palGoogleDialog", main);
 
         Transform shop = Cvs("cvsEquipShop");
-        shop.gameObject.AddComponent<EquipShopUiManager>();
         BuyEquipPush push = Hidden<BuyEquipPush>("palPushBuyEquip", shop);
+        shop.gameObject.AddComponent<EquipShopUiManager>().buyEquipPush = push;
         push.topUiManager = Add<TopUiManager>("top", shop);
         push.callBackLayer = shop.gameObject;
         push.cvsUI = shop.gameObject.AddComponent<Canvas>();
@@ -86,7 +87,7 @@ public static class Scenes
 
         Select<RushSelectUi>("cvsRushSelect", GameMode.rush);
         Select<ClassicSleceUI>("cvsClassicSelect", GameMode.classicsolo);
-        Cvs("cvsRushMatch");
+        Cvs("cvsRushMatch").gameObject.AddComponent<RushMatchUi>();
         Transform challenge = Cvs("cvsChallenge");
         ChallengeRankingManager ranking = challenge.gameObject.AddComponent<ChallengeRankingManager>();
         ranking.topUiManager = Add<TopUiManager>("top", challenge);

@@ -105,13 +105,14 @@ public class AchieveUi : MonoBehaviour {
 
 	}
 	void SetAwardInfo(GameObject parent,AchievementData data){
-		// Award slots are found by name award1 and award2; extra award types beyond two are
-		// ignored, and unused slots are not hidden here.
+		// Award slots are found by name award1 and award2 and hidden, then the used ones shown;
+		// extra award types beyond two are ignored.
 		int awCount = 2;//最多两个奖励类型.
 		GameObject[] awObjs = new GameObject[awCount];
 		for (int i = 0; i < awCount; i++) {
 			string aw = "award" + (i + 1);
 			awObjs [i] = parent.transform.Find (aw).gameObject;
+			awObjs [i].SetActive (false);
 		}
 		if (data.awtype.Count < awCount) {
 			awCount = data.awtype.Count;
@@ -207,8 +208,7 @@ public class AchieveUi : MonoBehaviour {
 				UmengTrack.Track (UmengTrack.TRACK_ID.BonusItem, 4, "diamond", string.Empty, data.award [i], 1f);
 
 			} else if (data.awtype [i] == AwardType.strength) {
-				// Strength awards are added through ChangeDiamond, the same call as diamonds.
-				GameDataManager.ChangeDiamond (data.award [i]);
+				GameDataManager.ChangeStrenth (data.award [i]);
 			} else {//consumables
 				consumObj = null;
 			}

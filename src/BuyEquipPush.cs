@@ -63,12 +63,11 @@ public class BuyEquipPush : EquipPush {
 		StartCoroutine (ResetBuyFlagDelay (2));
 		EquipData equipRecom = EquipDataManager.GetRecommendEquip (equipType);
 		bool enough = false;
-		// Currency 0 charges the full list price, while other currencies charge the 60% price that
-		// LoadButton displays.
+		// Both currencies charge the 60% price that LoadButton displays.
+		int p = equipRecom.price * 3 / 5;
 		if ((int)equipRecom.currency == 0) {
-			enough = GameDataManager.ChangeGold ( -equipRecom.price);
+			enough = GameDataManager.ChangeGold ( -p);
 		} else {
-			int p = equipRecom.price * 3 / 5;
 			enough = GameDataManager.ChangeDiamond (-p);
 		}
 		// ChangeGold and ChangeDiamond report whether funds sufficed; on failure the matching shop

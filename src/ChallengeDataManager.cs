@@ -15,9 +15,13 @@ public class ChallengeDataManager
         surplusArrowCount = GameConfig.challengeArrowCount;
     }
 
-    /// <summary>Gold for a leaderboard rank: the better the rank, the more.</summary>
+    /// <summary>
+    /// Gold for a leaderboard rank better than the saved best (or the first rank saved): the
+    /// better the rank, the more; 0 otherwise.
+    /// </summary>
     public static int CheckRewardGold(int rank)
     {
+        if (GetGoogleHistRank() > 0 && rank >= GetGoogleHistRank()) return 0;
         if (rank == 1) return 5000;
         if (rank <= 3) return 3000;
         if (rank <= 10) return 1000;

@@ -108,8 +108,7 @@ public class ChallengeRankingManager : MonoBehaviour {
 		if (GameSDKManager.s_instance.selfGGPLB.rank > 0) {
 			int awardgold = ChallengeDataManager.CheckRewardGold (GameSDKManager.s_instance.selfGGPLB.rank);
 			if (awardgold > 0) {
-				// Gold is added each time the list loads, with no check here for an earlier grant
-				// of the same rank.
+				// Gold comes only for a rank better than the saved best, which is saved below.
 				topUiManager.ChangeGold (awardgold);
 				palRank.transform.Find ("txtAwardGold").GetComponent<Text> ().text = "+" + awardgold;
 			}

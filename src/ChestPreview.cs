@@ -42,10 +42,10 @@ public class ChestPreview : MonoBehaviour {
 			for (int i = 0; i < count; i++) {
 				string name = "award" + (i+1);
 				geAwards [i] = palAward.transform.Find (name).gameObject;
+				geAwards [i].SetActive (false);
 			}
 
-			// Slots beyond the chest's award count keep their earlier active state and are not
-			// hidden.
+			// Only the slots the chest's awards use are shown again.
 			if (chestData.awtype.Count < count) {
 				count = chestData.awtype.Count;
 			}

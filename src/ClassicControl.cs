@@ -673,6 +673,7 @@ public class ClassicControl : GameControl
         cameraManager.ResetShootCamera();
 
         bridle = senceInitor.GetCurBridle();
+        bridleManager = bridle.GetComponent<BridleManager>();
         otherBridle = senceInitor.GetOtherBridle();
 
         bridle.transform.Find("ban").gameObject.SetActive(false);

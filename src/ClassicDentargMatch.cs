@@ -11,8 +11,9 @@ public class ClassicDentargMatch
     public bool isSameOppent;               // true after a lost match: a rematch with the same opponent
     int levAdjust;                          // -3..3, up after player wins, down after losses
     AiBehavior behavior = AiBehavior.normal;
-    int arrowCount;                         // arrows shot in this match by both sides
+    int arrowCount;                         // the player's arrows this match (shots and time-outs)
     float evaluateSum;                      // the player's weighted precision this match
+    string oppentName;                      // kept for a rematch
 
     public static ClassicDentargMatch GetInstance()
     {
@@ -47,8 +48,7 @@ public class ClassicDentargMatch
     /// <summary>The player's average precision per arrow this match (misses count 0), or -1 before any.</summary>
     float GetPlayerForm()
     {
-        int selfArrows = arrowCount / 2;
-        return selfArrows == 0 ? -1f : evaluateSum / selfArrows;
+        return arrowCount == 0 ? -1f : evaluateSum / arrowCount;
     }
 
     /// <summary>
@@ -75,6 +75,16 @@ public class ClassicDentargMatch
     public float CalAiDecvShootResult()
     {
         return CalAiResult(0.75f);
+    }
+
+    /// <summary>A new opponent's name unless this is a rematch.</summary>
+    public void MatchOppent()
+    {
+        if (!isSameOppent || oppentName == null)
+        {
+            oppentName = RushDentargMatch.oppentNames[Random.Range(0, RushDentargMatch.oppentNames.Length)];
+        }
+        GameDataManager.otherShowUserId = oppentName;
     }
 
     /// <summary>

@@ -156,6 +156,7 @@ public class ClassicSleceUI : MonoBehaviour
     {
         ClassicDataManager.curLevel = sliderControl.index;
         GameDataManager.ChangeGold(-ClassicDataManager.GetCurClassicData().fee);
+        ClassicDentargMatch.GetInstance().MatchOppent();
         SceneOperator.GotoScene("Loading");
     }
 

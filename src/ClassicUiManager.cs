@@ -63,12 +63,13 @@ public class ClassicUiManager : GameUiBaseManager
     }
 
     /// <summary>
-    /// Called as an arrow leaves the bow, before the round's count drops (once both have shot),
-    /// so the shooter has one arrow less than the count.
+    /// Called as an arrow leaves the bow, before the round's count drops (once both have shot):
+    /// the player has one arrow less than the count, unless the rival has shot first.
     /// </summary>
     public void RefreshClassicArrowCountUi()
     {
-        GetText("txtArrowCount").text = (ClassicDataManager.arrowCount - 1).ToString();
+        bool isRivalFirst = !gameControl.shooterManager.isSelf && ((ClassicControl)gameControl).comleteCount == 1;
+        GetText("txtArrowCount").text = (ClassicDataManager.arrowCount - (isRivalFirst ? 0 : 1)).ToString();
     }
 
     public void SetRound()

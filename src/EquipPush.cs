@@ -5,7 +5,7 @@ using UnityEngine.UI;
 /// Base of the equipment offer panels: the recommended item of a type, its icon and properties,
 /// shown as a border of the current canvas.
 /// </summary>
-public class EquipPush : MonoBehaviour
+public abstract class EquipPush : MonoBehaviour
 {
     public GameObject palMask;
     public Canvas cvsUI;
@@ -14,34 +14,12 @@ public class EquipPush : MonoBehaviour
     protected EquipType equipType;
     protected EquipData equipData;
 
-    /// <summary>
-    /// Offers the first type whose recommendation is due.
-    /// </summary>
-    public virtual bool CheckPush()
-    {
-        for (int i = 1; i <= EquipDataManager.equipTypeCount; i++)
-        {
-            if (CDManager.IsNeedPushBuyEquip((EquipType)i))
-            {
-                PushEquip((EquipType)i);
-                return true;
-            }
-        }
-        return false;
-    }
+    // Each offer panel decides what it offers, how it shows it and its price.
+    public abstract bool CheckPush();
 
-    protected virtual void PushEquip(EquipType type)
-    {
-        equipType = type;
-        LoadEquipInfo(type);
-        LoadButton();
-        UIBaseManager.PushBorder(gameObject.name, BorderShowMode.scaleUp, null);
-    }
+    protected abstract void PushEquip(EquipType type);
 
-    protected virtual void LoadButton()
-    {
-        transform.Find("btnBuy/txtPrice").GetComponent<Text>().text = equipData.price.ToString();
-    }
+    protected abstract void LoadButton();
 
     protected void LoadEquipInfo(EquipType type)
     {

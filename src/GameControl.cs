@@ -45,6 +45,7 @@ public class GameControl : MonoBehaviour
     protected int arrowCount = -1;          // arrows left; -1 = unlimited
     protected int totalScore = 0;
     private float timeToMenu;
+    protected string sceneAfterGame = "Menu";   // loaded once the result has been shown
     private bool isSlowMotion = false;
 
     private void Awake()
@@ -476,7 +477,7 @@ public class GameControl : MonoBehaviour
         timeToMenu -= Time.deltaTime;
         if (timeToMenu <= 0)
         {
-            SceneOperator.GotoScene("Menu");
+            SceneOperator.GotoScene(sceneAfterGame);
         }
     }
 

@@ -119,9 +119,10 @@ public class GameDataManager
         return Stat(GameStasticsType.perfectCount);
     }
 
+    /// <summary>The current mission level; a challenge run plays the mission levels in order, one a stage.</summary>
     public static GameLevData GetGameLevData()
     {
-        return MissionDataManager.GetLevData(curLevel);
+        return MissionDataManager.GetLevData(gameMode == GameMode.challenge ? ChallengeDataManager.curIndex + 1 : curLevel);
     }
 
     public static void PassLevel()

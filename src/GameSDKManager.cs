@@ -117,7 +117,7 @@ public class GameSDKManager : MonoBehaviour
 
     public void BeginSumbitGGPScoreProc(int score, int index)
     {
-        Social.ReportScore(score, leaderboardIds[index], success => Debug.Log("report score " + score + ": " + success));
+        Login(login => Social.ReportScore(score, leaderboardIds[index], success => Debug.Log("report score " + score + ": " + success)));
     }
 
     /// <summary>

@@ -157,6 +157,20 @@ public class GameUiBaseManager : MonoBehaviour
         panel.transform.DOLocalMove(new Vector3(panel.transform.localPosition.x, y, 0), 0.3f).SetEase(Ease.InQuad);
     }
 
+    // The gift colour the player must hit now.
+    public void ShowIndicateGift(GiftTargetType type)
+    {
+        GetText("txtIndicate").text = "HIT " + type.ToString().ToUpper();
+    }
+
+    // The result of a single-shooter game.
+    public void ShowPassResult(bool isPass)
+    {
+        GameObject palGameResult = GetGameDataBorder();
+        palGameResult.SetActive(true);
+        palGameResult.transform.Find("txtResult").GetComponent<Text>().text = isPass ? "PASS" : "FAIL";
+    }
+
     public void ShowHitErrorGift()
     {
         ShowPrompt("txtHitError", "WRONG COLOR!", 1f);

@@ -10,7 +10,7 @@ public class MissionController : GameControl
     {
         base.InitGameObjAndParam();
         levData = GameDataManager.GetGameLevData();
-        arrowCount = levData.arrowCount;
+        arrowCount = GameDataManager.gameMode == GameMode.challenge ? ChallengeDataManager.surplusArrowCount : levData.arrowCount;
         GameLevTargetManager.ResetTargetCounts();
         arrowCountManager = senceInitor.gameInfo.transform.Find("GameUiShow").GetComponent<ArrowCountManager>();
     }
@@ -40,7 +40,7 @@ public class MissionController : GameControl
     {
         if (bridleManager is GiftTargetGroup)
         {
-            ((GiftTargetGroup)bridleManager).ChangeGift();
+            GetGameUi().ShowIndicateGift(((GiftTargetGroup)bridleManager).ChangeGift());
         }
         else if (bridleManager is BottleTargetGroup && SpecicalTargetsData.GetSpecialData(TargetType.bottlePlat, levData.specId).isChange != 0)
         {
@@ -89,17 +89,41 @@ public class MissionController : GameControl
         return true;
     }
 
+    // A passed mission level pays its gold and the next level opens; a challenge stage goes on
+    // to the next stage instead. The HUD shows pass or fail.
     public override void FinishGame()
     {
-        if (IsTargetMet())
+        bool isPass = IsTargetMet();
+        MusicManager.PlaySoundWithEvent(isPass ? SoundEvent.finish : SoundEvent.failfinish, -1);
+        if (GameDataManager.gameMode == GameMode.challenge)
         {
-            MusicManager.PlaySoundWithEvent(SoundEvent.finish, -1);
+            ChallengeProc(isPass);
+        }
+        else if (isPass)
+        {
+            if (levData.awardType == 1)
+            {
+                GameDataManager.ChangeGold(levData.reward);
+            }
             GameDataManager.PassLevel();
+        }
+        GetGameUi().ShowPassResult(isPass);
+        base.FinishGame();
+    }
+
+    // A cleared stage with arrows left leads to the next stage with them; otherwise the run ends
+    // on the challenge screen.
+    private void ChallengeProc(bool isPass)
+    {
+        if (isPass && arrowCount > 0)
+        {
+            ChallengeDataManager.curIndex++;
+            ChallengeDataManager.surplusArrowCount = arrowCount;
+            sceneAfterGame = "Loading";
         }
         else
         {
-            MusicManager.PlaySoundWithEvent(SoundEvent.failfinish, -1);
+            CheckHasAsync("cvsChallenge");
         }
-        base.FinishGame();
     }
 }

@@ -6,7 +6,7 @@ using UnityEngine;
 public class RushDentargMatch
 {
     static RushDentargMatch instance;
-    static readonly string[] oppentNames = { "Robin", "Tell", "Diana", "Hawkeye", "Artemis", "Legolas" };
+    public static readonly string[] oppentNames = { "Robin", "Tell", "Diana", "Hawkeye", "Artemis", "Legolas" };
 
     public int countryIndex;
     public bool isSameOppent;

@@ -45,9 +45,9 @@ public class SignInDataManager
             return false;
         }
         int curDayOfWeek = (int)curDateTime.DayOfWeek;
-        // Receipts are capped by the day of the week, where Sunday is 0; e.g. on Wednesday (3) at
-        // most 3 claims are allowed.
-        if (receiveCount >= curDayOfWeek)
+        // Receipts are capped by the days of the week so far, Sunday (0) being the first; e.g. on
+        // Wednesday (3) at most 4 claims are allowed.
+        if (receiveCount > curDayOfWeek)
         {
             return false;
         }

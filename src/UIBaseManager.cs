@@ -44,6 +44,15 @@ public class UIBaseManager
         }
     }
 
+    /// <summary>
+    /// The main menu's mission button: the player's next mission level loads.
+    /// </summary>
+    public static void GotoMission()
+    {
+        GameDataManager.gameMode = GameMode.mission;
+        SceneOperator.GotoScene("Loading");
+    }
+
     public static void PushAndGotoCvs(string cvsName, bool isHideCur, bool isPlaySound)
     {
         PlayClick(isPlaySound);
@@ -172,6 +181,7 @@ public class UIBaseManager
     static GameObject NewUiObj(string name, Transform parent)
     {
         GameObject obj = ResourceManager.CreateUiObj(name);
+        obj.name = name;
         obj.transform.SetParent(parent, false);
         return obj;
     }
@@ -361,8 +371,8 @@ public class UIBaseManager
     }
 
     /// <summary>
-    /// Refreshes the top bar after the award icon has flown there. Strength is paid in diamonds
-    /// (AchieveUi), so every non-gold award refreshes diamonds.
+    /// Refreshes the top bar after the award icon has flown there: gold, else diamonds (the bar
+    /// shows no other award).
     /// </summary>
     public static IEnumerator RefreshCurrcencyDelay(TopUiManager topUiManager, float delay, AwardType type)
     {

@@ -82,13 +82,15 @@ public class GameJobTests : GameTest
         return Comp<RushSelectUi>("UIRoot/cvsRushSelect");
     }
 
-    // Level 1 chosen on the select screen; matchmaking then loads "Loading", which loads "Rush".
+    // Level 1 chosen on the select screen; matchmaking shows the pairing, then loads "Loading",
+    // which loads "Rush".
     RushControl StartRush()
     {
         StartGame();
         OpenRushSelect().ClickItemBtn();
-        SceneOperator.GotoScene("Loading");
-        Host.Run(0.3f);
+        Assert.Equal(GameDataManager.otherShowUserId, TextOf("UIRoot/cvsRushMatch/txtOtherName"));
+        Assert.NotEqual("", GameDataManager.otherShowUserId);
+        Host.Run(2.3f);
         Assert.Equal("Rush", Host.ActiveScene);
         return Comp<RushControl>("GameController");
     }
@@ -145,7 +147,7 @@ public class GameJobTests : GameTest
         // Level 3 asks for 6 equipment stars; the starting gear has 4.
         select.sliderControl.ScrollToItem(3, false);
         select.ClickItemBtn();
-        Assert.Equal("Equipment stars 4/6", TextOf("UIRoot/cvsRushSelect/txtPrompt(Clone)"));
+        Assert.Equal("Equipment stars 4/6", TextOf("UIRoot/cvsRushSelect/txtPrompt"));
         Assert.False(Active("UIRoot/cvsRushMatch"));
 
         // Level 1: the play order is drawn with fresh scores, matchmaking opens; the fee is paid
@@ -227,6 +229,7 @@ public class GameJobTests : GameTest
         StartGame();
         UIBaseManager.PushAndGotoCvs("cvsClassicSelect", true, false);
         Host.Run(0.5f);
+        Comp<ClassicSleceUI>("UIRoot/cvsClassicSelect").sliderControl.ScrollToItem(1, false);
         Comp<ClassicSoloItem>("UIRoot/cvsClassicSelect/imgContent/ClassicItem(Clone)").ClickItem();
         Assert.Equal(900, GameDataManager.gold);
         Host.Run(0.3f);
@@ -281,18 +284,17 @@ public class GameJobTests : GameTest
         Assert.Equal("0", TextOf("ClassicUiController(Clone)/txtPoint"));
         Host.Run(GameConfig.aimTimeOutPromptTime + 0.5f);
         Assert.False(control.shooterManager.isSelf);
+        Assert.Same(control.senceInitor.GetCurBridle().GetComponent<BridleManager>(), control.bridleManager);
         Assert.Equal(0, ClassicDataManager.GetScore(true));
     }
 
-    // Mission level (1: gifts, 2: bottles) loaded the way the game loads it; changeBottles turns
-    // on the bottle spec's change mode.
-    MissionController StartMission(int level, bool changeBottles = false)
+    // The player's next mission level (1: gifts, 2: random bottles, 3: a target, 6: changing
+    // bottles), from the main menu's mission entry.
+    MissionController StartMission(int level)
     {
         StartGame();
-        SpecicalTargetsData.GetSpecialData(TargetType.bottlePlat, 1).isChange = changeBottles ? 1 : 0;
-        GameDataManager.gameMode = GameMode.mission;
         GameDataManager.curLevel = level;
-        SceneOperator.GotoScene("Loading");
+        UIBaseManager.GotoMission();
         Host.Run(0.2f);
         Assert.Equal("Mission", Host.ActiveScene);
         return Comp<MissionController>("GameController");
@@ -319,6 +321,7 @@ public class GameJobTests : GameTest
         // behind it in the second row. Each hit frees its slot on the table.
         int right = group.curIndicateType;
         Assert.InRange(right, 1, 3);
+        Assert.Equal("HIT " + ((GiftTargetType)right).ToString().ToUpper(), TextOf("cvsGame/txtIndicate"));
         Transform gift = row.Find("giftOffset" + right).GetChild(0);
         Transform behind = group.transform.GetChild(1).Find("giftOffset" + right).GetChild(0);
         Shoot(control, gift.Find("gift"));
@@ -372,7 +375,7 @@ public class GameJobTests : GameTest
     [Fact]
     public void BottleChangeModeShrinksTheBottlesAndGrowsThreeNew()
     {
-        MissionController control = StartMission(2, true);
+        MissionController control = StartMission(6);
         Host.Run(0.8f);
         BottleTargetGroup group = (BottleTargetGroup)control.bridleManager;
         Assert.Equal(1, group.transform.childCount);
@@ -391,6 +394,65 @@ public class GameJobTests : GameTest
         Host.Run(0.5f);
         Assert.All(next, b => Assert.Equal(GameConfig.bottleScale, b.transform.localScale.y));
         Assert.Equal(3, group.GetGiftCountOnTheTable());
+    }
+
+    [Fact]
+    public void MissionPassShowsItPaysTheRewardAndOpensTheNextLevel()
+    {
+        MissionController control = StartMission(3);
+        while (Shoot(control))
+        {
+            Host.Run(1);
+        }
+        Assert.Equal("PASS", TextOf("cvsGame/palGameResult/txtResult"));
+        Assert.Equal(1000 + 500, GameDataManager.gold);
+        Assert.Equal(4, GameDataManager.curLevel);
+        Host.Run(3.5f);
+        Assert.True(Active("UIRoot/cvsMain"));
+    }
+
+    // A challenge run plays the mission levels in order: stage 1 (gifts) cleared, stage 2 starts
+    // with the arrows left; missing every arrow there fails it and the run ends on the challenge
+    // screen.
+    [Fact]
+    public void ChallengeRunCarriesArrowsToTheNextStageAndEndsOnTheChallengeScreen()
+    {
+        StartGame();
+        UIBaseManager.PushAndGotoCvs("cvsChallenge", true, false);
+        Host.Step();
+        Comp<ChallengeRankingManager>("UIRoot/cvsChallenge").ClickBtnPlay();
+        for (int i = 0; i < 150 && Host.ActiveScene != "Mission"; i++) Host.Step();
+        Host.Run(0.2f);
+        MissionController control = Comp<MissionController>("GameController");
+        int shots = 0;
+        while (WaitForTurn(control))
+        {
+            GiftTargetGroup group = (GiftTargetGroup)control.bridleManager;
+            string gift = "gift" + group.curIndicateType + "(Clone)";
+            Shoot(control, Array.Find(group.GetComponentsInChildren<Transform>(), t => t.name == gift).Find("gift"));
+            shots++;
+            Host.Run(1);
+        }
+        Assert.Equal("PASS", TextOf("cvsGame/palGameResult/txtResult"));
+        Host.Run(3.5f);
+        Assert.Equal("Mission", Host.ActiveScene);
+        Assert.Equal(1, ChallengeDataManager.curIndex);
+        Assert.Equal(GameConfig.challengeArrowCount - shots, ChallengeDataManager.surplusArrowCount);
+        control = Comp<MissionController>("GameController");
+        Assert.IsType<BottleTargetGroup>(control.bridleManager);
+        Assert.Equal((GameConfig.challengeArrowCount - shots).ToString(), control.senceInitor.gameInfo.transform.Find("GameUiShow").GetComponent<ArrowCountManager>().text.text);
+
+        while (WaitForTurn(control))
+        {
+            Touch(true);
+            Host.Run(0.6f);
+            Touch(false);
+            Host.Step();
+        }
+        Assert.Equal("FAIL", TextOf("cvsGame/palGameResult/txtResult"));
+        Host.Run(3.5f);
+        Assert.True(Active("UIRoot/cvsChallenge"));
+        Assert.Equal(1, GameDataManager.curLevel);
     }
 
     [Fact]

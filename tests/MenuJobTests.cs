@@ -69,7 +69,7 @@ public class MenuJobTests : GameTest
         Host.Step();
         Assert.True(UIBaseManager.isBottomBan);
         Assert.True(bottom.palMask.activeSelf);
-        GameObject setting = Host.Find(Main + "/palSetting(Clone)");
+        GameObject setting = Host.Find(Main + "/palSetting");
         Assert.True(setting.activeSelf);
         Assert.Equal(1, Host.Find(Main).GetComponentsInChildren<Transform>(true).Count(t => t.name.StartsWith("palSetting")));
 
@@ -158,6 +158,8 @@ public class MenuJobTests : GameTest
         Assert.False(Active(pal + "/txtEmpty"));
         Assert.Equal("1000", TextOf(pal + "/palAward/award1/txtAward"));
         Assert.Equal("5", TextOf(pal + "/palAward/award2/txtAward"));
+        preview.SetPreview(ChestDataManager.GetChest(1));               // one award: the second slot hides
+        Assert.False(Active(pal + "/palAward/award2"));
 
         ChestDataManager.ReceiveChest(2);
         Assert.Equal(2000, GameDataManager.gold);
@@ -183,11 +185,13 @@ public class MenuJobTests : GameTest
         Assert.False(SignInDataManager.CheckCanReceive());
         Assert.Equal(2, SignInDataManager.GetCurSignData().id);
 
+        // The week starts on Sunday (0): today's weekday plus one claims fit in the week so far.
         int weekday = (int)DateTime.Now.DayOfWeek;
         PlayerPrefs.SetString("signLastRcvDt", Ago(86400));
-        Restart();
-        Assert.Equal(1 < weekday, SignInDataManager.CheckCanReceive());
         PlayerPrefs.SetInt("signRcvCount", weekday);
+        Restart();
+        Assert.True(SignInDataManager.CheckCanReceive());
+        PlayerPrefs.SetInt("signRcvCount", weekday + 1);
         Restart();
         Assert.False(SignInDataManager.CheckCanReceive());
 
@@ -247,15 +251,21 @@ public class MenuJobTests : GameTest
         Assert.Equal(order, EquipDataManager.GetEquipGrpShow(EquipType.bow));
     }
 
-    // The shop opens with the offer of the expired bow trial.
+    static string[] ShopList()
+    {
+        Transform list = Comp<EquipShopUiManager>("UIRoot/cvsEquipShop").equipContent.transform;
+        return Enumerable.Range(0, list.childCount).Select(i => list.GetChild(i).name).ToArray();
+    }
+
+    // The shop opens on its bows in the shop order, with the offer of the expired bow trial.
     BuyEquipPush OpenBowOffer(out EquipData rec)
     {
         StartGame();
         rec = ExpireBowTrial();
         Restart();
         Bottom.ClickBtnEquipShop();
+        Assert.Equal(EquipDataManager.GetEquipGrpShow(EquipType.bow).Select(id => "equip" + id), ShopList());
         BuyEquipPush push = Comp<BuyEquipPush>("UIRoot/cvsEquipShop/palPushBuyEquip");
-        Assert.True(push.CheckPush());
         Assert.True(push.gameObject.activeSelf);
         return push;
     }
@@ -281,8 +291,7 @@ public class MenuJobTests : GameTest
         Assert.Null(EquipDataManager.GetRecommendEquip(EquipType.bow));
         int[] order = new[] { 1, rec.id, 2 }.Concat(new[] { 3, 4, 5 }.Where(id => id != rec.id)).ToArray();
         Assert.Equal(order, EquipDataManager.GetEquipGrpShow(EquipType.bow));
-        Transform list = Comp<EquipShopUiManager>("UIRoot/cvsEquipShop").equipContent.transform;
-        Assert.Equal(order.Select(id => "equip" + id), Enumerable.Range(0, list.childCount).Select(i => list.GetChild(i).name));
+        Assert.Equal(order.Select(id => "equip" + id), ShopList());
         Assert.False(push.gameObject.activeSelf);
     }
 
@@ -324,6 +333,12 @@ public class MenuJobTests : GameTest
         Assert.Equal("+1000", TextOf(Challenge + "/palRank/txtAwardGold"));
         Assert.Equal("6", TextOf(Challenge + "/palRank/txtRiseData"));
         Assert.Equal(4, ChallengeDataManager.GetGoogleHistRank());
+
+        // Loaded again on the next start: the same rank pays no more gold.
+        Restart();
+        crm = OpenChallenge();
+        Assert.Equal("Your rank:4", crm.txtMyRank.text);
+        Assert.Equal(2000, GameDataManager.gold);
 
         crm.ClickBtnPlay();
         crm.ClickBtnPlay();

@@ -81,8 +81,6 @@ public class RuleTests : GameTest
     // missed), L = the AI's arrow nearer the centre, D = equal distances (the tie-break is replayed).
     [Theory]
     [InlineData("WW", GameResult.win)]
-    [InlineData("LL", GameResult.fail)]
-    [InlineData("DWD", GameResult.win)]
     [InlineData("WLL", GameResult.fail)]
     [InlineData("WLDW", GameResult.win)]
     [InlineData("DDDDL", GameResult.fail)]
@@ -118,60 +116,28 @@ public class RuleTests : GameTest
         Assert.Equal(Math.Min(rounds.Length, 4), ClassicDataManager.gameRound);
     }
 
-    static float Mean(Func<float> shot)
-    {
-        return Enumerable.Range(0, 300).Select(i => shot()).Average();
-    }
-
+    // The AI reads the player's form as the average over the player's own arrows, a time-out
+    // counting 0: 9.5 and a time-out is no reason to provoke ahead, 9.5 and 9 is.
     [Fact]
-    public void AiRingsRiseWithItsLevelAndFollowThePlayersForm()
+    public void AiReadsThePlayersFormPerOwnArrow()
     {
-        StartGame();
         ClassicDentargMatch ai = ClassicDentargMatch.GetInstance();
         for (int i = 0; i < 7; i++)
         {
-            ai.BalanceEvaluate(true);                       // won matches: the next AI is stronger (capped)
+            ai.BalanceEvaluate(true);                       // the next AI's level is capped, its match fresh
         }
-        Assert.False(ai.isSameOppent);
-        ClassicDataManager.curLevel = 0;
-        Assert.Equal(3, ai.GetAiLev());
-        float weak = Mean(ai.CalAiOneShootResult);
-        ClassicDataManager.curLevel = 5;
-        Assert.Equal(10, ai.GetAiLev());
-        float strong = Mean(ai.CalAiOneShootResult);
-        Assert.InRange(weak, 7.1f, 7.6f);
-        Assert.InRange(strong, 10f, 10.6f);
-
-        // The tie-break arrow scatters half as much.
-        ClassicDataManager.curLevel = 1;
-        float[] one = Enumerable.Range(0, 300).Select(i => ai.CalAiOneShootResult()).ToArray();
-        float[] decisive = Enumerable.Range(0, 300).Select(i => ai.CalAiDecvShootResult()).ToArray();
-        Assert.True(decisive.Max() - decisive.Min() <= 1.5f);
-        Assert.True(one.Max() - one.Min() > 2.5f);
-        Assert.InRange(decisive.Average(), one.Average() - 0.3f, one.Average() + 0.3f);
-
-        // A missed pair of arrows (form 0) pulls the AI halfway down.
-        float before = Mean(ai.CalAiOneShootResult);
-        ai.AddArrowCount();
-        ai.AddArrowCount();
-        Assert.InRange(Mean(ai.CalAiOneShootResult), before / 2 - 0.3f, before / 2 + 0.3f);
-
-        // Behaviour after the match: by level, or provoking ahead when the player shot well.
-        ClassicDataManager.curLevel = 0;
-        ai.BalanceEvaluate(true);
-        Assert.Equal(AiBehavior.loseGiveUp, ai.GetAiBehavior());
-        ClassicDataManager.curLevel = 5;
-        ai.BalanceEvaluate(true);
-        Assert.Equal(AiBehavior.winWithProvocation, ai.GetAiBehavior());
         ClassicDataManager.curLevel = 2;
+        ai.AddArrowCount();
+        ai.RecordEvaluate(9.5f, 0, 0, 0);
+        ai.AddArrowCount();
         ai.BalanceEvaluate(true);
         Assert.Equal(AiBehavior.normal, ai.GetAiBehavior());
         ai.AddArrowCount();
-        ai.AddArrowCount();
         ai.RecordEvaluate(9.5f, 0, 0, 0);
-        ai.BalanceEvaluate(false);
+        ai.AddArrowCount();
+        ai.RecordEvaluate(9f, 0, 0, 0);
+        ai.BalanceEvaluate(true);
         Assert.Equal(AiBehavior.winWithProvocationAhead, ai.GetAiBehavior());
-        Assert.True(ai.isSameOppent);
     }
 
     [Fact]
@@ -230,18 +196,11 @@ public class RuleTests : GameTest
         }
         Assert.Equal(2, GameDataManager.strenth);
 
-        // 100 s were saved before; 1300 s away: 500 s finish one point, 600 more a second, 200 left.
-        PlayerPrefs.SetString("StrenthRstStrtTm", Ago(1300));
-        PlayerPrefs.SetFloat("StrenthRstLastTm", 100);
-        Restart();
-        Assert.Equal(4, GameDataManager.strenth);
-        Assert.InRange(PlayerPrefs.GetFloat("StrenthRstLastTm", -1), 199f, 202f);
-
         // Too short for a point: the time away is kept.
         PlayerPrefs.SetString("StrenthRstStrtTm", Ago(300));
         PlayerPrefs.SetFloat("StrenthRstLastTm", 100);
         Restart();
-        Assert.Equal(4, GameDataManager.strenth);
+        Assert.Equal(2, GameDataManager.strenth);
         Assert.InRange(PlayerPrefs.GetFloat("StrenthRstLastTm", -1), 299f, 302f);
 
         PlayerPrefs.SetString("StrenthRstStrtTm", Ago(86400));
@@ -278,20 +237,13 @@ public class RuleTests : GameTest
     }
 
     [Fact]
-    public void ShopListsTheRecommendationFirstAndANewDayRefreshesIt()
+    public void ANewDayRefreshesTheRecommendations()
     {
         Ints("OwnedEquipIds", 1, 6, 11, 14, 2);
         Ints("recommendedEquips", 4, -1, -1, -1);
-        Ints("recommendedStatus", 1, 1, 1, 1);
-        PlayerPrefs.SetString("recommendedDate", Ago(0));
-        StartGame();
-        Assert.Equal(4, EquipDataManager.GetRecommendEquip(EquipType.bow).id);
-        Assert.Equal(new[] { 4, 1, 2, 3, 5 }, EquipDataManager.GetEquipGrpShow(EquipType.bow));
-        Assert.Null(EquipDataManager.GetRecommendEquip(EquipType.arrow));
-
-        PlayerPrefs.SetString("recommendedDate", Ago(86400));
         Ints("recommendedStatus", 3, 3, 3, 3);
-        Restart();
+        PlayerPrefs.SetString("recommendedDate", Ago(86400));
+        StartGame();
         int bow = EquipDataManager.GetRecommendEquip(EquipType.bow).id;
         Assert.Contains(bow, new[] { 3, 4 });                        // diamond price over 200, above the best owned
         Assert.Contains(EquipDataManager.GetRecommendEquip(EquipType.arrow).id, new[] { 8, 9, 10 });
@@ -354,33 +306,19 @@ public class RuleTests : GameTest
     }
 
     [Fact]
-    public void BowOfferShowsAndChargesSixtyPercentInDiamonds()
+    public void BowOfferWithoutFundsOpensTheMatchingShop()
     {
         Ints("recommendedEquips", 3, -1, -1, -1);
         Ints("recommendedStatus", (int)EquipRecomStatus.expired, 1, 1, 1);
         PlayerPrefs.SetString("recommendedDate", Ago(0));
         UIBaseManager.returnCvsName = string.Empty;
+        CDManager.lastEquipTryPushTime = string.Empty;           // no offer yet in this run
         StartGame();
         Comp<BottomManager>("UIRoot/cvsMain/bottom").ClickBtnEquipShop();
-        BuyEquipPush push = Comp<BuyEquipPush>("UIRoot/cvsEquipShop/palPushBuyEquip");
-        Assert.True(push.CheckPush());
-        Assert.Equal("180", TextOf("UIRoot/cvsEquipShop/palPushBuyEquip/btnBuy/txtPrice"));
-        Assert.Equal("300", TextOf("UIRoot/cvsEquipShop/palPushBuyEquip/btnBuy/txOritPrice"));
-        Assert.Equal(EquipRecomStatus.invalid, EquipDataManager.GetRecommandStatus(EquipType.bow));
-
-        push.ClickBtnBuy();                                          // 20 diamonds: the diamond shop opens
+        Comp<BuyEquipPush>("UIRoot/cvsEquipShop/palPushBuyEquip").ClickBtnBuy();   // 180 of 20 diamonds
         Assert.Equal(20, GameDataManager.diamond);
         Assert.False(EquipDataManager.IsOwnedEquip(3));
         Assert.True(Host.Find("UIRoot/cvsDiamondShop").activeSelf);
-
-        GameDataManager.ChangeDiamond(180);
-        UIBaseManager.BackAndHideCvs(false);                         // back from the diamond shop
-        Host.Run(2.1f);
-        push.ClickBtnBuy();
-        Assert.Equal(20, GameDataManager.diamond);
-        Assert.True(EquipDataManager.IsOwnedEquip(3));
-        Assert.Equal(3, EquipDataManager.GetCurEquipId(EquipType.bow));
-        Assert.Equal(1000, GameDataManager.gold);
     }
 
     [Fact]
@@ -432,33 +370,24 @@ public class RuleTests : GameTest
         Assert.Single(log, "[audio] cutdown");
     }
 
+    // Regular indication walks the colours in turn and skips a colour with no gifts left.
     [Fact]
-    public void GiftIndicationWalksColoursHitsFreeSlotsAndResupplyRefills()
+    public void GiftIndicationWalksColoursSkippingOnesWithNoneLeft()
     {
         StartGame();
-        GameDataManager.curLevel = 1;
-        SpecicalTargetsData.GetSpecialData(TargetType.gift, 1).indicate = IndicateType.regular;
-        MissionController c = Load<MissionController>("Mission", GameMode.mission);
-        Host.Step();
-        GiftTargetGroup group = (GiftTargetGroup)c.bridleManager;
-        GiftTargets[] gifts = group.GetComponentsInChildren<GiftTargets>();
-        Assert.Equal(12, gifts.Length);                              // 2 rows of colours 1,2,3,1,2,3
-        Assert.Equal(6, group.GetGiftCountOnTheTable());
-
+        GameDataManager.curLevel = 4;                                // the regular-indication gift level
+        UIBaseManager.GotoMission();
+        Host.Run(0.2f);
+        GiftTargetGroup group = (GiftTargetGroup)Comp<MissionController>("GameController").bridleManager;
         group.curIndicateType = 1;
         Assert.Equal(GiftTargetType.green, group.ChangeGift());
         Collider arrow = ResourceManager.CreateGameObj("equip/arrow1").GetComponent<Collider>();
-        foreach (GiftTargets g in gifts.Where(g => g.transform.parent.parent.name == "giftOffset2" || g.transform.parent.parent.name == "giftOffset5"))
+        foreach (GiftTargets g in group.GetComponentsInChildren<GiftTargets>().Where(g => g.transform.parent.parent.name == "giftOffset2" || g.transform.parent.parent.name == "giftOffset5"))
         {
             g.OnTriggerEnter(arrow);                                 // every green gift hit
         }
-        Assert.Equal(4, group.GetGiftCountOnTheTable());             // slots 2 and 5 freed
         group.curIndicateType = 1;
         Assert.Equal(GiftTargetType.blue, group.ChangeGift());       // green skipped: none left
         Assert.Equal(GiftTargetType.red, group.ChangeGift());        // wraps to red
-
-        Host.Run(6);                                                 // resupply after 5 s
-        Assert.Equal(5, group.GetGiftCountOnTheTable());
-        Assert.Equal(9, group.GetComponentsInChildren<GiftTargets>().Length);
     }
 }

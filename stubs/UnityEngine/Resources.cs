@@ -1,6 +1,6 @@
 // Part of the engine stand-in: UnityEngine.Resources and TextAsset (files under Host.ResourcesPath:
 // .json/.txt as TextAsset, .prefab JSON as prefab assets), and the blank placeholders that stand for
-// missing art and scene content (see CONTRACTS.md).
+// missing art and scene content.
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -124,9 +124,7 @@ public class ClassicUiManager : GameUiBaseManager
     public void OverGame()
     {
         btnPauseGame.gameObject.SetActive(false);
-        GameObject palGameResult = GetGameDataBorder();
-        palGameResult.SetActive(true);
-        palGameResult.transform.Find("txtResult").GetComponent<Text>().text = GetResultDesc(ClassicDataManager.gameResult);
+        ShowGameResult(GetResultDesc(ClassicDataManager.gameResult));
         StartCoroutine(DoDelay(3f, BackUiLayer));
     }
 

@@ -163,12 +163,12 @@ public class GameUiBaseManager : MonoBehaviour
         GetText("txtIndicate").text = "HIT " + type.ToString().ToUpper();
     }
 
-    // The result of a single-shooter game.
-    public void ShowPassResult(bool isPass)
+    // The result panel with the game's result ("WIN", "PASS", ...).
+    public void ShowGameResult(string result)
     {
         GameObject palGameResult = GetGameDataBorder();
         palGameResult.SetActive(true);
-        palGameResult.transform.Find("txtResult").GetComponent<Text>().text = isPass ? "PASS" : "FAIL";
+        palGameResult.transform.Find("txtResult").GetComponent<Text>().text = result;
     }
 
     public void ShowHitErrorGift()

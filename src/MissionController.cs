@@ -107,7 +107,7 @@ public class MissionController : GameControl
             }
             GameDataManager.PassLevel();
         }
-        GetGameUi().ShowPassResult(isPass);
+        GetGameUi().ShowGameResult(isPass ? "PASS" : "FAIL");
         base.FinishGame();
     }
 

@@ -418,9 +418,7 @@ public class GameJobTests : GameTest
     public void ChallengeRunCarriesArrowsToTheNextStageAndEndsOnTheChallengeScreen()
     {
         StartGame();
-        UIBaseManager.PushAndGotoCvs("cvsChallenge", true, false);
-        Host.Step();
-        Comp<ChallengeRankingManager>("UIRoot/cvsChallenge").ClickBtnPlay();
+        OpenChallenge().ClickBtnPlay();
         for (int i = 0; i < 150 && Host.ActiveScene != "Mission"; i++) Host.Step();
         Host.Run(0.2f);
         MissionController control = Comp<MissionController>("GameController");

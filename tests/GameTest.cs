@@ -37,6 +37,13 @@ public abstract class GameTest : IDisposable
         StartGame();
     }
 
+    protected static ChallengeRankingManager OpenChallenge()
+    {
+        UIBaseManager.PushAndGotoCvs("cvsChallenge", true, false);
+        Host.Step();
+        return Comp<ChallengeRankingManager>("UIRoot/cvsChallenge");
+    }
+
     protected static T Comp<T>(string path) where T : Component
     {
         return Host.Find(path).GetComponent<T>();

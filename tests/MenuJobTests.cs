@@ -302,13 +302,6 @@ public class MenuJobTests : GameTest
         GameSDKManager.s_instance.BeginSumbitGGPScoreProc(score, 0);
     }
 
-    static ChallengeRankingManager OpenChallenge()
-    {
-        UIBaseManager.PushAndGotoCvs("cvsChallenge", true, false);
-        Host.Step();
-        return Comp<ChallengeRankingManager>(Challenge);
-    }
-
     [Fact]
     public void Challenge_BoardLoads_PodiumListRankGoldRise_PlaySpendsTicketAndLoads()
     {

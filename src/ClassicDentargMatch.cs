@@ -52,7 +52,7 @@ public class ClassicDentargMatch
     }
 
     /// <summary>
-    /// Rings 0..11 (11 = centre): around 6.5 + 0.45 per AI level, drawn halfway towards the
+    /// Rings 0..11 (11 = centre): around 6 + 0.45 per AI level, drawn halfway towards the
     /// player's form in this match.
     /// </summary>
     float CalAiResult(float spread)

@@ -43,10 +43,15 @@ public class DailyUi : MonoBehaviour
         Transform percent = item.Find("percent");
         percent.Find("sldPercent").GetComponent<Slider>().value = (float)percentData / data.passdata;
         percent.Find("txtPercent").GetComponent<Text>().text = percentData + "/" + data.passdata;
-        // At most two awards are shown.
-        for (int i = 0; i < data.awtype.Count && i < 2; i++)
+        // At most two awards are shown; the slots the task does not use are hidden.
+        for (int i = 0; i < 2; i++)
         {
             Transform award = item.Find("award" + (i + 1));
+            award.gameObject.SetActive(i < data.awtype.Count);
+            if (i >= data.awtype.Count)
+            {
+                continue;
+            }
             Image imgAward = award.Find("imgAward").GetComponent<Image>();
             UIBaseManager.SetAwardTypeSprite(data.awtype[i], ref imgAward);
             award.Find("txtAward").GetComponent<Text>().text = data.award[i].ToString();

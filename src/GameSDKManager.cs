@@ -41,11 +41,11 @@ public class GameSDKManager : MonoBehaviour
     public List<GooglePlayScoreInfo> GGPLBList = new List<GooglePlayScoreInfo>();
 
     /// <summary>
-    /// True when the loaded board holds someone other than the player.
+    /// True when the board's first entry, the one shown as the rival, is someone other than the player.
     /// </summary>
     public bool isFindOpponent
     {
-        get { return GGPLBList.Exists(info => info.name != selfGGPLB.name); }
+        get { return GGPLBList.Count > 0 && GGPLBList[0].name != selfGGPLB.name; }
     }
 
     void Awake()

@@ -9,8 +9,11 @@ public class RushMatchUi : MonoBehaviour
 {
     void OnEnable()
     {
-        transform.Find("txtSelfName").GetComponent<Text>().text = GameDataManager.showUserId;
-        transform.Find("txtOtherName").GetComponent<Text>().text = GameDataManager.otherShowUserId;
+        // The names RushUiManager's SetSelfNameAndHead and SetOppentNameAndHead show in the match.
+        GameSDKManager sdk = GameSDKManager.s_instance;
+        transform.Find("txtSelfName").GetComponent<Text>().text = sdk.isGoogleLogin ? sdk.selfGGPLB.name : GameDataManager.showUserId;
+        transform.Find("txtOtherName").GetComponent<Text>().text = sdk.isGoogleLogin && sdk.isFindOpponent
+            ? sdk.GGPLBList[0].name : GameDataManager.otherShowUserId;
         StartCoroutine(LoadMatchDelay(2f));
     }
 

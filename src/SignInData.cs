@@ -101,7 +101,7 @@ public class SignInDataManager
             // year; e.g. refresh on day 364 of 365 and now day 3 gives 2 + 3 = 5.
             int countDay = lastCount - (lastRefreshDt.DayOfYear - 1);
             countDay += curDateTime.DayOfYear;
-            if (countDay > 7)
+            if (countDay > 7 || curDayOfWeek < lastDayOfWeek)
             {
                 return true;
             }

@@ -21,6 +21,7 @@ public class UIBaseManager
     static GameObject curCvs;
     static Stack<GameObject> cvsStack = new Stack<GameObject>();
     static List<GameObject> borders = new List<GameObject>();
+    static Dictionary<GameObject, Vector3> borderRestPositions = new Dictionary<GameObject, Vector3>();
 
     static GameObject FindCvs(string name)
     {
@@ -136,7 +137,12 @@ public class UIBaseManager
         switch (mode)
         {
             case BorderShowMode.flyFromTop:
-                Vector3 pos = tf.localPosition;
+                // The first showing's position is the resting place, also when shown again mid-flight.
+                if (!borderRestPositions.ContainsKey(border))
+                {
+                    borderRestPositions[border] = tf.localPosition;
+                }
+                Vector3 pos = borderRestPositions[border];
                 tf.localPosition = pos + new Vector3(0, Screen.height, 0);
                 tf.DOLocalMove(pos, borderShowTime).SetEase(Ease.OutQuad);
                 break;

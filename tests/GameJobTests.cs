@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityHost;
@@ -82,16 +83,22 @@ public class GameJobTests : GameTest
         return Comp<RushSelectUi>("UIRoot/cvsRushSelect");
     }
 
-    // Level 1 chosen on the select screen; matchmaking shows the pairing, then loads "Loading",
-    // which loads "Rush".
+    // Level 1 chosen on the select screen by a signed-in player on top of the challenge board;
+    // matchmaking shows the pairing the match shows, then loads "Loading", which loads "Rush".
     RushControl StartRush()
     {
         StartGame();
+        Report("Ann", 100);
+        Report("Tester", 900);
+        ChallengeDataManager.SaveGoogleHistRank(1);   // no rank gold
+        OpenChallenge();
         OpenRushSelect().ClickItemBtn();
-        Assert.Equal(GameDataManager.otherShowUserId, TextOf("UIRoot/cvsRushMatch/txtOtherName"));
+        string[] pairing = { TextOf("UIRoot/cvsRushMatch/txtSelfName"), TextOf("UIRoot/cvsRushMatch/txtOtherName") };
+        Assert.Equal(new[] { "Tester", GameDataManager.otherShowUserId }, pairing);
         Assert.NotEqual("", GameDataManager.otherShowUserId);
         Host.Run(2.3f);
         Assert.Equal("Rush", Host.ActiveScene);
+        Assert.Equal(pairing, new[] { TextOf("cvsGame/btmPlayer1/txtgName"), TextOf("cvsGame/btmPlayer2/txtgName") });
         return Comp<RushControl>("GameController");
     }
 
@@ -288,7 +295,7 @@ public class GameJobTests : GameTest
         Assert.Equal(0, ClassicDataManager.GetScore(true));
     }
 
-    // The player's next mission level (1: gifts, 2: random bottles, 3: a target, 6: changing
+    // The player's next mission level (1: gifts, 2: random bottles, 5: regular bottles, 6: changing
     // bottles), from the main menu's mission entry.
     MissionController StartMission(int level)
     {
@@ -399,14 +406,15 @@ public class GameJobTests : GameTest
     [Fact]
     public void MissionPassShowsItPaysTheRewardAndOpensTheNextLevel()
     {
-        MissionController control = StartMission(3);
-        while (Shoot(control))
+        // Mission 5: two rows of five regular bottles worth 1 each; every arrow aims at one left.
+        MissionController control = StartMission(5);
+        while (Shoot(control, control.bridleManager.GetComponentsInChildren<BottleTarget>().FirstOrDefault()?.transform))
         {
             Host.Run(1);
         }
         Assert.Equal("PASS", TextOf("cvsGame/palGameResult/txtResult"));
         Assert.Equal(1000 + 500, GameDataManager.gold);
-        Assert.Equal(4, GameDataManager.curLevel);
+        Assert.Equal(6, GameDataManager.curLevel);
         Host.Run(3.5f);
         Assert.True(Active("UIRoot/cvsMain"));
     }

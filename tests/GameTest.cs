@@ -37,6 +37,14 @@ public abstract class GameTest : IDisposable
         StartGame();
     }
 
+    // A score on the challenge board, reported by a signed-in user.
+    protected static void Report(string user, int score)
+    {
+        Host.UserName = user;
+        Social.localUser.Authenticate(ok => { });
+        GameSDKManager.s_instance.BeginSumbitGGPScoreProc(score, 0);
+    }
+
     protected static ChallengeRankingManager OpenChallenge()
     {
         UIBaseManager.PushAndGotoCvs("cvsChallenge", true, false);

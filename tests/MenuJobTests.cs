@@ -84,6 +84,11 @@ public class MenuJobTests : GameTest
         Assert.False(UIBaseManager.isBottomBan);
         Assert.False(setting.activeSelf);
         Assert.False(bottom.palMask.activeSelf);
+        // Closed during its fly-in and shown again, the panel still comes to rest in its place.
+        bottom.ClickBtnSetting();
+        Host.Run(0.5f);
+        Assert.Equal(Vector3.zero, setting.transform.localPosition);
+        bottom.ClickCloseSetting();
 
         foreach (var (click, cvs) in new (Action, string)[] {
             (bottom.ClickBtnEquipShop, "cvsEquipShop"), (bottom.ClickGiftBoxEnd, "cvsGift"), (bottom.ClickBtnPersonEnd, "cvsArchieve") })
@@ -112,6 +117,7 @@ public class MenuJobTests : GameTest
         Assert.True(Active(Archieve + "/dailyUi"));
         Assert.False(Active(Archieve + "/achieveUi"));
         Assert.Equal(3, ui.dailyUi.dailyContent.transform.childCount);
+        Assert.False(Active(Archieve + "/dailyUi/dailyContent/dailyItem(Clone)/award2"));  // one award
 
         ui.ClickBtnAchieve();
         Host.Step(2);
@@ -293,13 +299,6 @@ public class MenuJobTests : GameTest
         Assert.Equal(order, EquipDataManager.GetEquipGrpShow(EquipType.bow));
         Assert.Equal(order.Select(id => "equip" + id), ShopList());
         Assert.False(push.gameObject.activeSelf);
-    }
-
-    static void Report(string user, int score)
-    {
-        Host.UserName = user;
-        Social.localUser.Authenticate(ok => { });
-        GameSDKManager.s_instance.BeginSumbitGGPScoreProc(score, 0);
     }
 
     [Fact]

@@ -11,8 +11,8 @@ public class BitMapManager  {
         BitMapManager.ResetBitMap(totalCount, out bitmap, bitmapName);
 
         int[] localBitmap = PlayerPrefsX.GetIntArray(bitmapName);
-        // If the saved array is longer than the new size, indexing past its end throws.
-        for (int i = 0; i < localBitmap.Length; i++)
+        // Saved words past the new size are dropped.
+        for (int i = 0; i < localBitmap.Length && i < bitmap.Length; i++)
         {
             bitmap[i] = bitmap[i] | localBitmap[i];
         }

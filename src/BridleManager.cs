@@ -271,9 +271,12 @@ public class BridleManager : MonoBehaviour
 
         // 检测当日任务是否命中靶心
         data = DailyDataManager.GetDailyDataWithType(TaskType.hitEye);
-        if (data != null && realScore == 11)
+        if (realScore == 11)
         {
-            DailyDataManager.AddCompPercetCount(TaskType.hitEye, 1);
+            if (data != null)
+            {
+                DailyDataManager.AddCompPercetCount(TaskType.hitEye, 1);
+            }
             GameDataManager.SetStaticData(GameStasticsType.hitEyeCounts, GameDataManager.hitEyeCount + 1);
         }
     }

@@ -338,7 +338,8 @@ public class CDManager
             else
             {
                 //的确不能回复 更新恢复持续时间
-                strengthRestoreLastTime = curAppusedTime;
+                strengthRestoreLastTime += curAppusedTime;
+                strengthRestoreStartTime = curDateTime.ToString();
             }
             PlayerPrefs.SetString("StrenthRstStrtTm", strengthRestoreStartTime);
             PlayerPrefs.SetFloat("StrenthRstLastTm", strengthRestoreLastTime);

@@ -896,10 +896,9 @@ public class CameraManager : MonoBehaviour {
             GameObject gameObjectCamera = arrow.transform.Find("followObj").gameObject;
             curOffset = gameObjectCamera.transform.localPosition;
 
-            float distLastPos = -distLastBtwCameraAndArrow - GameConfig.offsetCameraForStartShoot.z;
+            float distLastPos = -distLastBtwCameraAndArrow;
             // The follow point slides from the start offset to distLastBtwCameraAndArrow behind
-            // the arrow; the start z is subtracted so the end point is measured from the same
-            // base, e.g. start z 1, last distance 2.5 gives -3.5.
+            // the arrow, as in the other follow paths.
             curOffset.z = Mathf.Lerp(GameConfig.offsetCameraForStartShoot.z, distLastPos, shootingSmoothCurv.Evaluate(lastTimeShooting / maxFollowTime));
             gameObjectCamera.transform.localPosition = curOffset;
             shootCamera.transform.position = gameObjectCamera.transform.position;

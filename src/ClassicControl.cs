@@ -614,7 +614,7 @@ public class ClassicControl : GameControl
     IEnumerator PlayHeartBeatWhenOverTime(float delay)
     {
         yield return new WaitForSeconds(delay);
-        // The loop stops as soon as shoot clears the flag.
+        // The loop stops as soon as shoot or the aim time-out clears the flag.
         if (isPlayHeartBeat)
         {
             MusicManager.PlaySoundWithEvent(SoundEvent.heartbeat, -1);
@@ -1443,6 +1443,7 @@ public class ClassicControl : GameControl
         {
             shooterManager.isDrawing = false;
         }
+        isPlayHeartBeat = false;
 
         // A timed-out shot still counts as a completed arrow scoring 0, so the turn order
         // continues as if a shot was made.

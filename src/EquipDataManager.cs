@@ -1670,7 +1670,7 @@ public class EquipDataManager
         if (equipData.requied == 1)
         {
             timeStr = " time";
-            cStr = " challenges";
+            cStr = " challenge";
         }
         switch(equipData.unlockCond)
         {

@@ -207,7 +207,7 @@ public class GiftTargetGroup : BridleManager {
             return true;
         }
 
-        if (giftsFlag[pos] == 0)
+        if (giftsFlag[pos - 1] == 0)
         {
             return false;
         }

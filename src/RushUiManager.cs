@@ -334,7 +334,7 @@ public class RushUiManager : GameUiBaseManager
         Tween twFadeIn = imgTimeOutFade.DOFade(1, 0.375f);
         twFadeIn.SetEase(Ease.OutQuad);
         Tween twFadeOut = imgTimeOutFade.DOFade(0, 0.375f);
-        twFadeIn.SetEase(Ease.OutQuad);
+        twFadeOut.SetEase(Ease.OutQuad);
         Sequence sequence = DOTween.Sequence();
         sequence.Append(twFadeIn);
         sequence.Append(twFadeOut);

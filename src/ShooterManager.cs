@@ -440,7 +440,7 @@ public class ShooterManager : MonoBehaviour {
             }
 
             curDrawtime += Time.deltaTime;
-            float durTemp = curDrawtime > timeDrawArrow ? timeDrawArrow : timeDrawArrow;
+            float durTemp = curDrawtime > timeDrawArrow ? curDrawtime : timeDrawArrow;
             // U runs from 0 to 1 across the draw. Arrow, string and arm move back by drawDistance
             // * U, and arrow and elbow rotate by up to 9 degrees.
             float U = curDrawtime / durTemp;

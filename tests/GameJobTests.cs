@@ -285,11 +285,17 @@ public class GameJobTests : GameTest
     public void ClassicAimTimeOutScoresZeroAndPassesTheTurn()
     {
         ClassicControl control = StartClassic();
+        for (int i = 0; i < 3; i++)
+        {
+            ClassicDataManager.ResetRoundData();   // the tie-break, with its heartbeat
+        }
         Assert.True(WaitForTurn(control));
         Host.Run(GameConfig.maxAimTime + 0.5f);
         Assert.Equal(ShootStatus.aimTimeOut, control.getShootStatus());
         Assert.Equal("0", TextOf("ClassicUiController(Clone)/txtPoint"));
+        log.Clear();
         Host.Run(GameConfig.aimTimeOutPromptTime + 0.5f);
+        Assert.DoesNotContain("[audio] heartbeat", log);
         Assert.False(control.shooterManager.isSelf);
         Assert.Same(control.senceInitor.GetCurBridle().GetComponent<BridleManager>(), control.bridleManager);
         Assert.Equal(0, ClassicDataManager.GetScore(true));

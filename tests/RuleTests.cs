@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityHost;
@@ -50,6 +51,10 @@ public class RuleTests : GameTest
     [Fact]
     public void HitsScoreByRingsWithBullsEyeCountedAsTen()
     {
+        PlayerPrefsX.SetIntList("dailyTasks", new List<int> { 0, 2, 5 });   // no bull's-eye task
+        PlayerPrefsX.SetIntList("dailyProgress", new List<int> { 0, 0, 0 });
+        PlayerPrefsX.SetIntList("dailyReceived", new List<int> { 0, 0, 0 });
+        PlayerPrefs.SetString("dailyDate", DateTime.Now.ToString());
         StartGame();
         ClassicDataManager.curLevel = 1;
         ClassicControl c = Load<ClassicControl>("Classic", GameMode.classicsolo);
@@ -59,6 +64,7 @@ public class RuleTests : GameTest
         Assert.Equal(10, Shoot(c, own, 0, 0.4f * r));       // 10.6 >= 10.5: the bull's-eye, counted 10
         Assert.True(Lit(own, 11));
         Assert.False(Lit(own, 10));
+        Assert.Equal(1, GameDataManager.hitEyeCount);
         Assert.Equal(10, Shoot(c, own, 0, 0.6f * r));       // 10.4: ring 10
         Assert.True(Lit(own, 10));
         Assert.Equal(7, Shoot(c, own, 0, 3.5f * r));        // 7.5: ring 7
@@ -164,6 +170,10 @@ public class RuleTests : GameTest
         BitMapManager.LoadLoacalBitmap(64, out loaded, "testBits");
         Assert.Equal(new[] { 5, 0, 0 }, loaded);
         Assert.Equal(new[] { 5, 0, 0 }, PlayerPrefsX.GetIntArray("testBits"));
+
+        // A longer saved map (more ids before) keeps the words that still fit.
+        BitMapManager.LoadLoacalBitmap(40, out loaded, "testBits");
+        Assert.Equal(new[] { 5, 0 }, loaded);
     }
 
     [Fact]
@@ -196,12 +206,14 @@ public class RuleTests : GameTest
         }
         Assert.Equal(2, GameDataManager.strenth);
 
-        // Too short for a point: the time away is kept.
+        // Too short for a point: the time away is added to the progress and counted once.
         PlayerPrefs.SetString("StrenthRstStrtTm", Ago(300));
         PlayerPrefs.SetFloat("StrenthRstLastTm", 100);
         Restart();
         Assert.Equal(2, GameDataManager.strenth);
-        Assert.InRange(PlayerPrefs.GetFloat("StrenthRstLastTm", -1), 299f, 302f);
+        Assert.InRange(PlayerPrefs.GetFloat("StrenthRstLastTm", -1), 399f, 402f);
+        Restart();
+        Assert.Equal(2, GameDataManager.strenth);
 
         PlayerPrefs.SetString("StrenthRstStrtTm", Ago(86400));
         Restart();

@@ -248,10 +248,7 @@ public class GameJobTests : GameTest
     public void ClassicMatchPlaysRoundsToAResultAndPays()
     {
         // Today's tasks: complete a classic match, win one, hit ring 10 twice.
-        PlayerPrefsX.SetIntList("dailyTasks", new List<int> { 0, 2, 5 });
-        PlayerPrefsX.SetIntList("dailyProgress", new List<int> { 0, 0, 0 });
-        PlayerPrefsX.SetIntList("dailyReceived", new List<int> { 0, 0, 0 });
-        PlayerPrefs.SetString("dailyDate", DateTime.Now.ToString());
+        TodaysTasks(0, 2, 5);
         ClassicControl control = StartClassic();
         Shoot(control);
         Host.Run(1.5f);

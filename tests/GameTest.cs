@@ -37,6 +37,15 @@ public abstract class GameTest : IDisposable
         StartGame();
     }
 
+    // Today's three daily tasks (ids in daily.json), none done or claimed yet.
+    protected static void TodaysTasks(params int[] ids)
+    {
+        PlayerPrefsX.SetIntList("dailyTasks", new List<int>(ids));
+        PlayerPrefsX.SetIntList("dailyProgress", new List<int> { 0, 0, 0 });
+        PlayerPrefsX.SetIntList("dailyReceived", new List<int> { 0, 0, 0 });
+        PlayerPrefs.SetString("dailyDate", DateTime.Now.ToString());
+    }
+
     // A score on the challenge board, reported by a signed-in user.
     protected static void Report(string user, int score)
     {

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityHost;
@@ -51,10 +50,7 @@ public class RuleTests : GameTest
     [Fact]
     public void HitsScoreByRingsWithBullsEyeCountedAsTen()
     {
-        PlayerPrefsX.SetIntList("dailyTasks", new List<int> { 0, 2, 5 });   // no bull's-eye task
-        PlayerPrefsX.SetIntList("dailyProgress", new List<int> { 0, 0, 0 });
-        PlayerPrefsX.SetIntList("dailyReceived", new List<int> { 0, 0, 0 });
-        PlayerPrefs.SetString("dailyDate", DateTime.Now.ToString());
+        TodaysTasks(0, 2, 5);   // no bull's-eye task
         StartGame();
         ClassicDataManager.curLevel = 1;
         ClassicControl c = Load<ClassicControl>("Classic", GameMode.classicsolo);

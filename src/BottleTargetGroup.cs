@@ -240,7 +240,7 @@ public class BottleTargetGroup : BridleManager {
 			{
 				// Bottles are always placed in the first row and created hidden, then grown by
 				// ShowBitchBottle.
-				CreateABottoleRandom(0, (int)randList[i], true);
+				CreateABottoleRandom(0, randList[i], true);
 			}
 			ShowBitchBottle(0);
 		}else

@@ -20,8 +20,8 @@ public class BridleManager : MonoBehaviour
 
     public int hitCount = 0;
 
-    protected float radiusPerRing = 0.04075f;
-    protected float minBullEye = 9.5f;
+    protected float radiusPerRing = GameConfig.radiusPerRing;
+    protected float minBullEye = GameConfig.minBullEye;
     public float distBridle = 10f;
 
     public bool isLifeOver = false;
@@ -228,7 +228,7 @@ public class BridleManager : MonoBehaviour
         // Only the offset across the target face counts; depth is ignored.
         pos.z = 0;
         magnitude = pos.magnitude;
-        float preicisionScore = CalPrecisionScore(magnitude);;
+        float preicisionScore = CalPrecisionScore(magnitude);
 
         if( preicisionScore >= 10.5f)
         {

@@ -65,7 +65,7 @@ public class BuyEquipPush : EquipPush {
 		bool enough = false;
 		// Both currencies charge the 60% price that LoadButton displays.
 		int p = equipRecom.price * 3 / 5;
-		if ((int)equipRecom.currency == 0) {
+		if (equipRecom.currency == CurrencyType.gold) {
 			enough = GameDataManager.ChangeGold ( -p);
 		} else {
 			enough = GameDataManager.ChangeDiamond (-p);
@@ -75,7 +75,7 @@ public class BuyEquipPush : EquipPush {
 		if (enough) {
 			MusicManager.PlaySound ("sound/GetEquip");
 			if (topUiManager != null) {
-				if ((int)equipRecom.currency == 0) {
+				if (equipRecom.currency == CurrencyType.gold) {
 					topUiManager.GetComponent<TopUiManager> ().ReflushGold ();
 				} else {
 					topUiManager.GetComponent<TopUiManager> ().ReflushDiamond ();
@@ -96,7 +96,7 @@ public class BuyEquipPush : EquipPush {
 			UIBaseManager.PushNewBorder ("palCompleteSuccess", cvsUI.transform,BorderShowMode.scaleUp, null);
 		} else {
 			if (topUiManager != null) {
-				if ((int)equipRecom.currency == 0) {
+				if (equipRecom.currency == CurrencyType.gold) {
 					topUiManager.ClickCoinShop ();
 				} else {
 					topUiManager.ClickDiamondShop ();

@@ -328,7 +328,7 @@ public class CDManager
                 }
                 else
                 {
-                    // Leftover seconds toward the next point; in the example, 750-100-600 = 50.
+                    // Leftover seconds toward the next point.
                     strengthRestoreLastTime = curAppusedTime - surplusTime - (ciel - 1) * GameConfig.strengthRestroreTime;
                 }
                 //更新体力和开始时间
@@ -432,9 +432,9 @@ public class CDManager
         equipTryStartTime = PlayerPrefsX.GetStringArray("bowTryStartTime");
         // The saved array must have exactly four slots, indexed by EquipType minus 1; anything
         // else resets all trial times.
-        if (equipTryStartTime.Length != 4)
+        if (equipTryStartTime.Length != EquipDataManager.equipTypeCount)
         {
-            equipTryStartTime = new string[4];
+            equipTryStartTime = new string[EquipDataManager.equipTypeCount];
             return;
         }
 

@@ -40,7 +40,7 @@ public class CameraManager : MonoBehaviour {
     public AnimationCurve curveBack;
     private Vector3 curOffset;
     //与箭的距离
-    private float distLastBtwCameraAndArrow = 2.5f;
+    private float distLastBtwCameraAndArrow = GameConfig.distLastBtwCameraAndArrow;
     private float distInitBtwArrowAndBridle;
     private Camera curCamera;
     //起始时间
@@ -790,7 +790,7 @@ public class CameraManager : MonoBehaviour {
             }
             else
             {
-                viewBrideLastTime += Time.deltaTime; ;
+                viewBrideLastTime += Time.deltaTime;
                 shootCamera.transform.position =
                               startPostionCamera +
                               vectorMove.normalized * (curveBack.Evaluate(viewBrideLastTime / (gameControl.timeWhenMoveCnt - 0.2f)) *
@@ -919,7 +919,6 @@ public class CameraManager : MonoBehaviour {
     //古典计算飞行速度。
     public void CalCameraToClassicBridlePerfSpeed()
     {
-        Vector3 arrowPos = arrow.transform.position;
         isFollowArrow = true;
 
 
@@ -1052,7 +1051,6 @@ public class CameraManager : MonoBehaviour {
             return;
         }
         //开始看向目标
-        Vector3 srcPos = srcObj.transform.position;
         Quaternion srcRotation = srcObj.transform.rotation;
 
         Vector3 relativePos = new Vector3(0, 0, 1f);
@@ -1127,7 +1125,6 @@ public class CameraManager : MonoBehaviour {
     //看向正前方
     void ResetShootCameraFoward(GameObject srcObj, float maxDegressDetal = 0.2f)
     {
-        Vector3 srcPos = srcObj.transform.position;
         Quaternion srcRotation = srcObj.transform.rotation;
 
 
@@ -1223,7 +1220,6 @@ public class CameraManager : MonoBehaviour {
     private Quaternion RotateToTarget(Transform frmTransform, Vector3 targetPos)
     {
         Vector3 srcPos = frmTransform.position;
-        Quaternion srcRotation = frmTransform.rotation;
 
         Vector3 relativePos = (targetPos - srcPos).normalized;
         Quaternion toRotation = Quaternion.LookRotation(relativePos);
@@ -1234,7 +1230,6 @@ public class CameraManager : MonoBehaviour {
     //计算初始速度
     public bool CalCameraToBridleSpeed()
     {
-        Vector3 arrowPos = arrow.transform.position;
         isFollowArrow = true;
 
 
@@ -1258,7 +1253,6 @@ public class CameraManager : MonoBehaviour {
     public void CalShootingTime(Vector3 speed)
     {
         float bridlePos = this.gameControl.bridleManager.transform.position.z;
-        Vector3 cmraPos = shootCamera.transform.position;
         Vector3 arrowPos = arrow.transform.position;
 
         this.distInitBtwArrowAndBridle = bridlePos - arrowPos.z;
@@ -1290,7 +1284,6 @@ public class CameraManager : MonoBehaviour {
 
 
         float bridlePos = this.gameControl.bridleManager.transform.position.z;
-        Vector3 cmraPos = shootCamera.transform.position;
         arrowPos = arrow.transform.position;
 
         this.distInitBtwArrowAndBridle = bridlePos - arrowPos.z;

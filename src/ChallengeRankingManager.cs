@@ -97,7 +97,7 @@ public class ChallengeRankingManager : MonoBehaviour {
 		// With three or fewer entries no list rows are created.
 		for (int i = 3; i < count; i++)
 		{
-			GameObject item = Instantiate(RankingItemModel) as GameObject;
+			GameObject item = Instantiate(RankingItemModel);
 			item.transform.SetParent(content.transform, false);
 			SetItemContent (item, i);
 		}		
@@ -161,7 +161,7 @@ public class ChallengeRankingManager : MonoBehaviour {
 		item.transform.Find("txtResult").GetComponent<Text>().text = info.score.ToString();
 
 		string uri = info.imageSource;
-		Image headImg = item.transform.Find("imgHead").GetComponent<Image>() as Image;
+		Image headImg = item.transform.Find("imgHead").GetComponent<Image>();
 		DownloadPicture (uri, headImg);
 	}
 		
@@ -191,7 +191,7 @@ public class ChallengeRankingManager : MonoBehaviour {
 			palMedalsPodium.gameObject.transform.Find(titleName).GetComponent<Text>().text = info.name;
 			string titleHead = "imgHead"+ i;
 			string uri = info.imageSource;
-			Image headImg = palMedalsPodium.gameObject.transform.Find(titleHead).GetComponent<Image>() as Image;
+			Image headImg = palMedalsPodium.gameObject.transform.Find(titleHead).GetComponent<Image>();
 			DownloadPicture (uri,headImg);
 			string titleResult = "txtResult"+ i;
 			palMedalsPodium.gameObject.transform.Find(titleResult).GetComponent<Text>().text = info.score.ToString();
@@ -217,7 +217,7 @@ public class ChallengeRankingManager : MonoBehaviour {
 			palMedalsPodium.gameObject.transform.Find(titleName).GetComponent<Text>().text = info.name;
 			string titleHead = "imgHead" + i;
 			string uri = info.headUri;
-			Image headImg = palMedalsPodium.gameObject.transform.Find (titleHead).GetComponent<Image> () as Image;
+			Image headImg = palMedalsPodium.gameObject.transform.Find (titleHead).GetComponent<Image> ();
 			DownloadPicture (uri, headImg);
 			string titleResult = "txtResult"+ i;
 			palMedalsPodium.gameObject.transform.Find(titleResult).GetComponent<Text>().text = info.score.ToString();

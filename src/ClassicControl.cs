@@ -61,8 +61,6 @@ public class ClassicControl : GameControl
         isAiHitOtherBrilde = false;
         isPlayerHitOtherBrilde =  false;
 
-        ClassicSoloData clsData = ClassicDataManager.GetCurClassicData();
-
         for (int i = 0; i < 2; i++)
         {
             bool isSelf = false;
@@ -1655,7 +1653,6 @@ public class ClassicControl : GameControl
             return;
         }
 
-        Vector3 clickScreenPos = Input.mousePosition;
         if (Input.GetMouseButtonDown(0) || Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Began)
         {
             Vector3 spritePos = Input.mousePosition;

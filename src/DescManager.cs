@@ -19,7 +19,6 @@ public class DescManager  {
     private static List<DsecPrimitive> primitives;
     public static void Init()
     {
-        primitives = new List<DsecPrimitive>();
         primitives = JsonUtil.ParseGameDescDatas();
     }
     //"1+pd+2+20+cd"

@@ -26,7 +26,7 @@ public class EquipDataManager
     /// Opponent slots are indexed by type-1 like the player's and start as id 0, so
     /// GetOpponentEquipData on an unset slot asks for config index -1.
     /// </summary>
-    public static int[] opponentEquipsIds = new int[4];
+    public static int[] opponentEquipsIds = new int[equipTypeCount];
     public static int curPlayerIndex = 0;
     static EquipConfData equipConfData;    
     static List<PropTypeData> propTypeDataList;
@@ -579,7 +579,7 @@ public class EquipDataManager
         {
             RefreshRecommendedType((EquipType)i);
             equipRecomStatus.Add(EquipRecomStatus.noUse);
-            equipIntStatus.Add(1);
+            equipIntStatus.Add((int)EquipRecomStatus.noUse);
         }
 
         PlayerPrefsX.SetIntList("recommendedEquips", recommendedEquips);
@@ -1401,7 +1401,6 @@ public class EquipDataManager
     static void LoadUnlockPercent()
     {
         equipGrpByUnlock = new List<List<int>>();
-        equipGrpByUnlock = new List<List<int>>();
         for (int i = 0; i < unlockCondCount; i++)
         {
             equipGrpByUnlock.Add(new List<int>());
@@ -1412,9 +1411,7 @@ public class EquipDataManager
                 equipConfData.equipDataList[i].id);
 
         }
-        newUnlockEquips = new List<int>();
         newUnlockEquips = PlayerPrefsX.GetIntList("newUnlockEquips");
-        newEquips = new List<int>();
         newEquips = PlayerPrefsX.GetIntList("newEquips");
     }
 

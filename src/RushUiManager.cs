@@ -79,8 +79,8 @@ public class RushUiManager : GameUiBaseManager
     protected IEnumerator RushProm(float delay)
     {
         yield return new WaitForSeconds(delay);
-        Tween twMoveEceting = excetingUi.transform.DOLocalMove(new Vector3(0, 0, 0), 1);
-        Tween twImgTime = imgTime.transform.DOLocalMove(new Vector3(0, 0, 0), 1);
+        excetingUi.transform.DOLocalMove(new Vector3(0, 0, 0), 1);
+        imgTime.transform.DOLocalMove(new Vector3(0, 0, 0), 1);
     }
     private IEnumerator PlayGameReady()
     {

@@ -44,7 +44,7 @@ public class ShooterManager : MonoBehaviour {
     private Vector3 offsetForSight;
 
     public float drawDistance = 0.5f;
-    private float timeDrawArrow = 0.5f;
+    private float timeDrawArrow = GameConfig.timeDrawArrow;
     public bool isSelf = true;
 
     public ShooterManager() { }
@@ -372,12 +372,10 @@ public class ShooterManager : MonoBehaviour {
 
         if (GameDataManager.gameMode == GameMode.classicsolo)
         {
-            int curClassicIndex = ClassicDataManager.GetCurClassicData().self;
             equipData = GetGearData(EquipType.gear);
         }
         else if (GameDataManager.gameMode == GameMode.rush)
         {
-            int curRushIndex = RushDataManager.GetCurRushData().self;
             equipData = GetGearData(EquipType.gear);
         }
         else

@@ -70,8 +70,6 @@ public class SignInDataManager
         }
         DateTime lastRefreshDt = Convert.ToDateTime(lastRefreshDateTime);
         DateTime curDateTime = DateTime.Now;
-        int lastRefreshDay = lastRefreshDt.Day;
-        int curDay = curDateTime.Day;
         DayOfWeek lastDayOfWeek = lastRefreshDt.DayOfWeek;
         DayOfWeek curDayOfWeek = curDateTime.DayOfWeek;
 

@@ -86,7 +86,7 @@ public static class Scenes
         achieve.viewAdvForDouble = archieve.gameObject.AddComponent<ViewAdvForDouble>();
 
         Select<RushSelectUi>("cvsRushSelect", GameMode.rush);
-        Select<ClassicSleceUI>("cvsClassicSelect", GameMode.classicsolo);
+        Select<ClassicSelectUI>("cvsClassicSelect", GameMode.classicsolo);
         Cvs("cvsRushMatch").gameObject.AddComponent<RushMatchUi>();
         Transform challenge = Cvs("cvsChallenge");
         ChallengeRankingManager ranking = challenge.gameObject.AddComponent<ChallengeRankingManager>();
@@ -97,7 +97,7 @@ public static class Scenes
         Cvs("cvsDiamondShop");
     }
 
-    static void Select<T>(string name, GameMode mode) where T : ClassicSleceUI
+    static void Select<T>(string name, GameMode mode) where T : ClassicSelectUI
     {
         Transform cvs = Cvs(name);
         T select = cvs.gameObject.AddComponent<T>();

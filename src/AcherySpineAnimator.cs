@@ -19,7 +19,7 @@ public class AcherySpineAnimator : SplineAnimator
             return;
         }
 
-        // Time keeps advancing while stopped, so Restroe resumes at the point the spline would
+        // Time keeps advancing while stopped, so Restore resumes at the point the spline would
         // have reached, not where it stopped. Pause freezes the time itself.
         passedTime += Time.deltaTime * speed;
 
@@ -42,7 +42,7 @@ public class AcherySpineAnimator : SplineAnimator
         isStop = true;
     }
 
-    public void Restroe()
+    public void Restore()
     {
         isStop = false;
     }

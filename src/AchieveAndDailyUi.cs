@@ -17,7 +17,7 @@ public class AchieveAndDailyUi : MonoBehaviour {
 		if(Input.GetKeyDown(KeyCode.Escape))
 		{
 			palMask.gameObject.SetActive(false);
-			UIBaseManager.EspaseProc();
+			UIBaseManager.EscapeProc();
 		}
 
 	}
@@ -38,8 +38,8 @@ public class AchieveAndDailyUi : MonoBehaviour {
 		GameSDKManager.s_instance.HideBanner ();
 		ShowBtnSelect ();
 		ReloadUi ();
-		achieveUi.RefreshCanReceiveCountCount ();
-		dailyUi.RefreshCanReceiveCountCount ();
+		achieveUi.RefreshCanReceiveCount ();
+		dailyUi.RefreshCanReceiveCount ();
 	}
 	/// <summary>
 	/// Clears only the list of the tab that is current, so it must run before uiId changes.

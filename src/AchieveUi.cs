@@ -152,7 +152,7 @@ public class AchieveUi : MonoBehaviour {
 		}else{
 			StartCoroutine (ShowRefreshNewItemDelay (0.3f, index));
 		}
-		RefreshCanReceiveCountCount ();
+		RefreshCanReceiveCount ();
 		if (IsShowVedio (data)) {
 			viewAdvForDouble.CheckHasAdv (data.awtype, data.award, SDKEventType.viewAdvForDoubleArchieve, null);
 		}
@@ -215,7 +215,7 @@ public class AchieveUi : MonoBehaviour {
 			// Overwrites the null set above, so the flying icon depends only on whether the top
 			// bar has an image for this type.
 			consumObj = topUiManager.GetConsumablesImage (data.awtype [i]);
-            StartCoroutine(UIBaseManager.RefreshCurrcencyDelay(topUiManager, 0.8f, data.awtype[i]));
+            StartCoroutine(UIBaseManager.RefreshCurrencyDelay(topUiManager, 0.8f, data.awtype[i]));
 			if (consumObj != null) {
 				string awName = "award" + (i + 1).ToString ();
 				Image imgAward = itemShow.transform.Find (awName).Find ("imgAward").GetComponent<Image> ();
@@ -269,7 +269,7 @@ public class AchieveUi : MonoBehaviour {
 	public void HideSelf(){
 		this.gameObject.SetActive (false);
 	}
-	public void RefreshCanReceiveCountCount(){
+	public void RefreshCanReceiveCount(){
 		int count = AchievementDataManager.GetCanReceiveCount ();
 		if (count == 0) {
 			imgReceive.gameObject.SetActive (false);

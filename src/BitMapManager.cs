@@ -6,7 +6,7 @@ public class BitMapManager  {
     /// Starts from a zeroed map sized for totalCount bits, ORs in the saved words, then saves the
     /// merged result back.
     /// </summary>
-    public static void LoadLoacalBitmap(int totalCount, out int[] bitmap, string bitmapName)
+    public static void LoadLocalBitmap(int totalCount, out int[] bitmap, string bitmapName)
     {
         BitMapManager.ResetBitMap(totalCount, out bitmap, bitmapName);
 
@@ -18,7 +18,7 @@ public class BitMapManager  {
         }
         PlayerPrefsX.SetIntArray(bitmapName, bitmap);
     }
-    public static void SaveLoacalBitmap(int[] bitmap, string bitmapName)
+    public static void SaveLocalBitmap(int[] bitmap, string bitmapName)
     {
         PlayerPrefsX.SetIntArray(bitmapName, bitmap);
     }

@@ -127,7 +127,7 @@ public class BottleTargetGroup : BridleManager {
 
     }
 
-    void CreateABottoleRegular(int rowNum, int offsetNum)
+    void CreateABottleRegular(int rowNum, int offsetNum)
     {
         // Types cycle 1, 2, 3 across the columns: offset 0 gives 1, offset 4 gives 2.
         int type = (offsetNum % 3) + 1;
@@ -147,7 +147,7 @@ public class BottleTargetGroup : BridleManager {
             giftsFlag[offsetNum] = type;
         }
     }
-    void CreateABottoleRandom(int rowNum, int offsetNum, bool isHide = false)
+    void CreateABottleRandom(int rowNum, int offsetNum, bool isHide = false)
     {
         // 1.取随机颜色的礼物，并填补位置
         int giftType = UnityEngine.Random.Range(1, 4);
@@ -181,11 +181,11 @@ public class BottleTargetGroup : BridleManager {
 
         if (arrayType == TargetArrayType.random)
         {
-            CreateABottoleRandom(rowNum, offsetNum);
+            CreateABottleRandom(rowNum, offsetNum);
         }
         else
         {
-            CreateABottoleRegular(rowNum, offsetNum);
+            CreateABottleRegular(rowNum, offsetNum);
         }
 
     }
@@ -199,7 +199,7 @@ public class BottleTargetGroup : BridleManager {
     public void ChangeBottle()
     {
         HideAndRemoveBottles();
-        StartCoroutine( GeneralBitchBottleRandom(0.2f));
+        StartCoroutine( GeneralBatchBottleRandom(0.2f));
     }
 
     void HideAndRemoveBottles()
@@ -214,13 +214,13 @@ public class BottleTargetGroup : BridleManager {
         }
     }
 
-    IEnumerator GeneralBitchBottleRandom(float delay)
+    IEnumerator GeneralBatchBottleRandom(float delay)
     {
         yield return new WaitForSeconds(delay);
 
         // New bottles are placed only once every slot is clear, which stops a new bottle being
         // parented next to one still being destroyed.
-        if( CheckCanGeneralNewBitchBottles())
+        if( CheckCanGeneralNewBatchBottles())
         {
 			// angleData is read but not used in this method.
 			SpecicalTargetData angleData = SpecicalTargetsData.GetSpecialData(TargetType.gift, GameDataManager.GetGameLevData().specId);
@@ -239,19 +239,19 @@ public class BottleTargetGroup : BridleManager {
 			for (int i = 0; i < randList.Count; i++)
 			{
 				// Bottles are always placed in the first row and created hidden, then grown by
-				// ShowBitchBottle.
-				CreateABottoleRandom(0, randList[i], true);
+				// ShowBatchBottle.
+				CreateABottleRandom(0, randList[i], true);
 			}
-			ShowBitchBottle(0);
+			ShowBatchBottle(0);
 		}else
         {
             // Polls again every 0.05 seconds until HideAndRemoveBottles has cleared every slot.
-            StartCoroutine(GeneralBitchBottleRandom(0.05f));
+            StartCoroutine(GeneralBatchBottleRandom(0.05f));
         }
 
     }
 
-    void ShowBitchBottle(float delay)
+    void ShowBatchBottle(float delay)
     {
         for (int i = 0; i < giftsFlag.Count; i++)
         {
@@ -262,7 +262,7 @@ public class BottleTargetGroup : BridleManager {
         }
     }
 
-    bool CheckCanGeneralNewBitchBottles()
+    bool CheckCanGeneralNewBatchBottles()
     {
         for (int i = 0; i < giftsFlag.Count; i++)
         {
@@ -334,7 +334,7 @@ public class BottleTargetGroup : BridleManager {
         }
 
         // The slot is cleared only after the bottle is destroyed, which is what
-        // CheckCanGeneralNewBitchBottles waits on.
+        // CheckCanGeneralNewBatchBottles waits on.
         Destroy(bottle);
         RemoveGiftAtPos(pos);
     }

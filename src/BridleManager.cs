@@ -168,7 +168,7 @@ public class BridleManager : MonoBehaviour
             // 11.
             int trueScore = 0, score = 0;
             float magnitude = 0;
-            float preicisionScore = CalHitScore(ref trueScore, ref score, ref magnitude, bridle.gameObject);
+            float precisionScore = CalHitScore(ref trueScore, ref score, ref magnitude, bridle.gameObject);
             bool isSelf = gameControl.IsSelf(bridle.gameObject.GetComponent<ArrowObj>().shooterIdx);
             if (isSelf)
             {
@@ -182,11 +182,11 @@ public class BridleManager : MonoBehaviour
 
             if (isSelf)
             {
-                gameControl.SelfHitBridlePorc(trueScore, score, magnitude * 100, preicisionScore);
+                gameControl.SelfHitBridleProc(trueScore, score, magnitude * 100, precisionScore);
             }
             else
             {
-                gameControl.OtherHitBridlePorc(trueScore, score, magnitude * 100, preicisionScore);
+                gameControl.OtherHitBridleProc(trueScore, score, magnitude * 100, precisionScore);
             }
 
             gameControl.HideArrowEffect(isSelf, bridle.gameObject);
@@ -228,16 +228,16 @@ public class BridleManager : MonoBehaviour
         // Only the offset across the target face counts; depth is ignored.
         pos.z = 0;
         magnitude = pos.magnitude;
-        float preicisionScore = CalPrecisionScore(magnitude);
+        float precisionScore = CalPrecisionScore(magnitude);
 
-        if( preicisionScore >= 10.5f)
+        if( precisionScore >= 10.5f)
         {
             realScore = 11;
             score = 10;
         }
         else
         {
-            realScore = (int)preicisionScore;
+            realScore = (int)precisionScore;
             score = realScore;
         }
 
@@ -248,7 +248,7 @@ public class BridleManager : MonoBehaviour
             score = 0;
         }
 
-        return preicisionScore;
+        return precisionScore;
     }
 
     public bool IsPlayerHitRightTarget(GameObject arrow)
@@ -277,7 +277,7 @@ public class BridleManager : MonoBehaviour
             {
                 DailyDataManager.AddCompPercetCount(TaskType.hitEye, 1);
             }
-            GameDataManager.SetStaticData(GameStasticsType.hitEyeCounts, GameDataManager.hitEyeCount + 1);
+            GameDataManager.SetStaticData(GameStatisticsType.hitEyeCounts, GameDataManager.hitEyeCount + 1);
         }
     }
 

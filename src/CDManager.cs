@@ -32,7 +32,7 @@ public class CDManager
     public static string lastChallengeRefreshTime = string.Empty;   //最近一次
     public static int isChallengeInCD; //玩家是否在cd里面
 
-    public static string lastMultiScoreSumitTime = string.Empty;    //多人熬夜竞技上次分数提交时间
+    public static string lastMultiScoreSubmitTime = string.Empty;    //多人熬夜竞技上次分数提交时间
 
     // Hours:Minutes:Seconds
     public static string TransToDataTime(float lastTime)
@@ -305,40 +305,40 @@ public class CDManager
 
         System.DateTime lastUseTime = System.Convert.ToDateTime(strengthRestoreStartTime);
         System.TimeSpan daysToCurTime = curDateTime - lastUseTime;
-        float curAppusedTime = (float)daysToCurTime.TotalSeconds;
+        float curAppUsedTime = (float)daysToCurTime.TotalSeconds;
 
         //需要计算恢复能量值
-        if (GameDataManager.strenth < GameConfig.maxStrenthRestroeThreshold)
+        if (GameDataManager.strenth < GameConfig.maxStrenthRestoreThreshold)
         {
             // Seconds still needed for the next point, given progress saved from the previous
             // session.
-            float surplusTime = GameConfig.strengthRestroreTime - strengthRestoreLastTime;
+            float surplusTime = GameConfig.strengthRestoreTime - strengthRestoreLastTime;
             //恢复了至少一个体力值
-            if (curAppusedTime >= surplusTime)
+            if (curAppUsedTime >= surplusTime)
             {
                 //1.算出可恢复整数值
-                int ciel = Mathf.FloorToInt(curAppusedTime - surplusTime) / Mathf.FloorToInt(GameConfig.strengthRestroreTime) + 1;
+                int restoredCount = Mathf.FloorToInt(curAppUsedTime - surplusTime) / Mathf.FloorToInt(GameConfig.strengthRestoreTime) + 1;
                 //2.判断是否达到回复上限
-                int needAddStrength = GameConfig.maxStrenthRestroeThreshold - GameDataManager.strenth;
-                if (ciel > needAddStrength)
+                int needAddStrength = GameConfig.maxStrenthRestoreThreshold - GameDataManager.strenth;
+                if (restoredCount > needAddStrength)
                 {                   
-                    ciel = needAddStrength;
+                    restoredCount = needAddStrength;
                     // When the cap is reached, the partial progress is dropped.
                     strengthRestoreLastTime = 0;
                 }
                 else
                 {
                     // Leftover seconds toward the next point.
-                    strengthRestoreLastTime = curAppusedTime - surplusTime - (ciel - 1) * GameConfig.strengthRestroreTime;
+                    strengthRestoreLastTime = curAppUsedTime - surplusTime - (restoredCount - 1) * GameConfig.strengthRestoreTime;
                 }
                 //更新体力和开始时间
-                GameDataManager.ChangeStrenth(ciel);
+                GameDataManager.ChangeStrenth(restoredCount);
                 strengthRestoreStartTime = curDateTime.ToString();
             }
             else
             {
                 //的确不能回复 更新恢复持续时间
-                strengthRestoreLastTime += curAppusedTime;
+                strengthRestoreLastTime += curAppUsedTime;
                 strengthRestoreStartTime = curDateTime.ToString();
             }
             PlayerPrefs.SetString("StrenthRstStrtTm", strengthRestoreStartTime);
@@ -361,12 +361,12 @@ public class CDManager
         System.DateTime lastUseTime = System.Convert.ToDateTime(strengthRestoreStartTime);
         System.TimeSpan daysToCurTime = curDateTime - lastUseTime;
 
-        return GameConfig.strengthRestroreTime - (float)daysToCurTime.TotalSeconds;
+        return GameConfig.strengthRestoreTime - (float)daysToCurTime.TotalSeconds;
     }
 
     public static bool IsNeedRestoreStrength()
     {
-        if (GameDataManager.strenth >= GameConfig.maxStrenthRestroeThreshold)
+        if (GameDataManager.strenth >= GameConfig.maxStrenthRestoreThreshold)
         {
             return false;
         }
@@ -409,12 +409,12 @@ public class CDManager
         {
             // The timer only restarts when a point is spent from full, that is when the value
             // drops to one below the cap; if it was already below, the running timer is kept.
-            if (GameDataManager.strenth < GameConfig.maxStrenthRestroeThreshold)
+            if (GameDataManager.strenth < GameConfig.maxStrenthRestoreThreshold)
             {
                 System.DateTime curDateTime = System.DateTime.Now;
                 //重新计时,少于阀值时候是满血，会扣除一个，则需要重新计时
                 strengthRestoreLastTime = 0;
-                if (GameDataManager.strenth == GameConfig.maxStrenthRestroeThreshold - 1)
+                if (GameDataManager.strenth == GameConfig.maxStrenthRestoreThreshold - 1)
                 {
                     strengthRestoreStartTime = curDateTime.ToString();
                     PlayerPrefs.SetString("StrenthRstStrtTm", strengthRestoreStartTime);
@@ -740,7 +740,7 @@ public class CDManager
     /// <summary>
     /// Assumes a refresh time is set. Past the cooldown the result is negative.
     /// </summary>
-    public static string GetChanllengeCdTime()
+    public static string GetChallengeCdTime()
     {
         System.DateTime cdDateTime = System.Convert.ToDateTime(lastChallengeRefreshTime);
         System.DateTime curDateTime = System.DateTime.Now;
@@ -751,25 +751,25 @@ public class CDManager
         return TransToMSDataTime(surplusTime);
     }
 
-    public static void SetLastSumbitScoreTime()
+    public static void SetLastSubmitScoreTime()
     {
-        lastMultiScoreSumitTime = System.DateTime.Now.ToString();
+        lastMultiScoreSubmitTime = System.DateTime.Now.ToString();
     }
 
     /// <summary>
     /// Only held in memory, so a restart allows an immediate submit.
     /// </summary>
-    public static bool CanSumbitScore()
+    public static bool CanSubmitScore()
     {
-        if (lastMultiScoreSumitTime == string.Empty)
+        if (lastMultiScoreSubmitTime == string.Empty)
         {
             return true;
         }
 
         System.DateTime curDateTime = System.DateTime.Now;
-        System.DateTime lastScoreSumbitTime = System.Convert.ToDateTime(lastMultiScoreSumitTime);
+        System.DateTime lastScoreSubmitTime = System.Convert.ToDateTime(lastMultiScoreSubmitTime);
 
-        System.TimeSpan daysToCurTime = curDateTime - lastScoreSumbitTime;
+        System.TimeSpan daysToCurTime = curDateTime - lastScoreSubmitTime;
         float interval = (float)daysToCurTime.TotalSeconds;
 
         if (interval >= GameConfig.minMultiInterval)

@@ -75,7 +75,7 @@ public class CameraManager : MonoBehaviour {
     private float distFrmCmrToSight = 0;
 
 
-    private Quaternion shootCameraStartRatation;
+    private Quaternion shootCameraStartRotation;
     
 	//默认转动
     private float defRotation = 12000f;
@@ -132,7 +132,7 @@ public class CameraManager : MonoBehaviour {
     void Start()
     {
 		//射之前的摄像机的偏移量
-        shootCameraStartRatation = this.shootCamera.transform.rotation;
+        shootCameraStartRotation = this.shootCamera.transform.rotation;
         ResetShootCameraPostion();
         arrow = gameControl.shooterManager.GetCurArrow();
         ResetBridleParam();
@@ -577,7 +577,7 @@ public class CameraManager : MonoBehaviour {
             }
             else
             {
-                gameControl.JudegeFinishOrGoNextRound();
+                gameControl.JudgeFinishOrGoNextRound();
             }
         }
         else if (shootStatus == ShootStatus.finish && this.isCameraBack == true)
@@ -606,7 +606,7 @@ public class CameraManager : MonoBehaviour {
         this.isCameraBack = false;
         this.isCameraGoAhead = false;
         this.isCameraToBridleMoving = false;
-        // Classic mode places the camera through ShowClassicPalyerTurn, so its local position is
+        // Classic mode places the camera through ShowClassicPlayerTurn, so its local position is
         // not reset here.
         if (GameDataManager.gameMode != GameMode.classicsolo)
         {
@@ -654,14 +654,14 @@ public class CameraManager : MonoBehaviour {
             EquipData equipData = EquipDataManager.GetCurEquipData(EquipType.sight);
             // The sight's zoom property narrows the aiming view; the boom state overrides it with
             // maxAimView.
-            float toZoon = GameConfig.aimViewOfShootCamare - EquipDataManager.GetEquipPropData(equipData, PropType.zoomin, 0);
+            float toZoom = GameConfig.aimViewOfShootCamare - EquipDataManager.GetEquipPropData(equipData, PropType.zoomin, 0);
             if (gameControl.isBoomin)
             {
-                toZoon = GameConfig.maxAimView;
+                toZoom = GameConfig.maxAimView;
             }
             // Field of view moves linearly from the normal view to the zoomed view over
             // timeCameraGoAhead, e.g. 60 to 40 in 0.5 s gives 50 at 0.25 s.
-            shootCamera.fieldOfView = GameConfig.viewOfShootCamare - (GameConfig.viewOfShootCamare - toZoon) * brideGoAheadTime / GameConfig.timeCameraGoAhead;
+            shootCamera.fieldOfView = GameConfig.viewOfShootCamare - (GameConfig.viewOfShootCamare - toZoom) * brideGoAheadTime / GameConfig.timeCameraGoAhead;
         }
     }
 
@@ -715,13 +715,13 @@ public class CameraManager : MonoBehaviour {
         this.isCameraArriveCenter = false;
         if (GameConfig.aimViewMode == 1)
         {
-            ResetShootCameraStartRatation();
+            ResetShootCameraStartRotation();
         }
         else
         {
             shootCamera.transform.localRotation = Quaternion.Euler(0, 0, 0);
         }
-        gameControl.ChangeShootStatutsDelay();
+        gameControl.ChangeShootStatusDelay();
         gameControl.GotoNextRound();
     }
 
@@ -741,7 +741,7 @@ public class CameraManager : MonoBehaviour {
         this.lastTimeShooting = 0;
         this.isFollowArrowTimeOver = false;
 
-        gameControl.ChangeShootStatutsDelay();
+        gameControl.ChangeShootStatusDelay();
     }
 
     public void ResetRoundParam()
@@ -765,16 +765,16 @@ public class CameraManager : MonoBehaviour {
             this.startPostionCamera = curPos;
             bridlePos.z = bridle.transform.position.z - GameConfig.distGoAheadToBridle;
 
-            float lsetTime = GameConfig.timeWhenMoveCnt - timeSmooth;
+            float lastTime = GameConfig.timeWhenMoveCnt - timeSmooth;
             this.viewBrideLastTime = 0;
             // Only the direction of vectorMove is used later; the distance comes from
             // distFrmCmrToBrl.
-            this.vectorMove = (bridlePos - curPos) / lsetTime;
+            this.vectorMove = (bridlePos - curPos) / lastTime;
 
             this.distFrmCmrToBrl = (bridlePos - curPos).magnitude;
             this.isCameraToBridleMoving = true;
 
-            gameControl.ChangeShootStatutsDelay();
+            gameControl.ChangeShootStatusDelay();
         }
         else if(!this.isCameraArriveCenter)
         {
@@ -806,7 +806,7 @@ public class CameraManager : MonoBehaviour {
     {
         // The move to the viewing point takes timeWhenMoveCnt minus timeSmooth, e.g. 1.5 - 0.5 = 1
         // s.
-        float lsetTime = GameConfig.timeWhenMoveCnt - timeSmooth;
+        float lastTime = GameConfig.timeWhenMoveCnt - timeSmooth;
 
         if (!this.isCameraToBridleMoving)
         {
@@ -820,23 +820,23 @@ public class CameraManager : MonoBehaviour {
 
             this.isCameraToBridleMoving = true;
 
-            gameControl.ChangeShootStatutsDelay();
+            gameControl.ChangeShootStatusDelay();
         }
 
         viewBrideLastTime += Time.deltaTime;
         // Clamping holds the camera at the viewing point after arrival while it keeps turning to
         // the arrow.
-        if (viewBrideLastTime > lsetTime)
+        if (viewBrideLastTime > lastTime)
         {
-            viewBrideLastTime = lsetTime;
+            viewBrideLastTime = lastTime;
             this.isCameraArriveCenter = true;
         }
 
 
         Vector3 pos;
-        pos.x = Mathf.Lerp(moveToCntStartPos.x, moveToCntEndPos.x, viewBrideLastTime / (lsetTime));
-        pos.y = Mathf.Lerp(moveToCntStartPos.y, moveToCntEndPos.y, viewBrideLastTime / (lsetTime));
-        pos.z = Mathf.Lerp(moveToCntStartPos.z, moveToCntEndPos.z, viewBrideLastTime / (lsetTime));
+        pos.x = Mathf.Lerp(moveToCntStartPos.x, moveToCntEndPos.x, viewBrideLastTime / (lastTime));
+        pos.y = Mathf.Lerp(moveToCntStartPos.y, moveToCntEndPos.y, viewBrideLastTime / (lastTime));
+        pos.z = Mathf.Lerp(moveToCntStartPos.z, moveToCntEndPos.z, viewBrideLastTime / (lastTime));
         shootCamera.transform.position = pos;
 
         LookatTarget(shootCamera.gameObject, arrow, defRotation * Time.deltaTime);
@@ -1025,7 +1025,7 @@ public class CameraManager : MonoBehaviour {
     }
 
     //看向目标
-    void LookatTarget(GameObject srcObj, GameObject targetObj, float maxDegressDetal = 0.5f)
+    void LookatTarget(GameObject srcObj, GameObject targetObj, float maxDegreesDelta = 0.5f)
     {
         if (srcObj == null || targetObj == null)
         {
@@ -1038,13 +1038,13 @@ public class CameraManager : MonoBehaviour {
         Vector3 relativePos = (targetObj.transform.position - srcPos).normalized;
         Quaternion toRotation = Quaternion.LookRotation(relativePos);
 
-        // Turns at most maxDegressDetal degrees per call, so callers pass a rate times deltaTime;
+        // Turns at most maxDegreesDelta degrees per call, so callers pass a rate times deltaTime;
         // 12000 degrees per second makes the turn nearly instant.
-        srcObj.transform.rotation = Quaternion.RotateTowards(srcRotation, toRotation, maxDegressDetal);
+        srcObj.transform.rotation = Quaternion.RotateTowards(srcRotation, toRotation, maxDegreesDelta);
     }
 
     //看向正前方
-    void LookFoward(GameObject srcObj, float maxDegressDetal = 0.2f)
+    void LookFoward(GameObject srcObj, float maxDegreesDelta = 0.2f)
     {
         if (srcObj == null)
         {
@@ -1056,10 +1056,10 @@ public class CameraManager : MonoBehaviour {
         Vector3 relativePos = new Vector3(0, 0, 1f);
         Quaternion toRotation = Quaternion.LookRotation(relativePos);
 
-        srcObj.transform.rotation = Quaternion.RotateTowards(srcRotation, toRotation, maxDegressDetal);
+        srcObj.transform.rotation = Quaternion.RotateTowards(srcRotation, toRotation, maxDegreesDelta);
     }
 
-    public void ResetShootCameraStartRatation(bool isSet = false)
+    public void ResetShootCameraStartRotation(bool isSet = false)
     {
         Vector3 euler = new Vector3(0, 0, 0);
         // Euler y of 180 or more is treated as turned left; only turns beyond the configured
@@ -1114,21 +1114,21 @@ public class CameraManager : MonoBehaviour {
 
         euler.z = gameControl.shooterManager.transform.eulerAngles.z;
 
-        shootCameraStartRatation = Quaternion.Euler(euler);
+        shootCameraStartRotation = Quaternion.Euler(euler);
 
         if (isSet)
         {
-            shootCamera.transform.rotation = shootCameraStartRatation;
+            shootCamera.transform.rotation = shootCameraStartRotation;
         }
     }
 
     //看向正前方
-    void ResetShootCameraFoward(GameObject srcObj, float maxDegressDetal = 0.2f)
+    void ResetShootCameraFoward(GameObject srcObj, float maxDegreesDelta = 0.2f)
     {
         Quaternion srcRotation = srcObj.transform.rotation;
 
 
-        srcObj.transform.rotation = Quaternion.RotateTowards(srcRotation, shootCameraStartRatation, maxDegressDetal);
+        srcObj.transform.rotation = Quaternion.RotateTowards(srcRotation, shootCameraStartRotation, maxDegreesDelta);
     }
 
     void CameraFollowPerfectArrow()
@@ -1313,7 +1313,7 @@ public class CameraManager : MonoBehaviour {
 
     public bool isTurnPrepare = false;//是否准备回到下一个玩家.
 
-    public void ShowClassicPalyerTurn()
+    public void ShowClassicPlayerTurn()
     {
         if (!this.isTurnPrepare)
         {
@@ -1329,7 +1329,7 @@ public class CameraManager : MonoBehaviour {
             if (GameDataManager.gameMode == GameMode.classicsolo)
             {
                 (gameControl.GetGameUi() as ClassicUiManager).ShowPlayerTurn();
-                shootCamera.transform.rotation = this.shootCameraStartRatation;
+                shootCamera.transform.rotation = this.shootCameraStartRotation;
             }
         }
 
@@ -1390,7 +1390,7 @@ public class CameraManager : MonoBehaviour {
         }
     }
 
-    public void ShowSinglePalyerTurn()
+    public void ShowSinglePlayerTurn()
     {
         if (!this.isTurnPrepare)
         {
@@ -1435,13 +1435,13 @@ public class CameraManager : MonoBehaviour {
     {
         if (GameDataManager.gameMode == GameMode.classicsolo)
         {
-            this.ShowClassicPalyerTurn();
+            this.ShowClassicPlayerTurn();
         }
         else if (GameDataManager.gameMode == GameMode.singlesolo ||
             GameDataManager.gameMode == GameMode.mission ||
             GameDataManager.gameMode == GameMode.drawPrize)
         {
-            this.ShowSinglePalyerTurn();
+            this.ShowSinglePlayerTurn();
         }
     }
 

@@ -70,7 +70,7 @@ public class ChallengeRankingManager : MonoBehaviour {
 	{
 		if (Input.GetKeyDown(KeyCode.Escape))
 		{
-			UIBaseManager.EspaseProc();
+			UIBaseManager.EscapeProc();
 		}
 
 
@@ -138,11 +138,11 @@ public class ChallengeRankingManager : MonoBehaviour {
 
 	private void SetItemContent(GameObject item,int index)
 	{
-		LoadItemeFrmGGP (item, index);
+		LoadItemFrmGGP (item, index);
 	}
 
 
-	private void LoadItemeFrmGGP (GameObject item,int index)
+	private void LoadItemFrmGGP (GameObject item,int index)
 	{
 		GooglePlayScoreInfo info = GameSDKManager.s_instance.GetGGPLBList () [index];
 		// Displayed ranks are one-based: index 3 shows as 4.
@@ -151,7 +151,7 @@ public class ChallengeRankingManager : MonoBehaviour {
 		item.transform.Find("txtResult").GetComponent<Text>().text = info.score.ToString();
 	}
 
-	private void LoadItemeFrmFB (GameObject item,int index)
+	private void LoadItemFrmFB (GameObject item,int index)
 	{
 		// Reads index-1 while the rank text shows index+1, so the row numbers and entries are
 		// offset here.
@@ -240,14 +240,14 @@ public class ChallengeRankingManager : MonoBehaviour {
 			AIChallegeDataManager.InitAiData ();
 			// The top bar refreshes after a short delay, while the -1 text plays before the scene
 			// switch.
-			Invoke ("ReflushTicekt", 0.5f);
+			Invoke ("ReflushTicket", 0.5f);
 			showCastTicket ();
 		} else {
 			showNoneTicket ();
 		}
 	}
 
-	public void ReflushTicekt() {
+	public void ReflushTicket() {
 		topUiManager.ReflushDiamond ();
 	}
 

@@ -8,13 +8,13 @@ using UnityEngine;
 public class ChestDataManager
 {
 	private static List<ChestData> chestDatas;
-	private static int[] chestRecevied;
+	private static int[] chestReceived;
 
 	public static void init() 
 	{
 		chestDatas = JsonUtil.ParseChestDatas ();
 		// The bitmap has one bit per chest and is indexed by id - 1.
-		BitMapManager.LoadLoacalBitmap (chestDatas.Count, out chestRecevied, "ChestReceviedBitmap");
+		BitMapManager.LoadLocalBitmap (chestDatas.Count, out chestReceived, "ChestReceviedBitmap");
 	}
 
 	public static ChestData GetChest(int id)
@@ -25,7 +25,7 @@ public class ChestDataManager
 
 	public static bool GetChestReceiveBitMap(int index)
 	{
-		return BitMapManager.GetBitmap (chestRecevied, index);
+		return BitMapManager.GetBitmap (chestReceived, index);
 	}
 
 	/// <summary>
@@ -36,17 +36,17 @@ public class ChestDataManager
 			return;
 
 		var awards = chestDatas[id - 1].awtype;
-		var plusvalus = chestDatas [id - 1].award;
-		GameDataManager.ReceiveAwards (awards, plusvalus);
+		var plusValues = chestDatas [id - 1].award;
+		GameDataManager.ReceiveAwards (awards, plusValues);
 		// Marks the chest claimed right after granting, so the preview then shows it as empty.
-		BitMapManager.SetBitmap (chestRecevied, id - 1, true, "ChestReceviedBitmap");
+		BitMapManager.SetBitmap (chestReceived, id - 1, true, "ChestReceviedBitmap");
 
-		for (int i = 0; i < plusvalus.Count; i++) {
-			// awtype and award are parallel lists; awards[i] goes with plusvalus[i].
+		for (int i = 0; i < plusValues.Count; i++) {
+			// awtype and award are parallel lists; awards[i] goes with plusValues[i].
 			if (awards [i] == AwardType.gold) {
-				UmengTrack.Track (UmengTrack.TRACK_ID.Bonus,3,string.Empty,string.Empty,plusvalus [i],0);
+				UmengTrack.Track (UmengTrack.TRACK_ID.Bonus,3,string.Empty,string.Empty,plusValues [i],0);
 			} else if (awards [i] == AwardType.diamond) {
-				UmengTrack.Track (UmengTrack.TRACK_ID.BonusItem,4,"diamond",string.Empty,plusvalus [i],1);
+				UmengTrack.Track (UmengTrack.TRACK_ID.BonusItem,4,"diamond",string.Empty,plusValues [i],1);
 			}
 		}
 	}

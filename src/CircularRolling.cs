@@ -7,11 +7,11 @@ using UnityEngine.UI;
 public class CircularRolling : MonoBehaviour {
 
 	public Scrollbar scrollbar;
-	private float lerfTime;
+	private float lerpTime;
 
 	private bool isRolling;
 
-	public ClassicSleceUI classicSleceUI;
+	public ClassicSelectUI classicSleceUI;
 
 	// Use this for initialization
 	void Start () {
@@ -22,16 +22,16 @@ public class CircularRolling : MonoBehaviour {
 	{
 		isRolling = true;
 		scrollbar.value = 0f;
-		// lerfTime is the seconds per full sweep: 1 second here, 1.5 seconds after StopRolling,
+		// lerpTime is the seconds per full sweep: 1 second here, 1.5 seconds after StopRolling,
 		// though the bar only moves while rolling.
-		lerfTime = 1f;
+		lerpTime = 1f;
 	}
 		
 	public void StopRolling()
 	{
 		isRolling = false;
 		scrollbar.value = 0f;
-		lerfTime = 1.5f;
+		lerpTime = 1.5f;
 	}
 
 	// Update is called once per frame
@@ -42,7 +42,7 @@ public class CircularRolling : MonoBehaviour {
 			if (Mathf.Abs (1 - scrollbar.value) < 0.01f) {
 				scrollbar.value = 0f;
 			}
-			scrollbar.value = scrollbar.value +1 / lerfTime * Time.deltaTime;
+			scrollbar.value = scrollbar.value +1 / lerpTime * Time.deltaTime;
 		}
 	}
 }

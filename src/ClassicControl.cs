@@ -15,7 +15,7 @@ public class ClassicControl : GameControl
 
     public float timeJudgeWhoWin;                                           // 判断完整轮输赢时间
 
-    protected float otherArrowImplus = 10;                                  // 其他玩家的箭初速度大小的调节器（箭的速度是可以增加的）
+    protected float otherArrowImpulse = 10;                                  // 其他玩家的箭初速度大小的调节器（箭的速度是可以增加的）
     protected float otherTotalAimTime;                                      // 瞄准时间
     protected bool isAimPrepare = false;                                    // 是否已经瞄准准备
     protected bool isOtherAimPrepare = false;                               // 其他玩家是否开始瞄准
@@ -29,7 +29,7 @@ public class ClassicControl : GameControl
     protected int otherCurAimCount ;                                        // 当前瞄准移动次数
     protected float otherAimDist ;                                          // 瞄准距离
     protected float speedOtherMove;                                             // 瞄准速度
-    protected float otherAimdegressDetal;                                       // 瞄准的变化的角度
+    protected float otherAimDegreesDelta;                                       // 瞄准的变化的角度
 
     protected float otherAimStepTime;                                       // AI瞄准动画每次运动时间
     protected bool isOtherAimOver = false;                                  // AI更换瞄准目标时间是否结束
@@ -74,7 +74,7 @@ public class ClassicControl : GameControl
 
         if (GameConfig.aimViewMode == 1)
         {
-            cameraManager.ResetShootCameraStartRatation(true);
+            cameraManager.ResetShootCameraStartRotation(true);
         }
     }
 
@@ -89,7 +89,7 @@ public class ClassicControl : GameControl
     /// </summary>
     /// <param name="distBridle"></param>
     /// <param name="equipData"></param>
-    public virtual void CalOtherArrowImplus(float distBridle, EquipData equipData)
+    public virtual void CalOtherArrowImpulse(float distBridle, EquipData equipData)
     {
         //武器的力量加成
         float strengthAddBuf = EquipDataManager.GetEquipPropData(equipData, PropType.strength, 0);
@@ -117,7 +117,7 @@ public class ClassicControl : GameControl
         // short distance from driving the speed toward infinity.
         toTargetTime = toTargetTime < maxToTargetTime ? maxToTargetTime : toTargetTime;
         // 计算力量
-        otherArrowImplus = designVelocity * ((distBridle) / designDist) / toTargetTime;
+        otherArrowImpulse = designVelocity * ((distBridle) / designDist) / toTargetTime;
     }
 
 
@@ -226,7 +226,7 @@ public class ClassicControl : GameControl
 
         otherBridle.transform.Find("ban").gameObject.SetActive(true);
 
-        CalArrowImplus(GetBridleDesignDistance());
+        CalArrowImpulse(GetBridleDesignDistance());
 
         outBridleZ = bridle.transform.position.z;
         // The miss plane sits one arrow length past the target, so an arrow is declared out only
@@ -261,7 +261,7 @@ public class ClassicControl : GameControl
         classicUiManager.BeginClassicGame();
 
         status = ShootStatus.showSence;
-        GameDataManager.SetStaticData(GameStasticsType.classicRecord, GameDataManager.classicPlayCount + 1);
+        GameDataManager.SetStaticData(GameStatisticsType.classicRecord, GameDataManager.classicPlayCount + 1);
 
         UmengTrack.Track(UmengTrack.TRACK_ID.Level, 1, ClassicDataManager.GetCurClassicData().umengID, string.Empty, 0, 0);
 
@@ -275,7 +275,7 @@ public class ClassicControl : GameControl
     {
         ShooterManager otherShooter = GetOtherShooter();
 
-        CalOtherArrowImplus(GetBridleDesignDistance(), otherShooter.bowData);
+        CalOtherArrowImpulse(GetBridleDesignDistance(), otherShooter.bowData);
     }
 
 
@@ -360,11 +360,11 @@ public class ClassicControl : GameControl
         }
         else if(status == ShootStatus.nextArrow)
         {
-            NextArrowPrapre();
+            NextArrowPrepare();
         }
         else if(status == ShootStatus.nextRound)
         {
-            NextRoundPrapre();
+            NextRoundPrepare();
         }
 
     }
@@ -420,7 +420,7 @@ public class ClassicControl : GameControl
 
         StartCoroutine(shooterManager.ShowArrowEffectDelay(0));
 
-        ClassicDentargMatch.GetInstance().AddArrowCount();
+        ClassicMatchAi.GetInstance().AddArrowCount();
 
         cameraManager.ResetViewField();
 
@@ -443,12 +443,12 @@ public class ClassicControl : GameControl
         EquipDataManager.CheckIsTryOnce();
         // Rewards and statistics are granted only when CDManager allows a score submission. The UI
         // and sound cleanup below always runs.
-        if (CDManager.CanSumbitScore())
+        if (CDManager.CanSubmitScore())
         {
            // 每日任务完成匹配赛数量
             DailyDataManager.AddCompPercetCount(TaskType.completeClassic, 1);
 
-            bool isGetSocre = false;
+            bool isGetScore = false;
             // Base experience grows by 50 per level above 1 and is scaled by the skill bonus. A
             // draw keeps 75% and a loss keeps 50%, rounded down.
             int expAdd = Mathf.FloorToInt((GameConfig.expMuti + 50 * (ClassicDataManager.curLevel - 1)) * EquipDataManager.GetPropAdd(PropType.skill));
@@ -462,19 +462,19 @@ public class ClassicControl : GameControl
                 GameDataManager.ChangeGold(goldAdd);
                 GameDataManager.ChangeDiamond(ClassicDataManager.GetCurClassicData().reward);
 
-                GameDataManager.SetStaticData(GameStasticsType.classicWin, GameDataManager.classicWinCount + 1);
-                GameDataManager.SetStaticData(GameStasticsType.winSteak, GameDataManager.winSteakCount + 1);
+                GameDataManager.SetStaticData(GameStatisticsType.classicWin, GameDataManager.classicWinCount + 1);
+                GameDataManager.SetStaticData(GameStatisticsType.winSteak, GameDataManager.winSteakCount + 1);
                 // Only half of the gold gained is added to the win-gold statistic, using integer
                 // division.
-                GameDataManager.SetStaticData(GameStasticsType.classicWinGold, GameDataManager.classicWinGold + goldAdd/ 2);
+                GameDataManager.SetStaticData(GameStatisticsType.classicWinGold, GameDataManager.classicWinGold + goldAdd/ 2);
 
                 int highestScore = 0;
 
-                GameSDKManager.s_instance.BeginSumbitGGPScoreProc(GameDataManager.classicWinGold, highestScore);
+                GameSDKManager.s_instance.BeginSubmitGGPScoreProc(GameDataManager.classicWinGold, highestScore);
 
-                CDManager.SetLastSumbitScoreTime();
+                CDManager.SetLastSubmitScoreTime();
 
-                isGetSocre = true;
+                isGetScore = true;
 
                 // 每日任务赢 Random赛
                 DailyDataManager.AddCompPercetCount(TaskType.winGameTimes, 1);
@@ -493,8 +493,8 @@ public class ClassicControl : GameControl
 
                 // A draw counts as a classic win and extends the win streak, but it grants no gold
                 // or diamonds.
-                GameDataManager.SetStaticData(GameStasticsType.classicWin, GameDataManager.classicWinCount + 1);
-                GameDataManager.SetStaticData(GameStasticsType.winSteak, GameDataManager.winSteakCount + 1);
+                GameDataManager.SetStaticData(GameStatisticsType.classicWin, GameDataManager.classicWinCount + 1);
+                GameDataManager.SetStaticData(GameStatisticsType.winSteak, GameDataManager.winSteakCount + 1);
 
                 EquipDataManager.CheckHasUnlockedEquip(EquipUnlockCond.winClassic);
                 EquipDataManager.CheckHasUnlockedEquip(EquipUnlockCond.winMulti);
@@ -508,13 +508,13 @@ public class ClassicControl : GameControl
 
                 expAdd = Mathf.FloorToInt(expAdd * 0.5f);
 
-                GameDataManager.SetStaticData(GameStasticsType.winSteak, 0);
+                GameDataManager.SetStaticData(GameStatisticsType.winSteak, 0);
                 GameDataManager.gameFailedTime++;
             }
 
             GameDataManager.ChangeExp(expAdd);
 
-            if(isGetSocre)
+            if(isGetScore)
             {
                 UmengTrack.Track(UmengTrack.TRACK_ID.Level, 2, ClassicDataManager.GetCurClassicData().umengID, string.Empty, 0, 0);
             }
@@ -523,7 +523,7 @@ public class ClassicControl : GameControl
                 UmengTrack.Track(UmengTrack.TRACK_ID.Level, 3, ClassicDataManager.GetCurClassicData().umengID, string.Empty, 0, 0);
             }
 
-            ClassicDentargMatch.GetInstance().BalanceEvaluate(isGetSocre);
+            ClassicMatchAi.GetInstance().BalanceEvaluate(isGetScore);
         }
         else
         {
@@ -637,8 +637,8 @@ public class ClassicControl : GameControl
         cameraManager.isCameraBackStart = false;
         cameraManager.isCameraGoAhead = false;
 
-        GameObject btnPasueGame = classicUiManager.btnPauseGame.gameObject;
-        btnPasueGame.SetActive(true);
+        GameObject btnPauseGame = classicUiManager.btnPauseGame.gameObject;
+        btnPauseGame.SetActive(true);
         isEnterBridle = false;
         bridleManager.movement.GetComponent<TargetMovement>().ResumeMove();
 
@@ -767,7 +767,7 @@ public class ClassicControl : GameControl
         shooterManager.arrow.GetComponent<ArrowObj>().RecordEulerAngle(eulerAngle);
         Rigidbody rb = shooterManager.arrow.GetComponent<Rigidbody>();
 
-        Vector3 force = dir * otherArrowImplus;
+        Vector3 force = dir * otherArrowImpulse;
 
         rb.AddForce(force, ForceMode.VelocityChange);
 
@@ -804,7 +804,7 @@ public class ClassicControl : GameControl
     }
 
 
-    public override void NextArrowPrapre()
+    public override void NextArrowPrepare()
     {
         comleteCount = 0;
         isEnterBridle = false;
@@ -862,7 +862,7 @@ public class ClassicControl : GameControl
 
             TrackRoundScore();
 
-            ChangeShootStatutsDelay();
+            ChangeShootStatusDelay();
         }
         else
         {
@@ -889,8 +889,8 @@ public class ClassicControl : GameControl
         // are tracked by their score.
         if (ClassicDataManager.gameRound == 4)
         {
-            attribute = ClassicDataManager.GetExtalDist(true).ToString();
-            score = Mathf.FloorToInt(ClassicDataManager.GetExtalDist(true) * 100);
+            attribute = ClassicDataManager.GetExtraDist(true).ToString();
+            score = Mathf.FloorToInt(ClassicDataManager.GetExtraDist(true) * 100);
         }
         else
         {
@@ -905,7 +905,7 @@ public class ClassicControl : GameControl
     /// <summary>
     /// 前往下一局
     /// </summary>
-    public virtual void NextRoundPrapre()
+    public virtual void NextRoundPrepare()
     {
         if (ClassicDataManager.gameRound == 2)
         {
@@ -1018,7 +1018,7 @@ public class ClassicControl : GameControl
     /// <summary>
     /// 显示射击结果
     /// </summary>
-    public override void ChangeShootStatutsDelay()
+    public override void ChangeShootStatusDelay()
     {
         if (status == ShootStatus.showResult)
         {
@@ -1111,11 +1111,11 @@ public class ClassicControl : GameControl
 
         if (ClassicDataManager.gameRound == 4)
         {
-            shootProbilitySum = ClassicDentargMatch.GetInstance().CalAiDecvShootResult();
+            shootProbilitySum = ClassicMatchAi.GetInstance().CalAiTieBreakShootResult();
         }
         else
         {
-            shootProbilitySum = ClassicDentargMatch.GetInstance().CalAiOneShootResult();
+            shootProbilitySum = ClassicMatchAi.GetInstance().CalAiOneShootResult();
         }
 
         // The predicted ring count is stored in preRings so that later steps, such as the
@@ -1180,12 +1180,12 @@ public class ClassicControl : GameControl
             }
         }
 
-        if(ClassicDentargMatch.GetInstance().GetAiBehavior() == AiBehavior.normal)
+        if(ClassicMatchAi.GetInstance().GetAiBehavior() == AiBehavior.normal)
         {
             return false;
         }
 
-        if(ClassicDentargMatch.GetInstance().GetAiBehavior() == AiBehavior.winWithProvocation)
+        if(ClassicMatchAi.GetInstance().GetAiBehavior() == AiBehavior.winWithProvocation)
         {
             // With a provoking behavior, the shot at the player's target happens only on the arrow
             // with arrowCount 2 in the given round. In the "ahead" variant, that round is round 2
@@ -1197,7 +1197,7 @@ public class ClassicControl : GameControl
             }
         }
 
-        if(ClassicDentargMatch.GetInstance().GetAiBehavior() == AiBehavior.winWithProvocationAhead)
+        if(ClassicMatchAi.GetInstance().GetAiBehavior() == AiBehavior.winWithProvocationAhead)
         {
             if(ClassicDataManager.gameRound == 2 && ClassicDataManager.arrowCount == 2)
             {
@@ -1210,7 +1210,7 @@ public class ClassicControl : GameControl
             }
         }
 
-        if (ClassicDentargMatch.GetInstance().GetAiBehavior() == AiBehavior.loseGiveUp)
+        if (ClassicMatchAi.GetInstance().GetAiBehavior() == AiBehavior.loseGiveUp)
         {
             if(ClassicDataManager.GetCurClassicData().self == 1)
             {
@@ -1248,7 +1248,7 @@ public class ClassicControl : GameControl
         CheckTouchWhenOtherTurn();
 
         // The AI's hit point, aim duration and step count are chosen once per turn. The flag is
-        // cleared in NextArrowPrapre.
+        // cleared in NextArrowPrepare.
         if ( !isOtherAimPrepare)
         {
             isOtherAimPrepare = true;
@@ -1329,18 +1329,18 @@ public class ClassicControl : GameControl
             {
                 // A wider turn step when aiming at the other target makes the sweep toward that
                 // target faster.
-                otherAimdegressDetal = 4.7999997f;
+                otherAimDegreesDelta = 4.7999997f;
             }
             else
             {
-                otherAimdegressDetal = 1.8f;
+                otherAimDegreesDelta = 1.8f;
             }
         }
         else if (actionType == 2)
         {
             otherAimInterval = 0.5f;
             otherAimDist = UnityEngine.Random.Range(0, GameConfig.radiusPerRing * 2f);
-            otherAimdegressDetal = 0.59999996f;
+            otherAimDegreesDelta = 0.59999996f;
         }
         else
         {
@@ -1349,7 +1349,7 @@ public class ClassicControl : GameControl
             // On the fine-tuning branch the AI either holds exactly on the hit point or jitters
             // within half a ring radius, with even odds.
             type = UnityEngine.Random.Range(0, 2);
-            otherAimdegressDetal = 0.120000005f;
+            otherAimDegreesDelta = 0.120000005f;
             if (type != 1)
             {
                 otherAimDist = 0;
@@ -1396,7 +1396,7 @@ public class ClassicControl : GameControl
             otherAimStepTime = otherAimInterval;
         }
 
-        LookatPoint(shooterManager.gameObject, otherTargetPoint, otherAimdegressDetal);
+        LookatPoint(shooterManager.gameObject, otherTargetPoint, otherAimDegreesDelta);
 
         // The exact comparison is reliable only because of the clamp above.
         if (otherAimStepTime == otherAimInterval)
@@ -1447,11 +1447,11 @@ public class ClassicControl : GameControl
         // continues as if a shot was made.
         comleteCount++;
 
-        ClassicDentargMatch.GetInstance().AddArrowCount();
+        ClassicMatchAi.GetInstance().AddArrowCount();
 
         ScoreProc(0, 0);
 
-        ChangeShootStatutsDelay();
+        ChangeShootStatusDelay();
     }
 
     /// <summary>
@@ -1505,7 +1505,7 @@ public class ClassicControl : GameControl
     /// <summary>
     /// 射箭预备处理
     /// </summary>
-    void SelfSHootForecast()
+    void SelfShootForecast()
     {
         shootForestLastTime += Time.deltaTime;
 
@@ -1562,7 +1562,7 @@ public class ClassicControl : GameControl
     {
         if (shooterManager.isSelf)
         {
-            SelfSHootForecast();
+            SelfShootForecast();
         }
         else
         {
@@ -1597,7 +1597,7 @@ public class ClassicControl : GameControl
     /// 靶击中后处理
     /// </summary>
     /// <param name="score"></param>
-    public override void SelfHitBridlePorc(int score, int realScore, float distWithCenter = 0f, float precisionScore = 0f)
+    public override void SelfHitBridleProc(int score, int realScore, float distWithCenter = 0f, float precisionScore = 0f)
     {
         PlayScoreSound(score, precisionScore);
 
@@ -1611,7 +1611,7 @@ public class ClassicControl : GameControl
     /// 对方的箭击中靶
     /// </summary>
     /// <param name="score"></param>
-    public override void OtherHitBridlePorc(int score, int realScore, float distWithCenter = 0f, float precisionScore = 0f)
+    public override void OtherHitBridleProc(int score, int realScore, float distWithCenter = 0f, float precisionScore = 0f)
     {
         PlayOtherScoreSound(score, precisionScore);
 
@@ -1624,12 +1624,12 @@ public class ClassicControl : GameControl
     private void ScoreProc(int score, int realScore, float dist, float precisionScore)
     {
         ClassicDataManager.RecordScore(shooterManager.isSelf, score);
-        ClassicDataManager.SetExtalDist(shooterManager.isSelf, dist);
+        ClassicDataManager.SetExtraDist(shooterManager.isSelf, dist);
 
         if(shooterManager.isSelf)
         {
             float disBridle = ClassicDataManager.GetCurRoundClassicData().distBridle;
-            ClassicDentargMatch.GetInstance().RecordEvaluate(precisionScore, environmentManager.windForce, disBridle, 0f);
+            ClassicMatchAi.GetInstance().RecordEvaluate(precisionScore, environmentManager.windForce, disBridle, 0f);
         }
 
         ClassicUiManager classicUi = (ClassicUiManager)GetGameUi();
@@ -1643,7 +1643,7 @@ public class ClassicControl : GameControl
     /// </summary>
     public override void ShowPlayerTurn()
     {
-        cameraManager.ShowClassicPalyerTurn();
+        cameraManager.ShowClassicPlayerTurn();
     }
 
     private void CheckTouchWhenOtherTurn()
@@ -1705,10 +1705,10 @@ public class ClassicControl : GameControl
 
     public override void GotoNextRound()
     {
-        NextRoundPrapre();
+        NextRoundPrepare();
     }
 
-    public override void JudegeFinishOrGoNextRound()
+    public override void JudgeFinishOrGoNextRound()
     {
         if (status == ShootStatus.otherMoveToBridleCenter)
         {

@@ -20,8 +20,8 @@ public class ClassicDataManager
     public static int[] selfScore = new int[roundCount];
     public static int[] otherScore = new int[roundCount];
     public static GameResult[] isWin = new GameResult[roundCount];
-    static float[] selfExtalDist = new float[roundCount];
-    static float[] otherExtalDist = new float[roundCount];
+    static float[] selfExtraDist = new float[roundCount];
+    static float[] otherExtraDist = new float[roundCount];
 
     public static void Init()
     {
@@ -65,8 +65,8 @@ public class ClassicDataManager
     {
         selfScore[index] = 0;
         otherScore[index] = 0;
-        selfExtalDist[index] = missDist;
-        otherExtalDist[index] = missDist;
+        selfExtraDist[index] = missDist;
+        otherExtraDist[index] = missDist;
     }
 
     /// <summary>
@@ -94,15 +94,15 @@ public class ClassicDataManager
         }
     }
 
-    public static void SetExtalDist(bool isSelf, float dist)
+    public static void SetExtraDist(bool isSelf, float dist)
     {
         if (isSelf)
         {
-            selfExtalDist[gameRound - 1] = dist;
+            selfExtraDist[gameRound - 1] = dist;
         }
         else
         {
-            otherExtalDist[gameRound - 1] = dist;
+            otherExtraDist[gameRound - 1] = dist;
         }
     }
 
@@ -111,9 +111,9 @@ public class ClassicDataManager
         return isSelf ? selfScore[gameRound - 1] : otherScore[gameRound - 1];
     }
 
-    public static float GetExtalDist(bool isSelf)
+    public static float GetExtraDist(bool isSelf)
     {
-        return isSelf ? selfExtalDist[gameRound - 1] : otherExtalDist[gameRound - 1];
+        return isSelf ? selfExtraDist[gameRound - 1] : otherExtraDist[gameRound - 1];
     }
 
     /// <summary>
@@ -123,8 +123,8 @@ public class ClassicDataManager
     public static GameResult CalRoundResult()
     {
         int i = gameRound - 1;
-        float self = gameRound < roundCount ? -selfScore[i] : selfExtalDist[i];
-        float other = gameRound < roundCount ? -otherScore[i] : otherExtalDist[i];
+        float self = gameRound < roundCount ? -selfScore[i] : selfExtraDist[i];
+        float other = gameRound < roundCount ? -otherScore[i] : otherExtraDist[i];
         GameResult result = self < other ? GameResult.win : self > other ? GameResult.fail : GameResult.draw;
         isWin[i] = result;
         return result;

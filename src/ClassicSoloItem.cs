@@ -5,9 +5,9 @@ using UnityEngine;
 /// </summary>
 public class ClassicSoloItem : MonoBehaviour
 {
-    ClassicSleceUI selectUi;
+    ClassicSelectUI selectUi;
 
-    public void SetSelectUi(ClassicSleceUI ui)
+    public void SetSelectUi(ClassicSelectUI ui)
     {
         selectUi = ui;
     }

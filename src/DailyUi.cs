@@ -70,7 +70,7 @@ public class DailyUi : MonoBehaviour
         DailyData data = DailyDataManager.GetDailyData(index);
         DailyDataManager.ReceiveProc(data.taskType);
         SetItemShow(data, dailyContent.transform.GetChild(index));
-        RefreshCanReceiveCountCount();
+        RefreshCanReceiveCount();
         bottomManager.RefreshReceiveData();
         topUiManager.ReflushGold();
         topUiManager.ReflushDiamond();
@@ -81,7 +81,7 @@ public class DailyUi : MonoBehaviour
         gameObject.SetActive(false);
     }
 
-    public void RefreshCanReceiveCountCount()
+    public void RefreshCanReceiveCount()
     {
         int count = DailyDataManager.GetCanReceiveCount();
         imgReceive.gameObject.SetActive(count > 0);

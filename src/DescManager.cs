@@ -8,7 +8,7 @@ using System.Text;
 /// A numbered description fragment. Its id is not used for lookup; lookup is by position in the
 /// list.
 /// </summary>
-public class DsecPrimitive
+public class DescPrimitive
 {
     public int id;
     public string desc = string.Empty;
@@ -16,7 +16,7 @@ public class DsecPrimitive
 public class DescManager  {
 
     //解释格式
-    private static List<DsecPrimitive> primitives;
+    private static List<DescPrimitive> primitives;
     public static void Init()
     {
         primitives = JsonUtil.ParseGameDescDatas();
@@ -25,14 +25,14 @@ public class DescManager  {
     public static string ParseDescString(string format, int pd = 0, int cd = 0)
     {
         StringBuilder sb = new StringBuilder();
-        string[] dsecs = format.Split('+');
-        for(int i = 0; i < dsecs.Length; i ++)
+        string[] descs = format.Split('+');
+        for(int i = 0; i < descs.Length; i ++)
         {
-            if (dsecs[i] == "cd")
+            if (descs[i] == "cd")
             {
                 sb.Append(cd.ToString());
             }
-            else if (dsecs[i] == "pd")
+            else if (descs[i] == "pd")
             {
                 sb.Append(pd.ToString());
             }
@@ -40,7 +40,7 @@ public class DescManager  {
             {
                 //解析数字
                 int id = -1;
-                if (int.TryParse(dsecs[i], out id))
+                if (int.TryParse(descs[i], out id))
                 {
                     if (id > 0 && id <= primitives.Count)
                     {

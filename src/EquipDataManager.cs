@@ -835,16 +835,16 @@ public class EquipDataManager
         int i = 0;
         int iBetter = 0;
         int count = grp.Count;
-        int iRecommeder = recommendedEquips[(int)type-1];
+        int recommendedId = recommendedEquips[(int)type-1];
         // The loop runs the original count of times. iBetter only moves forward when an item stays
         // in place; when an unowned item is sent to the back, the same index is checked again on
         // the next pass.
         for (; i < count; i++)
         {
-            if (iRecommeder == grp[iBetter])
+            if (recommendedId == grp[iBetter])
             {
-                temp = iRecommeder;
-                grp.Remove(iRecommeder);
+                temp = recommendedId;
+                grp.Remove(recommendedId);
                 grp.Insert(0, temp);
                 iBetter++;
             }
@@ -864,14 +864,14 @@ public class EquipDataManager
     public static void RefreshGrpAfteBetterRecommand(EquipData equipData, EquipData recommandData)
     {
         RefreshGrpAfterBuy(equipData);
-        RefreshGrpWhenDisoRecommand(recommandData);
+        RefreshGrpWhenDislodgeRecommand(recommandData);
     }
 
     /// <summary>
     /// Takes the recommended item out of its forced front spot and puts it back before the first
     /// unowned item with a higher id, or at the end.
     /// </summary>
-    public static void RefreshGrpWhenDisoRecommand(EquipData recommandData) 
+    public static void RefreshGrpWhenDislodgeRecommand(EquipData recommandData) 
     {
         List<int> grp = equipGrpByTypeShow[(int)recommandData.type - 1];
         grp.Remove(recommandData.id);

@@ -60,8 +60,8 @@ public static class GameConfig
     // cool-downs and limits
     public static readonly float advCdTimeForGold = 600f;
     public static readonly float refreshOnlineTime = 300f;
-    public static readonly int maxStrenthRestroeThreshold = 5;
-    public static readonly float strengthRestroreTime = 600f;
+    public static readonly int maxStrenthRestoreThreshold = 5;
+    public static readonly float strengthRestoreTime = 600f;
     public static readonly float freePrizeCD = 1800f;
     public static readonly int maxFreePrizeTimeEveryDay = 3;
     public static readonly float equipTryTime = 1800f;

@@ -41,7 +41,7 @@ public class GameControl : MonoBehaviour
     protected float outBridleZ;
     protected ShootStatus status;
 
-    protected float arrowImplus = 10;
+    protected float arrowImpulse = 10;
     protected int arrowCount = -1;          // arrows left; -1 = unlimited
     protected int totalScore = 0;
     private float timeToMenu;
@@ -131,7 +131,7 @@ public class GameControl : MonoBehaviour
     {
         bridle = senceInitor.GetCurBridle();
         bridleManager = bridle.GetComponent<BridleManager>();
-        CalArrowImplus(GetBridleDesignDistance());
+        CalArrowImpulse(GetBridleDesignDistance());
         // An arrow is out once its tail has passed the target face.
         outBridleZ = bridle.transform.position.z;
         outBridleZ += shooterManager.arrow.GetComponent<CapsuleCollider>().height * shooterManager.arrow.transform.localScale.z;
@@ -144,12 +144,12 @@ public class GameControl : MonoBehaviour
 
     // Arrow speed from the bow's strength: 10 m takes arrowFlyTime, longer distances take proportionally
     // longer, strength shortens it, never under 0.2 s.
-    protected void CalArrowImplus(float distBridle)
+    protected void CalArrowImpulse(float distBridle)
     {
         EquipData bowData = EquipDataManager.GetCurEquipData(EquipType.bow);
         float strengthAddBuf = EquipDataManager.GetEquipPropData(bowData, PropType.strength);
         float toTargetTime = GameConfig.arrowFlyTime * (1 + (distBridle - 10f) / 10f) / (1 + strengthAddBuf);
-        arrowImplus = distBridle / Mathf.Max(toTargetTime, 0.2f);
+        arrowImpulse = distBridle / Mathf.Max(toTargetTime, 0.2f);
     }
 
     protected virtual void StartProc()
@@ -170,7 +170,7 @@ public class GameControl : MonoBehaviour
             case ShootStatus.shootForecast: ShootForecast(); break;
             case ShootStatus.shooting: ShootingProc(); break;
             case ShootStatus.showResult: ShowResultProc(); break;
-            case ShootStatus.nextArrow: NextArrowPrapre(); break;
+            case ShootStatus.nextArrow: NextArrowPrepare(); break;
             case ShootStatus.finish: FinishGame(); break;
             case ShootStatus.gameOver: GameOverProc(); break;
         }
@@ -178,7 +178,7 @@ public class GameControl : MonoBehaviour
 
     public virtual void ShowPlayerTurn()
     {
-        cameraManager.ShowSinglePalyerTurn();
+        cameraManager.ShowSinglePlayerTurn();
     }
 
     public virtual void IdleProc()
@@ -205,7 +205,7 @@ public class GameControl : MonoBehaviour
         cameraManager.ResetAimOffset();
         if (GameConfig.aimViewMode == 1)
         {
-            cameraManager.ResetShootCameraStartRatation(true);
+            cameraManager.ResetShootCameraStartRotation(true);
         }
         else
         {
@@ -294,7 +294,7 @@ public class GameControl : MonoBehaviour
         }
 
         GameObject arrow = shooterManager.arrow;
-        Vector3 velocity = (arrowHitTargetPositon - arrow.transform.position).normalized * arrowImplus;
+        Vector3 velocity = (arrowHitTargetPositon - arrow.transform.position).normalized * arrowImpulse;
         cameraManager.ReadConfData();
         cameraManager.CalShootingTime(velocity);
         velocity = AdjustPerfVelocity(velocity);
@@ -387,7 +387,7 @@ public class GameControl : MonoBehaviour
         }
     }
 
-    public virtual void SelfHitBridlePorc(int score, int realScore, float distWithCenter = 0f, float precisionScore = 0f)
+    public virtual void SelfHitBridleProc(int score, int realScore, float distWithCenter = 0f, float precisionScore = 0f)
     {
         PlayScoreSound(score, precisionScore);
         totalScore += score;
@@ -397,11 +397,11 @@ public class GameControl : MonoBehaviour
     }
 
     // Two-player only (ClassicControl): a single shooter never shoots the other's arrow.
-    public virtual void OtherHitBridlePorc(int score, int realScore, float distWithCenter = 0f, float precisionScore = 0f)
+    public virtual void OtherHitBridleProc(int score, int realScore, float distWithCenter = 0f, float precisionScore = 0f)
     {
     }
 
-    public virtual void ChangeShootStatutsDelay()
+    public virtual void ChangeShootStatusDelay()
     {
         if (status == ShootStatus.showResult)
         {
@@ -434,18 +434,18 @@ public class GameControl : MonoBehaviour
     }
 
     // A missed arrow: the camera has nothing to look at, go on at once.
-    public virtual void JudegeFinishOrGoNextRound()
+    public virtual void JudgeFinishOrGoNextRound()
     {
         if (status == ShootStatus.moveToBridleCenter)
         {
             status = ShootStatus.nextArrow;
-            ChangeShootStatutsDelay();
+            ChangeShootStatusDelay();
         }
     }
 
     // Every frame of nextArrow: finish when the arrows are gone, else the camera closes its view
     // of the target (ViewBridleOver calls GotoNextRound) or walks back until NoticeNextStatus does.
-    public virtual void NextArrowPrapre()
+    public virtual void NextArrowPrepare()
     {
         if (arrowCount == 0)
         {
@@ -625,7 +625,7 @@ public class GameControl : MonoBehaviour
     }
 
     // A gift of the wrong colour: no score, no miss either (the UI has shown the error).
-    public void HitErrorPrizeProz()
+    public void HitErrorPrizeProc()
     {
         isEnterBridle = true;
     }

@@ -24,15 +24,15 @@ public class GameDataManager
     public static int isGuidRush { get { return Get("isGuidRush"); } set { Set("isGuidRush", value); } }
     public static int gameFailedTime { get { return Get("gameFailedTime"); } set { Set("gameFailedTime", value); } }
 
-    public static int classicPlayCount { get { return Stat(GameStasticsType.classicRecord); } }
-    public static int classicWinCount { get { return Stat(GameStasticsType.classicWin); } }
-    public static int classicWinGold { get { return Stat(GameStasticsType.classicWinGold); } }
-    public static int hitEyeCount { get { return Stat(GameStasticsType.hitEyeCounts); } }
-    public static int winSteakCount { get { return Stat(GameStasticsType.winSteak); } }
-    public static int rushWinCount { get { return Stat(GameStasticsType.rushWin); } }
-    public static int timeWinGold { get { return Stat(GameStasticsType.timeWinGold); } }
-    public static int signCount { get { return Stat(GameStasticsType.signCount); } }
-    public static int videoCount { get { return Stat(GameStasticsType.videoCount); } }
+    public static int classicPlayCount { get { return Stat(GameStatisticsType.classicRecord); } }
+    public static int classicWinCount { get { return Stat(GameStatisticsType.classicWin); } }
+    public static int classicWinGold { get { return Stat(GameStatisticsType.classicWinGold); } }
+    public static int hitEyeCount { get { return Stat(GameStatisticsType.hitEyeCounts); } }
+    public static int winSteakCount { get { return Stat(GameStatisticsType.winSteak); } }
+    public static int rushWinCount { get { return Stat(GameStatisticsType.rushWin); } }
+    public static int timeWinGold { get { return Stat(GameStatisticsType.timeWinGold); } }
+    public static int signCount { get { return Stat(GameStatisticsType.signCount); } }
+    public static int videoCount { get { return Stat(GameStatisticsType.videoCount); } }
 
     /// <summary>
     /// A new player (no level saved yet) starts at level 1 of everything with some of each currency.
@@ -46,7 +46,7 @@ public class GameDataManager
             Set("gold", 1000);
             Set("diamond", 20);
             Set("ticket", 3);
-            Set("strenth", GameConfig.maxStrenthRestroeThreshold);
+            Set("strenth", GameConfig.maxStrenthRestoreThreshold);
         }
         screenScale = new Vector2(Screen.width / 1280f, Screen.height / 720f);
     }
@@ -62,7 +62,7 @@ public class GameDataManager
         PlayerPrefs.Save();
     }
 
-    static int Stat(GameStasticsType type)
+    static int Stat(GameStatisticsType type)
     {
         return Get("stat_" + type);
     }
@@ -104,19 +104,19 @@ public class GameDataManager
         }
     }
 
-    public static void SetStaticData(GameStasticsType type, int value)
+    public static void SetStaticData(GameStatisticsType type, int value)
     {
         Set("stat_" + type, value);
     }
 
     public static int GetPassTrainingCount()
     {
-        return Stat(GameStasticsType.passTraining);
+        return Stat(GameStatisticsType.passTraining);
     }
 
     public static int GetPerfectCount()
     {
-        return Stat(GameStasticsType.perfectCount);
+        return Stat(GameStatisticsType.perfectCount);
     }
 
     /// <summary>The current mission level; a challenge run plays the mission levels in order, one a stage.</summary>

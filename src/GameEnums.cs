@@ -30,7 +30,7 @@ public enum AchieveStatus { notComplete, completed, received }
 
 public enum TaskType { completeClassic, winGameTimes, shootAtRing, hitEye }
 
-public enum GameStasticsType { classicRecord, classicWin, classicWinGold, hitEyeCounts, winSteak, rushWin, timeWinGold, signCount, videoCount, passTraining, perfectCount }
+public enum GameStatisticsType { classicRecord, classicWin, classicWinGold, hitEyeCounts, winSteak, rushWin, timeWinGold, signCount, videoCount, passTraining, perfectCount }
 
 public enum SoundEvent
 {
@@ -44,7 +44,7 @@ public enum LayerIndex { equipShop }
 
 public enum SDKEventType { viewAdvForDoubleArchieve }
 
-public enum TextrueIndex { selfHead, oppentHead }
+public enum TextureIndex { selfHead, oppentHead }
 
 public enum AiBehavior { normal, winWithProvocation, winWithProvocationAhead, loseGiveUp }
 

@@ -115,7 +115,7 @@ public class GameSDKManager : MonoBehaviour
         return GGPLBList.FindIndex(info => info.name == Social.localUser.userName) + 1;
     }
 
-    public void BeginSumbitGGPScoreProc(int score, int index)
+    public void BeginSubmitGGPScoreProc(int score, int index)
     {
         Login(login => Social.ReportScore(score, leaderboardIds[index], success => Debug.Log("report score " + score + ": " + success)));
     }

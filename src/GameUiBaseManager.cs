@@ -117,7 +117,7 @@ public class GameUiBaseManager : MonoBehaviour
         if (GameSDKManager.s_instance.isGoogleLogin)
         {
             txtName.text = GameSDKManager.s_instance.selfGGPLB.name;
-            UIBaseManager.RefreshHeadImage(palSelf.Find("imgHead").GetComponent<Image>(), TextrueIndex.selfHead,
+            UIBaseManager.RefreshHeadImage(palSelf.Find("imgHead").GetComponent<Image>(), TextureIndex.selfHead,
                 GameSDKManager.s_instance.selfGGPLB.headUri, this);
         }
     }

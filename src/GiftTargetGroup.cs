@@ -80,7 +80,7 @@ public class GiftTargetGroup : BridleManager {
 
 					gift.transform.Find("gift").GetComponent<GiftTargets>().Init(gameControl, this, (GiftTargetType)angleData.color[j],
 						idx, angleData.scale[j]);
-					AddGiftIntColorArrar((GiftTargetType)angleData.color[j]);
+					AddGiftIntColorArray((GiftTargetType)angleData.color[j]);
 					// giftsFlag is zero-based by column, and later rows overwrite the same
 					// entries.
 					giftsFlag[j] = angleData.color[j];
@@ -109,12 +109,12 @@ public class GiftTargetGroup : BridleManager {
         }
     }
 
-    public void AddGiftIntColorArrar(GiftTargetType type)
+    public void AddGiftIntColorArray(GiftTargetType type)
     {
         giftLeft[(int)type-1]++;
     }
 
-    public void ReduceGiftIntColorArrar(GiftTargetType type)
+    public void ReduceGiftIntColorArray(GiftTargetType type)
     {
         if (giftLeft[(int)type - 1] > 0)
         {
@@ -321,7 +321,7 @@ public class GiftTargetGroup : BridleManager {
 
             gift.transform.Find("gift").GetComponent<GiftTargets>().Init(gameControl,this, (GiftTargetType)giftType,
                 pos+1, scale);
-            AddGiftIntColorArrar((GiftTargetType)giftType);
+            AddGiftIntColorArray((GiftTargetType)giftType);
             giftsFlag[pos] = giftType;
         }
         else

@@ -76,7 +76,7 @@ public class GiftTargets : MonoBehaviour {
                 gameControl.HitGiftTargetProc(score);//通知游戏结束
                 // The colour count drops on both correct and wrong hits, because the gift is
                 // removed either way.
-                targetGroup.ReduceGiftIntColorArrar(colorType);//修改targetGroup中对应颜色的值
+                targetGroup.ReduceGiftIntColorArray(colorType);//修改targetGroup中对应颜色的值
 
                 //在关卡礼物任务中增加计数
                 GameLevTargetManager.CheckHitColorGift((int)colorType);
@@ -85,9 +85,9 @@ public class GiftTargets : MonoBehaviour {
             {
                 MusicManager.PlaySoundWithEvent(SoundEvent.hitError, -1);
                 ShowHit();
-                targetGroup.ReduceGiftIntColorArrar(colorType);
+                targetGroup.ReduceGiftIntColorArray(colorType);
                 gameControl.GetGameUi().ShowHitErrorGift();
-                gameControl.HitErrorPrizeProz();
+                gameControl.HitErrorPrizeProc();
 
             }
             // Frees the slot so resupply can refill it.

@@ -14,7 +14,7 @@ public class JsonUtil
     public static List<PropTypeData> parsePropTypeDatas() { return ParseList<PropTypeData>("proptype"); }
     public static EquipConfData parseEquipDatas() { return (EquipConfData)ToObject(Load("equip"), typeof(EquipConfData)); }
     public static List<ChestData> ParseChestDatas() { return ParseList<ChestData>("chest"); }
-    public static List<DsecPrimitive> ParseGameDescDatas() { return ParseList<DsecPrimitive>("desc"); }
+    public static List<DescPrimitive> ParseGameDescDatas() { return ParseList<DescPrimitive>("desc"); }
     public static List<SignInData> ParseSignDatas() { return ParseList<SignInData>("sign"); }
     public static List<ClassicSoloData> ParseClassicDatas() { return ParseList<ClassicSoloData>("classic"); }
     public static List<RushData> ParseRushDatas() { return ParseList<RushData>("rush"); }

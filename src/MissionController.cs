@@ -55,14 +55,14 @@ public class MissionController : GameControl
         arrowCountManager.RefreshArrowCount();
     }
 
-    public override void NextArrowPrapre()
+    public override void NextArrowPrepare()
     {
         if (IsTargetMet())
         {
             status = ShootStatus.finish;
             return;
         }
-        base.NextArrowPrapre();
+        base.NextArrowPrepare();
     }
 
     // Draw-prize levels: every prize taken; others: every necessary target of the level reached

@@ -51,7 +51,7 @@ public class RushControl : GameControl
         if (aiShootLastTime <= 0)
         {
             aiShootLastTime = Random.Range(5f, 8f);
-            RushDataManager.RecordScore(false, RushDentargMatch.GetInstance().CalAiOneShootResult());
+            RushDataManager.RecordScore(false, RushMatchAi.GetInstance().CalAiOneShootResult());
             rushUiManager.RecordScore(false);
         }
 
@@ -64,7 +64,7 @@ public class RushControl : GameControl
         }
     }
 
-    public override void SelfHitBridlePorc(int score, int realScore, float distWithCenter = 0f, float precisionScore = 0f)
+    public override void SelfHitBridleProc(int score, int realScore, float distWithCenter = 0f, float precisionScore = 0f)
     {
         // An arrow landing after the time is up does not count.
         if (isAfterFinish)
@@ -73,7 +73,7 @@ public class RushControl : GameControl
         }
         RushDataManager.RecordScore(true, score);
         rushUiManager.RecordScore(true);
-        base.SelfHitBridlePorc(score, realScore, distWithCenter, precisionScore);
+        base.SelfHitBridleProc(score, realScore, distWithCenter, precisionScore);
     }
 
     public override void FinishGame()
@@ -84,13 +84,13 @@ public class RushControl : GameControl
             MusicManager.PlaySoundWithEvent(SoundEvent.finish, -1);
             GameDataManager.ChangeGold(rushData.fee * 2);
             GameDataManager.ChangeDiamond(rushData.reward);
-            GameDataManager.SetStaticData(GameStasticsType.winSteak, GameDataManager.winSteakCount + 1);
-            GameDataManager.SetStaticData(GameStasticsType.rushWin, GameDataManager.rushWinCount + 1);
+            GameDataManager.SetStaticData(GameStatisticsType.winSteak, GameDataManager.winSteakCount + 1);
+            GameDataManager.SetStaticData(GameStatisticsType.rushWin, GameDataManager.rushWinCount + 1);
         }
         else
         {
             MusicManager.PlaySoundWithEvent(SoundEvent.failfinish, -1);
-            GameDataManager.SetStaticData(GameStasticsType.winSteak, 0);
+            GameDataManager.SetStaticData(GameStatisticsType.winSteak, 0);
         }
         base.FinishGame();
     }

@@ -66,9 +66,9 @@ public class RushDataManager
     /// <summary>
     /// Prepares the next match: the opponent (the same one again after a lost match) and fresh scores.
     /// </summary>
-    public static void GeneneralPlayOrder()
+    public static void GeneralPlayOrder()
     {
-        RushDentargMatch.GetInstance().MatchOppent(selfScore < otherScore);
+        RushMatchAi.GetInstance().MatchOppent(selfScore < otherScore);
         ResetGame();
     }
 

@@ -8,7 +8,7 @@ using UnityEngine.SceneManagement;
 /// Selection screen for rush levels. It reuses the classic select base and overrides item loading,
 /// the entry checks and matchmaking.
 /// </summary>
-public class RushSelectUi : ClassicSleceUI
+public class RushSelectUi : ClassicSelectUI
 {
     private void OnEnable()
     {
@@ -48,7 +48,7 @@ public class RushSelectUi : ClassicSleceUI
             {
                 return;
             }
-            UIBaseManager.EspaseProc();
+            UIBaseManager.EscapeProc();
         }
     }
     protected override void LoadItems()
@@ -145,7 +145,7 @@ public class RushSelectUi : ClassicSleceUI
     public override void MatchGame()
     {
         // The play order is generated before switching to the match canvas.
-        RushDataManager.GeneneralPlayOrder();
+        RushDataManager.GeneralPlayOrder();
         UIBaseManager.PushAndGotoCvs("cvsRushMatch", true, false);
     }
 
@@ -154,7 +154,7 @@ public class RushSelectUi : ClassicSleceUI
     {
         GameSDKManager.s_instance.ShowGoogleLB(1);
     }
-    protected override IEnumerator ScroolToItemDelay(float delay)
+    protected override IEnumerator ScrollToItemDelay(float delay)
     {
         yield return new WaitForSeconds(delay);
         int toIndex = RushDataManager.lastGameLev;

@@ -183,7 +183,7 @@ public class RushUiManager : GameUiBaseManager
         if (GameSDKManager.s_instance.isGoogleLogin)
         {
             txtName.text = GameSDKManager.s_instance.selfGGPLB.name;
-            UIBaseManager.RefreshHeadImage(imgHead, TextrueIndex.selfHead,
+            UIBaseManager.RefreshHeadImage(imgHead, TextureIndex.selfHead,
             GameSDKManager.s_instance.selfGGPLB.headUri, this);
         }
         else
@@ -193,13 +193,13 @@ public class RushUiManager : GameUiBaseManager
     }
     private void SetOppentNameAndHead(Text txtName, Image imgHead, Image imgCountry)
     {
-        UIBaseManager.RefreshCountrySprite(RushDentargMatch.GetInstance().countryIndex, ref imgCountry);
+        UIBaseManager.RefreshCountrySprite(RushMatchAi.GetInstance().countryIndex, ref imgCountry);
         // The opponent's real name and head are shown only when logged in and an opponent was
         // found; otherwise otherShowUserId is shown.
         if (GameSDKManager.s_instance.isGoogleLogin && GameSDKManager.s_instance.isFindOpponent)
         {
             txtName.text = GameSDKManager.s_instance.GGPLBList[0].name;
-            UIBaseManager.RefreshHeadImage(imgHead, TextrueIndex.oppentHead,
+            UIBaseManager.RefreshHeadImage(imgHead, TextureIndex.oppentHead,
             GameSDKManager.s_instance.GGPLBList[0].headUri, this);
         }
         else
@@ -231,9 +231,9 @@ public class RushUiManager : GameUiBaseManager
     }
     public void ShowFinishProc()
     {
-        StartCoroutine(ShownFinish());
+        StartCoroutine(ShowFinish());
     }
-    private IEnumerator ShownFinish()
+    private IEnumerator ShowFinish()
     {
         Image imgFinish = palFinishProm.transform.Find("imgFinish").GetComponent<Image>();
         imgFinish.gameObject.SetActive(false);
@@ -290,20 +290,20 @@ public class RushUiManager : GameUiBaseManager
     private void RefreshLastTime()
     {
         // Remaining whole seconds, floored at 0; e.g. a 45 s total with 12.3 s elapsed gives 32.
-        int lastSenond = Mathf.FloorToInt(GameConfig.rushTotalTime - RushDataManager.rushLastTime);
-        if (lastSenond < 0)
+        int lastSecond = Mathf.FloorToInt(GameConfig.rushTotalTime - RushDataManager.rushLastTime);
+        if (lastSecond < 0)
         {
-            lastSenond = 0;
+            lastSecond = 0;
         }
         Text txtCutdown = imgTime.transform.Find("txtCutdown").GetComponent<Text>();
-        txtCutdown.text = lastSenond.ToString();
+        txtCutdown.text = lastSecond.ToString();
         // Colour bands: cyan from half the total time up, amber from 8 s, red below 8 s. With a 45
         // s total, half is 22.5, so 23 and above shows cyan.
-        if (lastSenond >= GameConfig.rushTotalTime / 2)
+        if (lastSecond >= GameConfig.rushTotalTime / 2)
         {
             txtCutdown.color = new Color((float)0x25 / 255, (float)0xe0 / 255, (float)0xed / 255);
         }
-        else if (lastSenond >= 8)
+        else if (lastSecond >= 8)
         {
             txtCutdown.color = new Color((float)0xe9 / 255, (float)0xcc / 255, (float)0x00 / 255);
         }
@@ -317,7 +317,7 @@ public class RushUiManager : GameUiBaseManager
             }
             txtCutdown.color = new Color((float)0xEB / 255, (float)0x2F / 255, (float)0x0A / 255);
             // isCutdown makes the final countdown sound play only once.
-            if (lastSenond <= 2 && !isCutdown)
+            if (lastSecond <= 2 && !isCutdown)
             {
                 isCutdown = true;
                 MusicManager.PlaySoundWithEvent(SoundEvent.cutdown, -1);
@@ -346,7 +346,7 @@ public class RushUiManager : GameUiBaseManager
     {
         GameSDKManager.s_instance.HideBanner();
         // Leaving the match resets the win streak to 0.
-        GameDataManager.SetStaticData(GameStasticsType.winSteak, 0);
+        GameDataManager.SetStaticData(GameStatisticsType.winSteak, 0);
         MusicManager.StopMusic();
         MusicManager.PlayBGM(0);
 

@@ -165,11 +165,11 @@ public class ShooterManager : MonoBehaviour {
     private bool IsSameOppent() {
         if (GameDataManager.gameMode == GameMode.classicsolo)
         {
-            return ClassicDentargMatch.GetInstance().isSameOppent;
+            return ClassicMatchAi.GetInstance().isSameOppent;
         }
         else if (GameDataManager.gameMode == GameMode.rush)
         {
-            return RushDentargMatch.GetInstance().isSameOppent;
+            return RushMatchAi.GetInstance().isSameOppent;
         }
         else {
             return false;
@@ -216,15 +216,15 @@ public class ShooterManager : MonoBehaviour {
         int gate4 = 4;
 
         if (GameDataManager.gameMode == GameMode.classicsolo)
-        {//ClassicDentargMatch
-            ClassicDentargMatch instance = ClassicDentargMatch.GetInstance();
+        {//ClassicMatchAi
+            ClassicMatchAi instance = ClassicMatchAi.GetInstance();
             curLevel = ClassicDataManager.curLevel;//总关卡级别
             aiLevel = instance.GetAiLev();
         }
         else
         {
             curLevel = RushDataManager.curLevel;//用户级别
-            RushDentargMatch instance = RushDentargMatch.GetInstance();
+            RushMatchAi instance = RushMatchAi.GetInstance();
             aiLevel = instance.GetAiLev();
         }
 

@@ -192,28 +192,28 @@ public class ShooterMoveControl : MonoBehaviour {
     private void CameraMoveFollowBow()
     {
 
-        Vector3 temprot = new Vector3(0, 0, 0);
+        Vector3 cameraEuler = new Vector3(0, 0, 0);
 
         if (gameControl.shooterManager.transform.eulerAngles.y >= 180)
         {
             if (gameControl.shooterManager.transform.eulerAngles.y <= GameConfig.maxLeftStaticRotation)
             {//最左瞄准限制极限
-                temprot.y = gameControl.shooterManager.transform.eulerAngles.y + GameConfig.maxDownAimStaticRotation;
+                cameraEuler.y = gameControl.shooterManager.transform.eulerAngles.y + GameConfig.maxDownAimStaticRotation;
             }
             else
             {
-                temprot.y = 0;
+                cameraEuler.y = 0;
             }
         }
         else
         {
             if (gameControl.shooterManager.transform.eulerAngles.y >= GameConfig.maxRightAimStaticRotation)
             {//最右瞄准限制极限
-                temprot.y = gameControl.shooterManager.transform.eulerAngles.y - GameConfig.maxDownAimStaticRotation;
+                cameraEuler.y = gameControl.shooterManager.transform.eulerAngles.y - GameConfig.maxDownAimStaticRotation;
             }
             else
             {
-                temprot.y = 0;
+                cameraEuler.y = 0;
             }
         }
 
@@ -221,27 +221,27 @@ public class ShooterMoveControl : MonoBehaviour {
         {
             if (gameControl.shooterManager.transform.eulerAngles.x <= GameConfig.maxUpAimStaticRotation)
             {//最上方瞄准极限
-                temprot.x = gameControl.shooterManager.transform.eulerAngles.x + GameConfig.maxDownAimStaticRotation;
+                cameraEuler.x = gameControl.shooterManager.transform.eulerAngles.x + GameConfig.maxDownAimStaticRotation;
             }
             else
             {
-                temprot.x = 0;
+                cameraEuler.x = 0;
             }
         }
         else
         {
             if (gameControl.shooterManager.transform.eulerAngles.x >= GameConfig.maxDownAimStaticRotation)
             {//最下方瞄准极限
-                temprot.x = gameControl.shooterManager.transform.eulerAngles.x - GameConfig.maxDownAimStaticRotation;
+                cameraEuler.x = gameControl.shooterManager.transform.eulerAngles.x - GameConfig.maxDownAimStaticRotation;
             }
             else
             {
-                temprot.x = 0;
+                cameraEuler.x = 0;
             }
         }
 
-        temprot.z = gameControl.shooterManager.transform.eulerAngles.z;
+        cameraEuler.z = gameControl.shooterManager.transform.eulerAngles.z;
 
-        shootCamera.transform.eulerAngles = temprot;
+        shootCamera.transform.eulerAngles = cameraEuler;
     }
 }

@@ -85,7 +85,7 @@ public class UIBaseManager
     /// <summary>
     /// Escape: closes the top border if one is up, otherwise goes back a canvas.
     /// </summary>
-    public static void EspaseProc()
+    public static void EscapeProc()
     {
         if (borders.Count > 0)
         {
@@ -241,7 +241,7 @@ public class UIBaseManager
     /// Shows the default head, then the picture at url once it has downloaded (the default stays on
     /// failure or with no url).
     /// </summary>
-    public static void RefreshHeadImage(Image img, TextrueIndex index, string url, MonoBehaviour mono)
+    public static void RefreshHeadImage(Image img, TextureIndex index, string url, MonoBehaviour mono)
     {
         img.sprite = LoadUiSprite("head/" + index);
         if (!string.IsNullOrEmpty(url))
@@ -380,7 +380,7 @@ public class UIBaseManager
     /// Refreshes the top bar after the award icon has flown there: gold, else diamonds (the bar
     /// shows no other award).
     /// </summary>
-    public static IEnumerator RefreshCurrcencyDelay(TopUiManager topUiManager, float delay, AwardType type)
+    public static IEnumerator RefreshCurrencyDelay(TopUiManager topUiManager, float delay, AwardType type)
     {
         yield return new WaitForSeconds(delay);
         if (type == AwardType.gold)

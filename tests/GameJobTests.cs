@@ -172,7 +172,7 @@ public class GameJobTests : GameTest
     [Fact]
     public void RushMatchCountsDownScoresPausesAndReturnsToSelect()
     {
-        GameDataManager.SetStaticData(GameStasticsType.winSteak, 2);
+        GameDataManager.SetStaticData(GameStatisticsType.winSteak, 2);
         RushControl control = StartRush();
         RushUiManager ui = Comp<RushUiManager>("cvsGame");
         Assert.Equal("READY", TextOf("cvsGame/imgReady/txtReady"));
@@ -236,7 +236,7 @@ public class GameJobTests : GameTest
         StartGame();
         UIBaseManager.PushAndGotoCvs("cvsClassicSelect", true, false);
         Host.Run(0.5f);
-        Comp<ClassicSleceUI>("UIRoot/cvsClassicSelect").sliderControl.ScrollToItem(1, false);
+        Comp<ClassicSelectUI>("UIRoot/cvsClassicSelect").sliderControl.ScrollToItem(1, false);
         Comp<ClassicSoloItem>("UIRoot/cvsClassicSelect/imgContent/ClassicItem(Clone)").ClickItem();
         Assert.Equal(900, GameDataManager.gold);
         Host.Run(0.3f);
@@ -505,7 +505,7 @@ public class GameJobTests : GameTest
         rider.Stop();
         Host.Run(1);
         Assert.Equal(1, rider.transform.position.x, 3);
-        rider.Restroe();
+        rider.Restore();
         Host.Run(1);
         Assert.Equal(3, rider.transform.position.x, 3);
 

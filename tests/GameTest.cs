@@ -51,7 +51,7 @@ public abstract class GameTest : IDisposable
     {
         Host.UserName = user;
         Social.localUser.Authenticate(ok => { });
-        GameSDKManager.s_instance.BeginSumbitGGPScoreProc(score, 0);
+        GameSDKManager.s_instance.BeginSubmitGGPScoreProc(score, 0);
     }
 
     protected static ChallengeRankingManager OpenChallenge()

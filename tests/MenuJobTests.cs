@@ -58,7 +58,7 @@ public class MenuJobTests : GameTest
     [Fact]
     public void BottomBar_BadgesSettingsTogglesAndCanvasButtons()
     {
-        GameDataManager.SetStaticData(GameStasticsType.classicRecord, 5);   // one achievement claimable
+        GameDataManager.SetStaticData(GameStatisticsType.classicRecord, 5);   // one achievement claimable
         StartGame();
         BottomManager bottom = Bottom;
         Assert.Equal("1", TextOf(Main + "/bottom/btnPerson/imgReceive/txtCount"));
@@ -110,7 +110,7 @@ public class MenuJobTests : GameTest
     public void DailyAndAchievements_DailyTabFirst_ClaimOnce_NextLevel_EscapeCloses()
     {
         StartGame();
-        GameDataManager.SetStaticData(GameStasticsType.classicRecord, 5);
+        GameDataManager.SetStaticData(GameStatisticsType.classicRecord, 5);
         Bottom.ClickBtnPersonEnd();
         Host.Step();
         AchieveAndDailyUi ui = Comp<AchieveAndDailyUi>(Archieve);
@@ -215,7 +215,7 @@ public class MenuJobTests : GameTest
         for (int i = 0; i < 3; i++) Assert.True(CDManager.CastOneStrenth());
         Assert.Equal(2, GameDataManager.strenth);
         // Two whole restore periods and 50 s of the next have passed since the first point was spent.
-        PlayerPrefs.SetString("StrenthRstStrtTm", Ago(2 * GameConfig.strengthRestroreTime + 50));
+        PlayerPrefs.SetString("StrenthRstStrtTm", Ago(2 * GameConfig.strengthRestoreTime + 50));
         CDManager.BeginTryEquip(EquipType.bow);
         Assert.False(CDManager.IsEquipTryExpire(EquipType.bow));
         ExpireBowTrial();

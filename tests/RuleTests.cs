@@ -103,15 +103,15 @@ public class RuleTests : GameTest
             }
             else
             {
-                ClassicDataManager.SetExtalDist(true, r == 'W' ? 40 : 25);
+                ClassicDataManager.SetExtraDist(true, r == 'W' ? 40 : 25);
                 if (r != 'W')
                 {
-                    ClassicDataManager.SetExtalDist(false, r == 'L' ? 20 : 25);
+                    ClassicDataManager.SetExtraDist(false, r == 'L' ? 20 : 25);
                 }
             }
             ClassicDataManager.arrowCount = 1;
-            c.NextArrowPrapre();
-            c.NextRoundPrapre();
+            c.NextArrowPrepare();
+            c.NextRoundPrepare();
         }
         Assert.Equal(ShootStatus.finish, c.getShootStatus());
         Assert.Equal(result, ClassicDataManager.gameResult);
@@ -123,7 +123,7 @@ public class RuleTests : GameTest
     [Fact]
     public void AiReadsThePlayersFormPerOwnArrow()
     {
-        ClassicDentargMatch ai = ClassicDentargMatch.GetInstance();
+        ClassicMatchAi ai = ClassicMatchAi.GetInstance();
         for (int i = 0; i < 7; i++)
         {
             ai.BalanceEvaluate(true);                       // the next AI's level is capped, its match fresh
@@ -145,7 +145,7 @@ public class RuleTests : GameTest
     [Fact]
     public void BitmapBitsCrossWordsAndMergeWhenLoaded()
     {
-        BitMapManager.LoadLoacalBitmap(40, out int[] bits, "testBits");
+        BitMapManager.LoadLocalBitmap(40, out int[] bits, "testBits");
         Assert.Equal(2, bits.Length);
         BitMapManager.SetBitmap(bits, 31, true, "testBits");
         BitMapManager.SetBitmap(bits, 32, true, "testBits");
@@ -158,17 +158,17 @@ public class RuleTests : GameTest
         Assert.Equal(2, BitMapManager.GetCompleteCount(bits));
 
         Host.Reset();
-        BitMapManager.LoadLoacalBitmap(40, out int[] loaded, "testBits");
+        BitMapManager.LoadLocalBitmap(40, out int[] loaded, "testBits");
         Assert.Equal(new[] { int.MinValue, 32 }, loaded);
 
         // A shorter saved map (fewer ids before) is merged into the longer one and saved so.
         Ints("testBits", 5);
-        BitMapManager.LoadLoacalBitmap(64, out loaded, "testBits");
+        BitMapManager.LoadLocalBitmap(64, out loaded, "testBits");
         Assert.Equal(new[] { 5, 0, 0 }, loaded);
         Assert.Equal(new[] { 5, 0, 0 }, PlayerPrefsX.GetIntArray("testBits"));
 
         // A longer saved map (more ids before) keeps the words that still fit.
-        BitMapManager.LoadLoacalBitmap(40, out loaded, "testBits");
+        BitMapManager.LoadLocalBitmap(40, out loaded, "testBits");
         Assert.Equal(new[] { 5, 0 }, loaded);
     }
 
@@ -213,7 +213,7 @@ public class RuleTests : GameTest
 
         PlayerPrefs.SetString("StrenthRstStrtTm", Ago(86400));
         Restart();
-        Assert.Equal(GameConfig.maxStrenthRestroeThreshold, GameDataManager.strenth);
+        Assert.Equal(GameConfig.maxStrenthRestoreThreshold, GameDataManager.strenth);
         Assert.Equal(0f, PlayerPrefs.GetFloat("StrenthRstLastTm", -1));
         Assert.False(CDManager.CheckRestoreStrength());
     }
@@ -286,11 +286,11 @@ public class RuleTests : GameTest
     public void UnlocksByProgressGrantOrListTheEquipment()
     {
         StartGame();
-        GameDataManager.SetStaticData(GameStasticsType.classicWin, 9);
+        GameDataManager.SetStaticData(GameStatisticsType.classicWin, 9);
         EquipDataManager.CheckHasUnlockedEquip(EquipUnlockCond.winClassic);
         Assert.False(EquipDataManager.IsOwnedEquip(9));
         Assert.Equal(0, EquipDataManager.GetNewUnlockEquipsCount());
-        GameDataManager.SetStaticData(GameStasticsType.classicWin, 10);
+        GameDataManager.SetStaticData(GameStatisticsType.classicWin, 10);
         EquipDataManager.CheckHasUnlockedEquip(EquipUnlockCond.winClassic);
         Assert.True(EquipDataManager.IsOwnedEquip(9));               // arrow 9: 10 classic wins, granted and worn
         Assert.Equal(9, EquipDataManager.GetCurEquipId(EquipType.arrow));

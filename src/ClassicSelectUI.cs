@@ -7,7 +7,7 @@ using UnityEngine.UI;
 /// Level select screen of the classic match: one card per level in a sliding list. RushSelectUi
 /// reuses it for rush levels.
 /// </summary>
-public class ClassicSleceUI : MonoBehaviour
+public class ClassicSelectUI : MonoBehaviour
 {
     public GameMode gameMode = GameMode.classicsolo;
     public GameObject imgContent;
@@ -51,7 +51,7 @@ public class ClassicSleceUI : MonoBehaviour
         UIBaseManager.UiInit(null);
         GameDataManager.gameMode = gameMode;
         LoadItems();
-        StartCoroutine(ScroolToItemDelay(0.1f));
+        StartCoroutine(ScrollToItemDelay(0.1f));
     }
 
     protected void OnEnableProc()
@@ -59,7 +59,7 @@ public class ClassicSleceUI : MonoBehaviour
         UIBaseManager.UiInit(null);
         GameDataManager.gameMode = gameMode;
         isClickingShow = false;
-        StartCoroutine(ScroolToItemDelay(0.1f));
+        StartCoroutine(ScrollToItemDelay(0.1f));
     }
 
     /// <summary>
@@ -156,7 +156,7 @@ public class ClassicSleceUI : MonoBehaviour
     {
         ClassicDataManager.curLevel = sliderControl.index;
         GameDataManager.ChangeGold(-ClassicDataManager.GetCurClassicData().fee);
-        ClassicDentargMatch.GetInstance().MatchOppent();
+        ClassicMatchAi.GetInstance().MatchOppent();
         SceneOperator.GotoScene("Loading");
     }
 
@@ -165,7 +165,7 @@ public class ClassicSleceUI : MonoBehaviour
         GameSDKManager.s_instance.ShowGoogleLB(0);
     }
 
-    protected virtual IEnumerator ScroolToItemDelay(float delay)
+    protected virtual IEnumerator ScrollToItemDelay(float delay)
     {
         yield return new WaitForSeconds(delay);
         sliderControl.ScrollToItem(ClassicDataManager.curLevel, true);

@@ -4,9 +4,9 @@ using UnityEngine;
 /// The classic match AI. Its level follows the classic level and the player's results; during a
 /// match it watches the player's shooting, and after the match it sets up the next opponent.
 /// </summary>
-public class ClassicDentargMatch
+public class ClassicMatchAi
 {
-    static ClassicDentargMatch instance;
+    static ClassicMatchAi instance;
 
     public bool isSameOppent;               // true after a lost match: a rematch with the same opponent
     int levAdjust;                          // -3..3, up after player wins, down after losses
@@ -15,11 +15,11 @@ public class ClassicDentargMatch
     float evaluateSum;                      // the player's weighted precision this match
     string oppentName;                      // kept for a rematch
 
-    public static ClassicDentargMatch GetInstance()
+    public static ClassicMatchAi GetInstance()
     {
         if (instance == null)
         {
-            instance = new ClassicDentargMatch();
+            instance = new ClassicMatchAi();
         }
         return instance;
     }
@@ -72,7 +72,7 @@ public class ClassicDentargMatch
     }
 
     // The tie-break arrow: the AI concentrates, so its spread is smaller.
-    public float CalAiDecvShootResult()
+    public float CalAiTieBreakShootResult()
     {
         return CalAiResult(0.75f);
     }
@@ -82,7 +82,7 @@ public class ClassicDentargMatch
     {
         if (!isSameOppent || oppentName == null)
         {
-            oppentName = RushDentargMatch.oppentNames[Random.Range(0, RushDentargMatch.oppentNames.Length)];
+            oppentName = RushMatchAi.oppentNames[Random.Range(0, RushMatchAi.oppentNames.Length)];
         }
         GameDataManager.otherShowUserId = oppentName;
     }

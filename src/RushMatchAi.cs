@@ -3,19 +3,19 @@ using UnityEngine;
 /// <summary>
 /// The rush match AI: level from the rush level, a country and a name for the opponent.
 /// </summary>
-public class RushDentargMatch
+public class RushMatchAi
 {
-    static RushDentargMatch instance;
+    static RushMatchAi instance;
     public static readonly string[] oppentNames = { "Robin", "Tell", "Diana", "Hawkeye", "Artemis", "Legolas" };
 
     public int countryIndex;
     public bool isSameOppent;
 
-    public static RushDentargMatch GetInstance()
+    public static RushMatchAi GetInstance()
     {
         if (instance == null)
         {
-            instance = new RushDentargMatch();
+            instance = new RushMatchAi();
         }
         return instance;
     }

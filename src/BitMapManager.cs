@@ -50,25 +50,23 @@ public class BitMapManager  {
         // id 37 maps to word 1, bit 5. Bit 31 sets the sign bit, which still counts as set.
         int arrayIndex = id / bitCount;
         int inArrayIndex = id % bitCount;
-        int nNumTemp = 0;
-        nNumTemp = 1 << inArrayIndex;
-        return System.Convert.ToBoolean(bitmap[arrayIndex] & nNumTemp);
+        int mask = 1 << inArrayIndex;
+        return System.Convert.ToBoolean(bitmap[arrayIndex] & mask);
     }
     public static void SetBitmap(int[] bitmap, int id, bool isFinish, string bitmapName)
     {
         int bitCount = 32;
         int arrayIndex = id / bitCount;
         int inArrayIndex = id % bitCount;
-        int nNumTemp = 0;
-        nNumTemp = 1 << inArrayIndex; 
+        int mask = 1 << inArrayIndex; 
 
         if (isFinish)
         {
-            bitmap[arrayIndex] = bitmap[arrayIndex] | nNumTemp;
+            bitmap[arrayIndex] = bitmap[arrayIndex] | mask;
         }
         else
         {
-            bitmap[arrayIndex] = bitmap[arrayIndex] & (~nNumTemp);
+            bitmap[arrayIndex] = bitmap[arrayIndex] & (~mask);
         }
 
         // Every change is saved to PlayerPrefs straight away under bitmapName.

@@ -41,16 +41,16 @@ public class BottleTargetGroup : BridleManager {
 
     void Start()
     {
-        SpecicalTargetData angleData = SpecicalTargetsData.GetSpecialData(TargetType.bottlePlat,GameDataManager.GetGameLevData().specId);
+        SpecicalTargetData targetData = SpecicalTargetsData.GetSpecialData(TargetType.bottlePlat,GameDataManager.GetGameLevData().specId);
         // isChange 0 builds every configured row once; any other value builds a single empty row
         // that ChangeBottle fills later.
-        if( angleData.isChange == 0 )
+        if( targetData.isChange == 0 )
         {
-            InitForNoChangeMode(angleData);
+            InitForNoChangeMode(targetData);
 
         }else
         {
-            InitForChangeMode(angleData);
+            InitForChangeMode(targetData);
         }
 
     }
@@ -222,8 +222,8 @@ public class BottleTargetGroup : BridleManager {
         // parented next to one still being destroyed.
         if( CheckCanGeneralNewBatchBottles())
         {
-			// angleData is read but not used in this method.
-			SpecicalTargetData angleData = SpecicalTargetsData.GetSpecialData(TargetType.gift, GameDataManager.GetGameLevData().specId);
+			// targetData is read but not used in this method.
+			SpecicalTargetData targetData = SpecicalTargetsData.GetSpecialData(TargetType.gift, GameDataManager.GetGameLevData().specId);
 
 			List<int> randList = new List<int>();
 			//随机选择三个位置

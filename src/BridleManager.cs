@@ -163,30 +163,27 @@ public class BridleManager : MonoBehaviour
             AdjustArrowWhenHitBridle(bridle.gameObject);
 
             gameControl.isHitBridle = true;
-            // CalHitScore fills its first ref with the displayed score and its second with the
-            // real score, so trueScore receives the capped value and score the value that can be
-            // 11.
-            int trueScore = 0, score = 0;
+            int score = 0, realScore = 0;
             float magnitude = 0;
-            float precisionScore = CalHitScore(ref trueScore, ref score, ref magnitude, bridle.gameObject);
+            float precisionScore = CalHitScore(ref score, ref realScore, ref magnitude, bridle.gameObject);
             bool isSelf = gameControl.IsSelf(bridle.gameObject.GetComponent<ArrowObj>().shooterIdx);
             if (isSelf)
             {
                 // Daily tasks only count the local player's own arrows.
-                DealDailyEvent(trueScore, score);
+                DealDailyEvent(score, realScore);
             }
 
             // Highlights ring 11 for a bullseye; a zero score from a partner arrow or a miss shows
             // nothing.
-            HighlightBridle(score);
+            HighlightBridle(realScore);
 
             if (isSelf)
             {
-                gameControl.SelfHitBridleProc(trueScore, score, magnitude * 100, precisionScore);
+                gameControl.SelfHitBridleProc(score, realScore, magnitude * 100, precisionScore);
             }
             else
             {
-                gameControl.OtherHitBridleProc(trueScore, score, magnitude * 100, precisionScore);
+                gameControl.OtherHitBridleProc(score, realScore, magnitude * 100, precisionScore);
             }
 
             gameControl.HideArrowEffect(isSelf, bridle.gameObject);
@@ -277,7 +274,7 @@ public class BridleManager : MonoBehaviour
             {
                 DailyDataManager.AddCompPercetCount(TaskType.hitEye, 1);
             }
-            GameDataManager.SetStaticData(GameStatisticsType.hitEyeCounts, GameDataManager.hitEyeCount + 1);
+            GameDataManager.SetStatData(GameStatisticsType.hitEyeCounts, GameDataManager.hitEyeCount + 1);
         }
     }
 

@@ -176,8 +176,8 @@ public class CameraManager : MonoBehaviour {
         }
         else if (GameDataManager.gameMode == GameMode.rush)
         {
-            RushData curClassicData = RushDataManager.GetCurRushData();
-            distBridle = curClassicData.distBridle;
+            RushData curRushData = RushDataManager.GetCurRushData();
+            distBridle = curRushData.distBridle;
         }
 
         // The classic table builder is never called here, so classic mode also uses the
@@ -209,9 +209,9 @@ public class CameraManager : MonoBehaviour {
     {
         // The index is drawn from the min list and used on both lists, so they must hold matching
         // entries in the same order.
-        int r1 = UnityEngine.Random.Range(0, this.minOffsetPerfList.Count);
-        this.initOffsetPerf = initOffsetPerfList[r1];
-        this.minOffsetPerf = minOffsetPerfList[r1];
+        int presetIndex = UnityEngine.Random.Range(0, this.minOffsetPerfList.Count);
+        this.initOffsetPerf = initOffsetPerfList[presetIndex];
+        this.minOffsetPerf = minOffsetPerfList[presetIndex];
     }
 
     //初始化经线动画。

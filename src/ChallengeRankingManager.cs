@@ -364,8 +364,8 @@ public class ChallengeRankingManager : MonoBehaviour {
 	{
 		yield return null;
 
-		Text txtPoints = UIBaseManager.TextArrMoveUp ("txtCastTicket",  cvsGame.transform, -50, "-1", false, new Vector3 (0, 0, 0));
-		StartCoroutine (RemoveGmoAndGotoLoadingDelay (txtPoints.gameObject, 1.5f,true));
+		Text txtTicket = UIBaseManager.TextArrMoveUp ("txtCastTicket",  cvsGame.transform, -50, "-1", false, new Vector3 (0, 0, 0));
+		StartCoroutine (RemoveGmoAndGotoLoadingDelay (txtTicket.gameObject, 1.5f,true));
 	}
 
 	public void showNoneTicket()
@@ -377,8 +377,8 @@ public class ChallengeRankingManager : MonoBehaviour {
 	{
 		yield return null;
 
-		Text txtPoints = UIBaseManager.TextArrMoveUp ("txtCastTicket",  palTopRank.transform, -75, "Not Enough", false, new Vector3 (0, 0, 0));
-		StartCoroutine (RemoveGmoAndGotoLoadingDelay (txtPoints.gameObject, 1.5f, false));
+		Text txtTicket = UIBaseManager.TextArrMoveUp ("txtCastTicket",  palTopRank.transform, -75, "Not Enough", false, new Vector3 (0, 0, 0));
+		StartCoroutine (RemoveGmoAndGotoLoadingDelay (txtTicket.gameObject, 1.5f, false));
 	}
 
 	/// <summary>

@@ -110,12 +110,12 @@ public class ClassicControl : GameControl
         // 设定到目标的距离时间
         float toTargetTime = arrowFlyTime + (distBridle - designDist) / designDist * arrowFlyTime;
         // 出箭时间不小于0.2秒
-        float maxToTargetTime = 0.2f;
+        float minToTargetTime = 0.2f;
         // 计算出箭时间
         toTargetTime /= (1+ strengthAddBuf); 
         // The flight time is clamped from below at 0.2 s. This stops a large strength bonus or a
         // short distance from driving the speed toward infinity.
-        toTargetTime = toTargetTime < maxToTargetTime ? maxToTargetTime : toTargetTime;
+        toTargetTime = toTargetTime < minToTargetTime ? minToTargetTime : toTargetTime;
         // 计算力量
         otherArrowImpulse = designVelocity * ((distBridle) / designDist) / toTargetTime;
     }
@@ -261,11 +261,11 @@ public class ClassicControl : GameControl
         classicUiManager.BeginClassicGame();
 
         status = ShootStatus.showSence;
-        GameDataManager.SetStaticData(GameStatisticsType.classicRecord, GameDataManager.classicPlayCount + 1);
+        GameDataManager.SetStatData(GameStatisticsType.classicRecord, GameDataManager.classicPlayCount + 1);
 
         UmengTrack.Track(UmengTrack.TRACK_ID.Level, 1, ClassicDataManager.GetCurClassicData().umengID, string.Empty, 0, 0);
 
-        CheckHasAsync("cvsClassicSelect");
+        SetReturnCvs("cvsClassicSelect");
         // 启动时设置其他玩家的初速度
         InitOtherParam();
 
@@ -462,15 +462,15 @@ public class ClassicControl : GameControl
                 GameDataManager.ChangeGold(goldAdd);
                 GameDataManager.ChangeDiamond(ClassicDataManager.GetCurClassicData().reward);
 
-                GameDataManager.SetStaticData(GameStatisticsType.classicWin, GameDataManager.classicWinCount + 1);
-                GameDataManager.SetStaticData(GameStatisticsType.winSteak, GameDataManager.winSteakCount + 1);
+                GameDataManager.SetStatData(GameStatisticsType.classicWin, GameDataManager.classicWinCount + 1);
+                GameDataManager.SetStatData(GameStatisticsType.winSteak, GameDataManager.winSteakCount + 1);
                 // Only half of the gold gained is added to the win-gold statistic, using integer
                 // division.
-                GameDataManager.SetStaticData(GameStatisticsType.classicWinGold, GameDataManager.classicWinGold + goldAdd/ 2);
+                GameDataManager.SetStatData(GameStatisticsType.classicWinGold, GameDataManager.classicWinGold + goldAdd/ 2);
 
-                int highestScore = 0;
+                int leaderboardIndex = 0;
 
-                GameSDKManager.s_instance.BeginSubmitGGPScoreProc(GameDataManager.classicWinGold, highestScore);
+                GameSDKManager.s_instance.BeginSubmitGGPScoreProc(GameDataManager.classicWinGold, leaderboardIndex);
 
                 CDManager.SetLastSubmitScoreTime();
 
@@ -493,8 +493,8 @@ public class ClassicControl : GameControl
 
                 // A draw counts as a classic win and extends the win streak, but it grants no gold
                 // or diamonds.
-                GameDataManager.SetStaticData(GameStatisticsType.classicWin, GameDataManager.classicWinCount + 1);
-                GameDataManager.SetStaticData(GameStatisticsType.winSteak, GameDataManager.winSteakCount + 1);
+                GameDataManager.SetStatData(GameStatisticsType.classicWin, GameDataManager.classicWinCount + 1);
+                GameDataManager.SetStatData(GameStatisticsType.winSteak, GameDataManager.winSteakCount + 1);
 
                 EquipDataManager.CheckHasUnlockedEquip(EquipUnlockCond.winClassic);
                 EquipDataManager.CheckHasUnlockedEquip(EquipUnlockCond.winMulti);
@@ -508,8 +508,8 @@ public class ClassicControl : GameControl
 
                 expAdd = Mathf.FloorToInt(expAdd * 0.5f);
 
-                GameDataManager.SetStaticData(GameStatisticsType.winSteak, 0);
-                GameDataManager.gameFailedTime++;
+                GameDataManager.SetStatData(GameStatisticsType.winSteak, 0);
+                GameDataManager.gameFailedCount++;
             }
 
             GameDataManager.ChangeExp(expAdd);
@@ -817,7 +817,7 @@ public class ClassicControl : GameControl
         // to the player who did not shoot last.
         if (ClassicDataManager.arrowCount <= 0)
         {
-            CheckHasAsync("cvsClassicFinish");
+            SetReturnCvs("cvsClassicFinish");
 
             GameResult resultGame = ClassicDataManager.CalRoundResult();
 
@@ -1107,33 +1107,33 @@ public class ClassicControl : GameControl
     {
         //// 找到命中的圈
         // 环数概率（尽量接近实际概率）
-        float shootProbilitySum = 0;
+        float predictedRings = 0;
 
         if (ClassicDataManager.gameRound == 4)
         {
-            shootProbilitySum = ClassicMatchAi.GetInstance().CalAiTieBreakShootResult();
+            predictedRings = ClassicMatchAi.GetInstance().CalAiTieBreakShootResult();
         }
         else
         {
-            shootProbilitySum = ClassicMatchAi.GetInstance().CalAiOneShootResult();
+            predictedRings = ClassicMatchAi.GetInstance().CalAiOneShootResult();
         }
 
         // The predicted ring count is stored in preRings so that later steps, such as the
         // slow-camera check, can act on it before the arrow lands.
-        preRings = shootProbilitySum;
+        preRings = predictedRings;
         //距离误差
         Vector3 shootPos = bridleCenterPos;
-        Vector2 anglerOffset = Random.insideUnitCircle;
+        Vector2 ringStep = Random.insideUnitCircle;
         // Normalizing discards the random length from insideUnitCircle, so only the direction is
         // random and the distance comes entirely from the ring count.
-        anglerOffset = anglerOffset.normalized * GameConfig.radiusPerRing;
+        ringStep = ringStep.normalized * GameConfig.radiusPerRing;
 
         // Each ring below 11 pushes the hit point one ring radius further from the center along a
         // random unit direction. For example, a result of 9 rings with a radius of 0.1 per ring
         // lands 0.2 from the center; a result of 11 or more lands on the center or crosses to the
         // opposite side.
-        shootPos.x += (11 - shootProbilitySum) * anglerOffset.x;
-        shootPos.y += (11 - shootProbilitySum) * anglerOffset.y;
+        shootPos.x += (11 - predictedRings) * ringStep.x;
+        shootPos.y += (11 - predictedRings) * ringStep.y;
 
         return shootPos;
     }
@@ -1304,7 +1304,7 @@ public class ClassicControl : GameControl
         }
         // 计算下对角变化值和
 
-        int type = 0;
+        int jitterRoll = 0;
         otherAimStepTime = 0;
         int actionType = 1;
         // 前面3次强制
@@ -1348,9 +1348,9 @@ public class ClassicControl : GameControl
             otherAimInterval = 0.5f;
             // On the fine-tuning branch the AI either holds exactly on the hit point or jitters
             // within half a ring radius, with even odds.
-            type = UnityEngine.Random.Range(0, 2);
+            jitterRoll = UnityEngine.Random.Range(0, 2);
             otherAimDegreesDelta = 0.120000005f;
-            if (type != 1)
+            if (jitterRoll != 1)
             {
                 otherAimDist = 0;
             }

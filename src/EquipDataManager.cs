@@ -1304,18 +1304,18 @@ public class EquipDataManager
     {
         if (GameDataManager.lev < 10)
         {
-            return GeneralPushEquipBeforeLev20();
+            return GeneralPushEquipBeforeLev10();
         }
 
-        EquipData rd = GeneralPushEquipAfterLev20();
+        EquipData rd = GeneralPushEquipAfterLev10();
         if (rd != null)
         {
             return rd;
         }
-        return GeneralPushEquipBeforeLev20();
+        return GeneralPushEquipBeforeLev10();
     }
 
-    public static EquipData GeneralPushEquipBeforeLev20()
+    public static EquipData GeneralPushEquipBeforeLev10()
     {
         EquipData rd;
         rd = GeneralPushEquip(EquipType.bow);
@@ -1344,7 +1344,7 @@ public class EquipDataManager
         return null;
     }
 
-    public static EquipData GeneralPushEquipAfterLev20()
+    public static EquipData GeneralPushEquipAfterLev10()
     {
         // Range(0, 3) on ints excludes 3, so gear is never picked here.
         int iRand = UnityEngine.Random.Range(0, 3);
@@ -1540,88 +1540,88 @@ public class EquipDataManager
         }
     }
     /// <summary>
-    /// flag means the condition is met. For level, sign-in, video and multi-game gold, flag1 is
-    /// cleared, so the item is only listed as newly unlocked and not granted. Every other met
-    /// condition also grants and may equip the item.
+    /// For level, sign-in, video and multi-game gold, grantOnUnlock is cleared, so a met condition
+    /// only lists the item as newly unlocked and does not grant it. Every other met condition also
+    /// grants and may equip the item.
     /// </summary>
     private static void JudgeEquipUnlock(int equipId) 
     {
         EquipData equipData = GetEquipData(equipId);
-        bool flag = false;
-        bool flag1 = true;
+        bool isConditionMet = false;
+        bool grantOnUnlock = true;
 
         switch (equipData.unlockCond)
         {
             case EquipUnlockCond.levup:
                 if (GameDataManager.lev >= equipData.requied)
                 {
-                    flag = true;
-                    flag1 = false;
+                    isConditionMet = true;
+                    grantOnUnlock = false;
                 }
                 break;
             case EquipUnlockCond.passChallenge:                
                 if (MissionDataManager.GetFinishChallengeCount() >= equipData.requied)
                 {
-                    flag = true;
+                    isConditionMet = true;
                 }             
                 break;
             case EquipUnlockCond.passTraining:
                 if (GameDataManager.GetPassTrainingCount() >= equipData.requied)
                 {
-                    flag = true;
+                    isConditionMet = true;
                 }
                 break;
             case EquipUnlockCond.passTrainingPerfect:
                 if (GameDataManager.GetPerfectCount() >= equipData.requied)
                 {
-                    flag = true;
+                    isConditionMet = true;
                 }
                 break;
             case EquipUnlockCond.sign:
                 if (GameDataManager.signCount >= equipData.requied)
                 {
-                    flag = true;
-                    flag1 = false;
+                    isConditionMet = true;
+                    grantOnUnlock = false;
                 }
                 break;
             case EquipUnlockCond.viewVedio:
                 if (GameDataManager.videoCount >= equipData.requied)
                 {
-                    flag = true;
-                    flag1 = false;
+                    isConditionMet = true;
+                    grantOnUnlock = false;
                 }
                 break;
             case EquipUnlockCond.winClassic:
                 if (GameDataManager.classicWinCount >= equipData.requied)
                 {
-                    flag = true;
+                    isConditionMet = true;
                 }
                 break;
             case EquipUnlockCond.winTime:
                 if (GameDataManager.rushWinCount >= equipData.requied)
                 {
-                    flag = true;
+                    isConditionMet = true;
                 }               
                 break;
             case EquipUnlockCond.winMulti:              
                 if (GameDataManager.classicWinCount + GameDataManager.rushWinCount >= equipData.requied)
                 {
-                    flag = true;
+                    isConditionMet = true;
                 }                
                 break;
             case EquipUnlockCond.winMultiGold:                
                 if (GameDataManager.timeWinGold + GameDataManager.classicWinGold >= equipData.requied)
                 {
-                    flag = true;
-                    flag1 = false;
+                    isConditionMet = true;
+                    grantOnUnlock = false;
                 }                
                 break;
             default:
                 break;
         }        
-        if (flag)
+        if (isConditionMet)
         {
-            if (flag1)
+            if (grantOnUnlock)
             {
                 ReceiveNewEquip(equipId);
             }

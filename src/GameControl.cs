@@ -607,7 +607,7 @@ public class GameControl : MonoBehaviour
     }
 
     // The menu canvas to open when the Menu scene comes back.
-    public void CheckHasAsync(string cvsName)
+    public void SetReturnCvs(string cvsName)
     {
         UIBaseManager.returnCvsName = cvsName;
     }

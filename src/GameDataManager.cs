@@ -22,7 +22,7 @@ public class GameDataManager
     /// <summary>Current mission level, 1-based.</summary>
     public static int curLevel { get { return Get("curLevel"); } set { Set("curLevel", value); } }
     public static int isGuidRush { get { return Get("isGuidRush"); } set { Set("isGuidRush", value); } }
-    public static int gameFailedTime { get { return Get("gameFailedTime"); } set { Set("gameFailedTime", value); } }
+    public static int gameFailedCount { get { return Get("gameFailedTime"); } set { Set("gameFailedTime", value); } }
 
     public static int classicPlayCount { get { return Stat(GameStatisticsType.classicRecord); } }
     public static int classicWinCount { get { return Stat(GameStatisticsType.classicWin); } }
@@ -104,7 +104,7 @@ public class GameDataManager
         }
     }
 
-    public static void SetStaticData(GameStatisticsType type, int value)
+    public static void SetStatData(GameStatisticsType type, int value)
     {
         Set("stat_" + type, value);
     }

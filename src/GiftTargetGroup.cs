@@ -49,13 +49,13 @@ public class GiftTargetGroup : BridleManager {
 
     void Start()
     {
-        SpecicalTargetData angleData = SpecicalTargetsData.GetSpecialData(TargetType.gift,GameDataManager.GetGameLevData().specId);
+        SpecicalTargetData targetData = SpecicalTargetsData.GetSpecialData(TargetType.gift,GameDataManager.GetGameLevData().specId);
 
-        isSupple = angleData.isSupple;
-        suppleSpeed = angleData.suppleSpeed;
+        isSupple = targetData.isSupple;
+        suppleSpeed = targetData.suppleSpeed;
 
 		//行
-		for (int i = 0; i < angleData.rowCount; i++)
+		for (int i = 0; i < targetData.rowCount; i++)
 		{
 			GameObject giftRow = ResourceManager.CreateGameObj("target/giftRow");
 			giftRow.transform.SetParent(transform, false);
@@ -63,7 +63,7 @@ public class GiftTargetGroup : BridleManager {
 			giftRow.transform.localPosition = new Vector3(0, 0, (75 * i));
 
 			//列
-			for (int j = 0; j < angleData.color.Count; j++)
+			for (int j = 0; j < targetData.color.Count; j++)
 			{
 				// Offsets and gift positions are one-based, so column 0 uses giftOffset1 and
 				// position 1.
@@ -71,19 +71,19 @@ public class GiftTargetGroup : BridleManager {
 				//偏移位置
 				string offsetName = "giftOffset" + (j + 1);
 				GameObject offset = giftRow.transform.Find(offsetName).gameObject;
-				GameObject gift = SpecicalTargetsData.CreateNewGift((GiftTargetType)angleData.color[j]);
+				GameObject gift = SpecicalTargetsData.CreateNewGift((GiftTargetType)targetData.color[j]);
 
 				if (gift != null)
 				{
 					gift.transform.SetParent(offset.transform, false);
 					gift.transform.localPosition = new Vector3(0, 0, 0);
 
-					gift.transform.Find("gift").GetComponent<GiftTargets>().Init(gameControl, this, (GiftTargetType)angleData.color[j],
-						idx, angleData.scale[j]);
-					AddGiftIntColorArray((GiftTargetType)angleData.color[j]);
+					gift.transform.Find("gift").GetComponent<GiftTargets>().Init(gameControl, this, (GiftTargetType)targetData.color[j],
+						idx, targetData.scale[j]);
+					AddGiftIntColorArray((GiftTargetType)targetData.color[j]);
 					// giftsFlag is zero-based by column, and later rows overwrite the same
 					// entries.
-					giftsFlag[j] = angleData.color[j];
+					giftsFlag[j] = targetData.color[j];
 				}
 				else
 				{
@@ -98,7 +98,7 @@ public class GiftTargetGroup : BridleManager {
             StartCoroutine(CheckSuppleDelay(5));
         }
 
-        SetPrize(angleData.color.Count);
+        SetPrize(targetData.color.Count);
     }
 
     void SetPrize(int giftCount)
@@ -127,9 +127,9 @@ public class GiftTargetGroup : BridleManager {
     /// </summary>
     public GiftTargetType ChangeGift()
     {
-        SpecicalTargetData angleData = SpecicalTargetsData.GetSpecialData(TargetType.gift,GameDataManager.GetGameLevData().specId);
+        SpecicalTargetData targetData = SpecicalTargetsData.GetSpecialData(TargetType.gift,GameDataManager.GetGameLevData().specId);
 
-        if (angleData.indicate == IndicateType.regular)
+        if (targetData.indicate == IndicateType.regular)
         {
             GeneralNextIndicateRegular();
         }else

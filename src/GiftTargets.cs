@@ -49,8 +49,8 @@ public class GiftTargets : MonoBehaviour {
 
     bool IsHitRightGift()
     {
-        SpecicalTargetData angleData = SpecicalTargetsData.GetSpecialData(TargetType.gift, GameDataManager.GetGameLevData().specId);
-        if (angleData.indicate == IndicateType.regular)
+        SpecicalTargetData targetData = SpecicalTargetsData.GetSpecialData(TargetType.gift, GameDataManager.GetGameLevData().specId);
+        if (targetData.indicate == IndicateType.regular)
         {
             // In regular indicate mode any colour counts as a correct hit.
             return true;

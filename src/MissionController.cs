@@ -123,7 +123,7 @@ public class MissionController : GameControl
         }
         else
         {
-            CheckHasAsync("cvsChallenge");
+            SetReturnCvs("cvsChallenge");
         }
     }
 }

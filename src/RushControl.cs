@@ -19,7 +19,7 @@ public class RushControl : GameControl
         isNoWind = true;
         GameDataManager.ChangeGold(-RushDataManager.GetCurRushData().fee);
         RushDataManager.ResetGame();
-        CheckHasAsync("cvsRushSelect");
+        SetReturnCvs("cvsRushSelect");
         rushUiManager.ReadyForGame();
         // READY, then GO one second later.
         status = ShootStatus.pause;
@@ -84,13 +84,13 @@ public class RushControl : GameControl
             MusicManager.PlaySoundWithEvent(SoundEvent.finish, -1);
             GameDataManager.ChangeGold(rushData.fee * 2);
             GameDataManager.ChangeDiamond(rushData.reward);
-            GameDataManager.SetStaticData(GameStatisticsType.winSteak, GameDataManager.winSteakCount + 1);
-            GameDataManager.SetStaticData(GameStatisticsType.rushWin, GameDataManager.rushWinCount + 1);
+            GameDataManager.SetStatData(GameStatisticsType.winSteak, GameDataManager.winSteakCount + 1);
+            GameDataManager.SetStatData(GameStatisticsType.rushWin, GameDataManager.rushWinCount + 1);
         }
         else
         {
             MusicManager.PlaySoundWithEvent(SoundEvent.failfinish, -1);
-            GameDataManager.SetStaticData(GameStatisticsType.winSteak, 0);
+            GameDataManager.SetStatData(GameStatisticsType.winSteak, 0);
         }
         base.FinishGame();
     }

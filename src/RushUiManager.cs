@@ -240,9 +240,9 @@ public class RushUiManager : GameUiBaseManager
         palFinishProm.gameObject.SetActive(true);
         // The panel fades in over 0.5 s; the finish image appears 0.2 s in and shrinks from 1.8 to
         // 1 over 0.3 s.
-        Tween twFadeOut = palFinishProm.DOFade(1, 0.5f);
-        twFadeOut.SetEase(Ease.InQuad);
-        twFadeOut.SetAutoKill();
+        Tween twFadeIn = palFinishProm.DOFade(1, 0.5f);
+        twFadeIn.SetEase(Ease.InQuad);
+        twFadeIn.SetAutoKill();
         yield return new WaitForSeconds(0.2f);
         imgFinish.gameObject.SetActive(true);
         imgFinish.transform.localScale = new Vector3(1.8f, 1.8f, 1.8f);
@@ -346,12 +346,12 @@ public class RushUiManager : GameUiBaseManager
     {
         GameSDKManager.s_instance.HideBanner();
         // Leaving the match resets the win streak to 0.
-        GameDataManager.SetStaticData(GameStatisticsType.winSteak, 0);
+        GameDataManager.SetStatData(GameStatisticsType.winSteak, 0);
         MusicManager.StopMusic();
         MusicManager.PlayBGM(0);
 
         UmengTrack.Track(UmengTrack.TRACK_ID.Level, 3, RushDataManager.GetCurRushData().umengID, string.Empty, 0, 0);
-        gameControl.CheckHasAsync("cvsRushSelect");
+        gameControl.SetReturnCvs("cvsRushSelect");
         gameControl.setShootStatus(ShootStatus.gameOver);
     }
 }

@@ -191,8 +191,8 @@ public class ShooterManager : MonoBehaviour {
 
     private EquipData GeneralAiEquipData(EquipType type)
     {
-        int aiAlter = GetAiEquipIndex(type);
-        int equipId = EquipDataManager.GetEquipsByGrpType(type)[aiAlter];
+        int equipIndex = GetAiEquipIndex(type);
+        int equipId = EquipDataManager.GetEquipsByGrpType(type)[equipIndex];
         EquipData equipData = EquipDataManager.GetEquipData(equipId);
         return equipData;
     }
@@ -207,13 +207,13 @@ public class ShooterManager : MonoBehaviour {
     {
         int targetEquipCount = EquipDataManager.GetEquipsByGrpType(type).Count;
         // This first roll is always replaced by one of the branches below.
-        int aiAlter = Random.Range(0, targetEquipCount);
+        int equipIndex = Random.Range(0, targetEquipCount);
 
         int curLevel = 1;
-        int gate1 = 2;
+        int beginnerMaxLevel = 2;
         int aiLevel = 1;
-        int gate3 = 9;
-        int gate4 = 4;
+        int strongAiMinLevel = 9;
+        int middleAiMinLevel = 4;
 
         if (GameDataManager.gameMode == GameMode.classicsolo)
         {//ClassicMatchAi
@@ -229,40 +229,40 @@ public class ShooterManager : MonoBehaviour {
         }
 
 
-        if (curLevel <= gate1)
+        if (curLevel <= beginnerMaxLevel)
         {//新手期
             // Player level 2 or lower counts as the beginner phase; AI level 9 or more counts as
             // strong, and 4 to 8 as middle.
-            if (aiLevel >= gate3)
+            if (aiLevel >= strongAiMinLevel)
             {
-                aiAlter = Random.Range(targetEquipCount / 3, targetEquipCount);
+                equipIndex = Random.Range(targetEquipCount / 3, targetEquipCount);
             }
-            else if (aiLevel >= gate4)
+            else if (aiLevel >= middleAiMinLevel)
             {
-                aiAlter = Random.Range(0, targetEquipCount * 3 / 5);
+                equipIndex = Random.Range(0, targetEquipCount * 3 / 5);
             }
             else
             {
-                aiAlter = Random.Range(0, targetEquipCount / 3);
+                equipIndex = Random.Range(0, targetEquipCount / 3);
             }
 
         }
         else
         {//正常期
-            if (aiLevel >= gate3)
+            if (aiLevel >= strongAiMinLevel)
             {
-                aiAlter = Random.Range(targetEquipCount / 2, targetEquipCount);
+                equipIndex = Random.Range(targetEquipCount / 2, targetEquipCount);
             }
-            else if (aiLevel >= gate4)
+            else if (aiLevel >= middleAiMinLevel)
             {
-                aiAlter = Random.Range(targetEquipCount / 3, targetEquipCount * 4 / 5);
+                equipIndex = Random.Range(targetEquipCount / 3, targetEquipCount * 4 / 5);
             }
             else
             {
-                aiAlter = Random.Range(targetEquipCount / 3, targetEquipCount / 2);
+                equipIndex = Random.Range(targetEquipCount / 3, targetEquipCount / 2);
             }
         }
-        return aiAlter;
+        return equipIndex;
     }
 
     public void CreateNewBow()
@@ -354,8 +354,8 @@ public class ShooterManager : MonoBehaviour {
             {
 
                 int targetEquipCount = EquipDataManager.GetEquipsByGrpType(equipType).Count;
-                int aiAlter = Random.Range(0, targetEquipCount);
-                int equipId = EquipDataManager.GetEquipsByGrpType(equipType)[aiAlter];
+                int equipIndex = Random.Range(0, targetEquipCount);
+                int equipId = EquipDataManager.GetEquipsByGrpType(equipType)[equipIndex];
                 targetEquipData = EquipDataManager.GetEquipData(equipId);
 
                 // Stores the rolled gear id so a repeated opponent reuses the same gloves.
@@ -438,16 +438,16 @@ public class ShooterManager : MonoBehaviour {
             }
 
             curDrawtime += Time.deltaTime;
-            float durTemp = curDrawtime > timeDrawArrow ? curDrawtime : timeDrawArrow;
-            // U runs from 0 to 1 across the draw. Arrow, string and arm move back by drawDistance
-            // * U, and arrow and elbow rotate by up to 9 degrees.
-            float U = curDrawtime / durTemp;
+            float drawDuration = curDrawtime > timeDrawArrow ? curDrawtime : timeDrawArrow;
+            // drawRatio runs from 0 to 1 across the draw. Arrow, string and arm move back by
+            // drawDistance * drawRatio, and arrow and elbow rotate by up to 9 degrees.
+            float drawRatio = curDrawtime / drawDuration;
 
-            tempInitArrow.z = initArrowPos.z - drawDistance * U;
-            tempArrowRotation.z = initArrowEuler.z + rotation * U;
-            tempBowstring.z = initBowstringPos.z - drawDistance * U;
-            tempRightArm.z = initRightArmPos.z - drawDistance * U;
-            tempRightElbowArm.x = inityRightElbowArmEuler.x + rotation * U;
+            tempInitArrow.z = initArrowPos.z - drawDistance * drawRatio;
+            tempArrowRotation.z = initArrowEuler.z + rotation * drawRatio;
+            tempBowstring.z = initBowstringPos.z - drawDistance * drawRatio;
+            tempRightArm.z = initRightArmPos.z - drawDistance * drawRatio;
+            tempRightElbowArm.x = inityRightElbowArmEuler.x + rotation * drawRatio;
 
             if (curDrawtime >= timeDrawArrow)
             {//张弓结束，进入弓箭瞄准状态
@@ -481,12 +481,12 @@ public class ShooterManager : MonoBehaviour {
             {
                 curDrawtime = 0;
             }
-            float U = curDrawtime / timeDrawArrow;
-            tempInitArrow.z = initArrowPos.z - drawDistance * U;
-            tempArrowRotation.z = initArrowEuler.z + rotation * U;
-            tempBowstring.z = initBowstringPos.z - drawDistance * U;
-            tempRightArm.z = initRightArmPos.z - drawDistance * U;
-            tempRightElbowArm.x = inityRightElbowArmEuler.x + rotation * U;
+            float drawRatio = curDrawtime / timeDrawArrow;
+            tempInitArrow.z = initArrowPos.z - drawDistance * drawRatio;
+            tempArrowRotation.z = initArrowEuler.z + rotation * drawRatio;
+            tempBowstring.z = initBowstringPos.z - drawDistance * drawRatio;
+            tempRightArm.z = initRightArmPos.z - drawDistance * drawRatio;
+            tempRightElbowArm.x = inityRightElbowArmEuler.x + rotation * drawRatio;
 
             if (tempInitArrow.z > initArrowPos.z)
             {

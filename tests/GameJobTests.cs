@@ -172,7 +172,7 @@ public class GameJobTests : GameTest
     [Fact]
     public void RushMatchCountsDownScoresPausesAndReturnsToSelect()
     {
-        GameDataManager.SetStaticData(GameStatisticsType.winSteak, 2);
+        GameDataManager.SetStatData(GameStatisticsType.winSteak, 2);
         RushControl control = StartRush();
         RushUiManager ui = Comp<RushUiManager>("cvsGame");
         Assert.Equal("READY", TextOf("cvsGame/imgReady/txtReady"));

@@ -58,7 +58,7 @@ public class MenuJobTests : GameTest
     [Fact]
     public void BottomBar_BadgesSettingsTogglesAndCanvasButtons()
     {
-        GameDataManager.SetStaticData(GameStatisticsType.classicRecord, 5);   // one achievement claimable
+        GameDataManager.SetStatData(GameStatisticsType.classicRecord, 5);   // one achievement claimable
         StartGame();
         BottomManager bottom = Bottom;
         Assert.Equal("1", TextOf(Main + "/bottom/btnPerson/imgReceive/txtCount"));
@@ -110,7 +110,7 @@ public class MenuJobTests : GameTest
     public void DailyAndAchievements_DailyTabFirst_ClaimOnce_NextLevel_EscapeCloses()
     {
         StartGame();
-        GameDataManager.SetStaticData(GameStatisticsType.classicRecord, 5);
+        GameDataManager.SetStatData(GameStatisticsType.classicRecord, 5);
         Bottom.ClickBtnPersonEnd();
         Host.Step();
         AchieveAndDailyUi ui = Comp<AchieveAndDailyUi>(Archieve);

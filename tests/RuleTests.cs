@@ -286,11 +286,11 @@ public class RuleTests : GameTest
     public void UnlocksByProgressGrantOrListTheEquipment()
     {
         StartGame();
-        GameDataManager.SetStaticData(GameStatisticsType.classicWin, 9);
+        GameDataManager.SetStatData(GameStatisticsType.classicWin, 9);
         EquipDataManager.CheckHasUnlockedEquip(EquipUnlockCond.winClassic);
         Assert.False(EquipDataManager.IsOwnedEquip(9));
         Assert.Equal(0, EquipDataManager.GetNewUnlockEquipsCount());
-        GameDataManager.SetStaticData(GameStatisticsType.classicWin, 10);
+        GameDataManager.SetStatData(GameStatisticsType.classicWin, 10);
         EquipDataManager.CheckHasUnlockedEquip(EquipUnlockCond.winClassic);
         Assert.True(EquipDataManager.IsOwnedEquip(9));               // arrow 9: 10 classic wins, granted and worn
         Assert.Equal(9, EquipDataManager.GetCurEquipId(EquipType.arrow));

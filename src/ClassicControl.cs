@@ -1201,7 +1201,7 @@ public class ClassicControl : GameControl
         {
             if(ClassicDataManager.gameRound == 2 && ClassicDataManager.arrowCount == 2)
             {
-                if(ClassicDataManager.isWin[0] == GameResult.fail)
+                if(ClassicDataManager.roundResults[0] == GameResult.fail)
                 {
                     isAiHitOtherBrilde = true;
                     return true;

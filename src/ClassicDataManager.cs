@@ -19,7 +19,7 @@ public class ClassicDataManager
     public static GameResult gameResult = GameResult.draw;
     public static int[] selfScore = new int[roundCount];
     public static int[] otherScore = new int[roundCount];
-    public static GameResult[] isWin = new GameResult[roundCount];
+    public static GameResult[] roundResults = new GameResult[roundCount];
     static float[] selfExtraDist = new float[roundCount];
     static float[] otherExtraDist = new float[roundCount];
 
@@ -55,7 +55,7 @@ public class ClassicDataManager
         gameResult = GameResult.draw;
         for (int i = 0; i < roundCount; i++)
         {
-            isWin[i] = GameResult.draw;
+            roundResults[i] = GameResult.draw;
             ClearRound(i);
         }
         arrowCount = GetCurRoundClassicData().arrowCount;
@@ -118,7 +118,7 @@ public class ClassicDataManager
 
     /// <summary>
     /// Rounds 1-3 go to the higher score, the tie-break to the arrow nearer the centre. The result
-    /// is kept in isWin for the round.
+    /// is kept in roundResults for the round.
     /// </summary>
     public static GameResult CalRoundResult()
     {
@@ -126,7 +126,7 @@ public class ClassicDataManager
         float self = gameRound < roundCount ? -selfScore[i] : selfExtraDist[i];
         float other = gameRound < roundCount ? -otherScore[i] : otherExtraDist[i];
         GameResult result = self < other ? GameResult.win : self > other ? GameResult.fail : GameResult.draw;
-        isWin[i] = result;
+        roundResults[i] = result;
         return result;
     }
 }

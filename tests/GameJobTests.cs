@@ -260,7 +260,7 @@ public class GameJobTests : GameTest
         }
         Assert.True(ClassicDataManager.GetScore(false) > 0);
         Assert.Equal(GameResult.win, ClassicDataManager.gameResult);
-        Assert.Equal(GameResult.win, ClassicDataManager.isWin[0]);
+        Assert.Equal(GameResult.win, ClassicDataManager.roundResults[0]);
         Assert.Equal("WIN", TextOf("ClassicUiController(Clone)/palGameResult/txtResult"));
 
         Host.Run(4);

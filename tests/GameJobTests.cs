@@ -6,7 +6,7 @@ using UnityEngine.UI;
 using UnityHost;
 using Xunit;
 
-// Jobs 10-18: rush select and match, classic match, gift and bottle levels, moving helpers,
+// Rush select and match, classic match, gift and bottle levels, moving helpers,
 // descriptions, analytics and the Google dialog.
 public class GameJobTests : GameTest
 {

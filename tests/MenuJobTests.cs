@@ -5,7 +5,7 @@ using UnityEngine.UI;
 using UnityHost;
 using Xunit;
 
-// Jobs 1-9 of JOBS.md: the start, the menu screens and the managers behind them.
+// The start, the menu screens and the managers behind them.
 public class MenuJobTests : GameTest
 {
     const string Main = "UIRoot/cvsMain";

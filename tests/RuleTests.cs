@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityHost;
 using Xunit;
 
-// The rules the jobs rest on: scoring, rounds, the AI, saved bits, dates and cool-downs, equipment,
+// The rules the game rests on: scoring, rounds, the AI, saved bits, dates and cool-downs, equipment,
 // descriptions, the rush countdown and the gift targets.
 public class RuleTests : GameTest
 {

@@ -63,7 +63,7 @@ public class CameraManager : MonoBehaviour {
     public GameSenceInitor senceInitor;
     private float backLastTime = 0f;
 
-    private float viewBrideLastTime = 0f;
+    private float viewBridleLastTime = 0f;
 
     private Vector3 offsetadd;
     private Vector3 flySpeedPerf;
@@ -71,7 +71,7 @@ public class CameraManager : MonoBehaviour {
     private float perfSpeedSecondHalfZ;
 
 
-    private float brideGoAheadTime = 0;
+    private float goAheadTime = 0;
     private float distFrmCmrToSight = 0;
 
 
@@ -631,24 +631,24 @@ public class CameraManager : MonoBehaviour {
             Vector3 toPos = curPos + new Vector3(0f, 0f, 0.15f);
 
             this.startPostionCamera = curPos;
-            brideGoAheadTime = 0;
+            goAheadTime = 0;
             this.vectorMove = toPos - curPos;
 
             this.distFrmCmrToSight = (toPos - curPos).magnitude;
         }
         else
         {
-            brideGoAheadTime += Time.deltaTime;
+            goAheadTime += Time.deltaTime;
             // The clamp keeps both the step forward and the zoom from overshooting their targets.
-            if (brideGoAheadTime > GameConfig.timeCameraGoAhead)
+            if (goAheadTime > GameConfig.timeCameraGoAhead)
             {
-                brideGoAheadTime = GameConfig.timeCameraGoAhead;
+                goAheadTime = GameConfig.timeCameraGoAhead;
             }
 
             //步进向前进.
             shootCamera.transform.localPosition =
                 startPostionCamera +
-                vectorMove.normalized * (curveBack.Evaluate(brideGoAheadTime / GameConfig.timeCameraGoAhead) *
+                vectorMove.normalized * (curveBack.Evaluate(goAheadTime / GameConfig.timeCameraGoAhead) *
                 distFrmCmrToSight);
 
             EquipData equipData = EquipDataManager.GetCurEquipData(EquipType.sight);
@@ -661,7 +661,7 @@ public class CameraManager : MonoBehaviour {
             }
             // Field of view moves linearly from the normal view to the zoomed view over
             // timeCameraGoAhead, e.g. 60 to 40 in 0.5 s gives 50 at 0.25 s.
-            shootCamera.fieldOfView = GameConfig.viewOfShootCamare - (GameConfig.viewOfShootCamare - toZoom) * brideGoAheadTime / GameConfig.timeCameraGoAhead;
+            shootCamera.fieldOfView = GameConfig.viewOfShootCamare - (GameConfig.viewOfShootCamare - toZoom) * goAheadTime / GameConfig.timeCameraGoAhead;
         }
     }
 
@@ -766,7 +766,7 @@ public class CameraManager : MonoBehaviour {
             bridlePos.z = bridle.transform.position.z - GameConfig.distGoAheadToBridle;
 
             float lastTime = GameConfig.timeWhenMoveCnt - timeSmooth;
-            this.viewBrideLastTime = 0;
+            this.viewBridleLastTime = 0;
             // Only the direction of vectorMove is used later; the distance comes from
             // distFrmCmrToBrl.
             this.vectorMove = (bridlePos - curPos) / lastTime;
@@ -790,10 +790,10 @@ public class CameraManager : MonoBehaviour {
             }
             else
             {
-                viewBrideLastTime += Time.deltaTime;
+                viewBridleLastTime += Time.deltaTime;
                 shootCamera.transform.position =
                               startPostionCamera +
-                              vectorMove.normalized * (curveBack.Evaluate(viewBrideLastTime / (gameControl.timeWhenMoveCnt - 0.2f)) *
+                              vectorMove.normalized * (curveBack.Evaluate(viewBridleLastTime / (gameControl.timeWhenMoveCnt - 0.2f)) *
                               distFrmCmrToBrl);
             }
         
@@ -815,7 +815,7 @@ public class CameraManager : MonoBehaviour {
             this.moveToCntStartPos = shootCamera.transform.position;
             //构建出一个新的观察点
             this.moveToCntEndPos = arrow.transform.position + GameConfig.offsetViewAfterHitBridle;
-            this.viewBrideLastTime = 0;
+            this.viewBridleLastTime = 0;
 
 
             this.isCameraToBridleMoving = true;
@@ -823,20 +823,20 @@ public class CameraManager : MonoBehaviour {
             gameControl.ChangeShootStatusDelay();
         }
 
-        viewBrideLastTime += Time.deltaTime;
+        viewBridleLastTime += Time.deltaTime;
         // Clamping holds the camera at the viewing point after arrival while it keeps turning to
         // the arrow.
-        if (viewBrideLastTime > lastTime)
+        if (viewBridleLastTime > lastTime)
         {
-            viewBrideLastTime = lastTime;
+            viewBridleLastTime = lastTime;
             this.isCameraArriveCenter = true;
         }
 
 
         Vector3 pos;
-        pos.x = Mathf.Lerp(moveToCntStartPos.x, moveToCntEndPos.x, viewBrideLastTime / (lastTime));
-        pos.y = Mathf.Lerp(moveToCntStartPos.y, moveToCntEndPos.y, viewBrideLastTime / (lastTime));
-        pos.z = Mathf.Lerp(moveToCntStartPos.z, moveToCntEndPos.z, viewBrideLastTime / (lastTime));
+        pos.x = Mathf.Lerp(moveToCntStartPos.x, moveToCntEndPos.x, viewBridleLastTime / (lastTime));
+        pos.y = Mathf.Lerp(moveToCntStartPos.y, moveToCntEndPos.y, viewBridleLastTime / (lastTime));
+        pos.z = Mathf.Lerp(moveToCntStartPos.z, moveToCntEndPos.z, viewBridleLastTime / (lastTime));
         shootCamera.transform.position = pos;
 
         LookatTarget(shootCamera.gameObject, arrow, defRotation * Time.deltaTime);

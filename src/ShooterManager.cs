@@ -47,8 +47,6 @@ public class ShooterManager : MonoBehaviour {
     private float timeDrawArrow = GameConfig.timeDrawArrow;
     public bool isSelf = true;
 
-    public ShooterManager() { }
-
     /// <summary>
     /// Order matters: ReadConfData sets the draw time, gameControl must be set before the UI
     /// lookup, and InitEquips creates bow and sight before the aim offset reads their positions.

@@ -222,9 +222,6 @@ public class BottleTargetGroup : BridleManager {
         // parented next to one still being destroyed.
         if( CheckCanGeneralNewBatchBottles())
         {
-			// targetData is read but not used in this method.
-			SpecicalTargetData targetData = SpecicalTargetsData.GetSpecialData(TargetType.gift, GameDataManager.GetGameLevData().specId);
-
 			List<int> randList = new List<int>();
 			//随机选择三个位置
 			while (randList.Count < 3)

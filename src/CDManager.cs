@@ -361,7 +361,7 @@ public class CDManager
         System.DateTime lastUseTime = System.Convert.ToDateTime(strengthRestoreStartTime);
         System.TimeSpan daysToCurTime = curDateTime - lastUseTime;
 
-        return GameConfig.strengthRestoreTime - (float)daysToCurTime.TotalSeconds;
+        return GameConfig.strengthRestoreTime - strengthRestoreLastTime - (float)daysToCurTime.TotalSeconds;
     }
 
     public static bool IsNeedRestoreStrength()

@@ -208,6 +208,7 @@ public class RuleTests : GameTest
         Restart();
         Assert.Equal(2, GameDataManager.strenth);
         Assert.InRange(PlayerPrefs.GetFloat("StrenthRstLastTm", -1), 399f, 402f);
+        Assert.InRange(CDManager.CalStrengthSurplusTime(), 197f, 201f);
         Restart();
         Assert.Equal(2, GameDataManager.strenth);
 
